@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a shadow under the target on the ground, shrinking and fading it as the target rises.
+/// </summary>
+public class BlobShadow : MonoBehaviour
+{
+    public Transform targetTranform;
+    float xOriginalScale;
+    float zOriginalScale;
+    float yTargetOriginalPos;
+    float originalAlpha;
+    float scalingFactor = 1;
+    // Use this for initialization
+    void Start()
+    {
+        xOriginalScale = transform.localScale.x;
+        zOriginalScale = transform.localScale.z;
+
+        // Height at Start is the reference where the shadow has its original size and alpha.
+        yTargetOriginalPos = targetTranform.position.y;
+        originalAlpha = gameObject.GetComponent<MeshRenderer>().material.color.a;
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        float xPos = targetTranform.position.x;
+        float zPos = targetTranform.position.z;
+
+        transform.position = new Vector3(xPos, transform.position.y, zPos);
+
+        float yPos = targetTranform.position.y;
+        float xScale;
+        float zScale;
+
+        // Shadow scale follows the ratio of height now to height at Start: at twice the starting
+        // height it is half size and half alpha. At height 0 the division gives infinity, and the
+        // shadow shrinks to zero.
+        float scaleFactor = Mathf.Abs(yTargetOriginalPos / yPos) * scalingFactor;
+        xScale = xOriginalScale / scaleFactor;
+        zScale = zOriginalScale / scaleFactor;
+
+        transform.localScale = new Vector3(xScale, transform.localScale.y, zScale);
+
+        float alpha = originalAlpha / scaleFactor;
+
+        // Reading .material makes a per-renderer copy of the material, so the alpha change affects
+        // this shadow only.
+        Color originalColor = gameObject.GetComponent<MeshRenderer>().material.color;
+        gameObject.GetComponent<MeshRenderer>().material.color = new Color(originalColor.r, originalColor.g, originalColor.b, alpha);
+
+    }
+}
