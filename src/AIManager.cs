@@ -86,7 +86,7 @@ public class AIManager : MonoBehaviour
 
             // Chooses between the two avatars. Without a GameConfig the female model is the
             // default.
-            if (GameConfig.Instance.CurrentAIPhysicalAttribute.CurrentGender == GameConfig.AvatarGender.Boy)
+            if (GameConfig.Instance.CurrentAIPhysicalAttribute.CurrentGender == GameConfig.AvatarGender.Male)
             {
                 mMaleCharacter.SetActive(true);
                 mFemaleCharacter.SetActive(false);

@@ -1,5 +1,13 @@
 using UnityEngine;
 
+//Enum for the kind of sound an AudioItem plays. Declared here in the global namespace so it is used instead of UnityEngine.AudioType
+public enum AudioType
+{
+    Music,
+    SFX,
+    Loop
+}
+
 public class AudioItem : MonoBehaviour 
 {
     [SerializeField]

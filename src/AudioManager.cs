@@ -1,6 +1,23 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+//Enum for every sound the game plays through the AudioManager
+public enum GameSounds
+{
+    ShotSound,
+    ButtonSound,
+    LosePoint,
+    OutSound,
+    SmashSound,
+    BackgroundSound,
+    CrowdNoiseSound,
+    WinPointSound,
+    FireworksSound,
+    PowershotSound,
+    MachineEject,
+    FaultSound
+}
+
 /// <summary>
 /// Single sound entry point that maps GameSounds to scene AudioItems and honours the music and SFX
 /// toggles in GameConfig.

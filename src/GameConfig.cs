@@ -2454,3 +2454,114 @@ public class GameConfig : MonoBehaviour
 			}
 		}
 }
+
+/// <summary>
+/// Data saved in the GameConfig file with the BinaryFormatter (GameConfig.SaveFile / LoadFile)
+/// </summary>
+[System.Serializable]
+public class GameConfigSaveFile
+{
+	//Audio Settings
+	public bool IsMusicOn;
+	public bool IsSFXOn;
+
+	//Player Attributes
+	public float PrimaryPlayerAccuracy;
+	public float PrimaryPlayerAgility;
+	public float PrimaryPlayerPower;
+
+	public float SecondaryPlayerAccuracy;
+	public float SecondaryPlayerAgility;
+	public float SecondaryPlayerPower;
+
+	//Coins and experience
+	public int Coins;
+	public int Experience;
+
+	//Powerups
+	public int ProtectionCount;
+	public int HealthCount;
+	public int InvestmentCount;
+
+	//GameplayStats
+	public GameplayStats PlayerGameplayStats;
+
+	//Player Physical attributes information
+	public GameConfig.AvatarGender Gender;
+	public GameConfig.OutfitTypes Outfit;
+	public GameConfig.RaquetTypes Racquet;
+	public GameConfig.ShoeTypes Shoes;
+	public GameConfig.SkinColor SkinColor;
+
+	//Challenges
+	public int Challenge1UnlockedCounter;
+	public int Challenge2UnlockedCounter;
+	public int Challenge3UnlockedCounter;
+
+	//Instructions
+	public bool ShouldShowInstructions;
+	public int QuickTourCompletedCounter;
+
+	//Earn free coins
+	public bool OnFBLikeComplete;
+	public bool OnTwitterFollowComplete;
+	public bool OnGooglePlusOneComplete;
+	public bool OnRateUsComplete;
+
+	//Trivia and Plan your goal timers
+	public DateTime TriviaTimeLeft;
+	public DateTime PlanYourGoalLeft;
+
+	public bool SignedUpOnce;
+}
+
+/// <summary>
+/// Data saved in the PlayFab Login Data file with the BinaryFormatter (GameConfig.SaveLoginFile / LoadLoginFile)
+/// </summary>
+[System.Serializable]
+public class LoginData
+{
+	public string Email;
+	public string Password;
+	public string Username;
+	public bool IsLoggedIn;
+	public LoginMethod LoginMethodUsed;
+	public bool IsFacebookLinked;
+	public bool IsGoogleLinked;
+}
+
+/// <summary>
+/// Counters for the player's gameplay stats. Each match fills one and GameConfig.AddStats adds it
+/// to the saved totals.
+/// </summary>
+[System.Serializable]
+public struct GameplayStats
+{
+	public int iWins;
+	public int iLosses;
+	public int iProtectionCount;
+	public int iSmashCount;
+	public int iBackhandCount;
+	public int iForehandCount;
+	public int iLoftCount;
+	public int iNetCount;
+	public int iOutCount;
+	public int iVeryEarlyCount;
+	public int iEarlyCount;
+	public int iGoodCount;
+	public int iLateCount;
+	public int iVeryLateCount;
+	public int iMissCount;
+	public int iHealthCount;
+	public int iInvestmentCount;
+
+	public override string ToString ()
+	{
+		return " Wins : " + iWins + " :: Losses : " + iLosses + " :: Protection : " + iProtectionCount +
+			" :: Smash : " + iSmashCount + " :: Backhand : " + iBackhandCount + " :: Forehand : " + iForehandCount +
+			" :: Loft : " + iLoftCount + " :: Net : " + iNetCount + " :: Out : " + iOutCount +
+			" :: Very Early : " + iVeryEarlyCount + " :: Early : " + iEarlyCount + " :: Good : " + iGoodCount +
+			" :: Late : " + iLateCount + " :: Very Late : " + iVeryLateCount + " :: Miss : " + iMissCount +
+			" :: Health : " + iHealthCount + " :: Investment : " + iInvestmentCount;
+	}
+}

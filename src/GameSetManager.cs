@@ -1,5 +1,15 @@
 using UnityEngine;
 
+// Points per game and sets per match that GameConfig.CurrentPoints / CurrentSets can hold.
+public static class Constants {
+
+   public const int POINT_GAME_11 = 11;
+   public const int POINT_GAME_21 = 21;
+
+   public const int GAME_SETS_1 = 1;
+   public const int GAME_SETS_3 = 3;
+}
+
 public class GameSetManager : MonoBehaviour {
    
    public enum PointGame { Eleven, TwentyOne };

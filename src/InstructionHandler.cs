@@ -1,6 +1,16 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+//Enum for the screens that have a coachmark overlay
+public enum CoachmarkLocation
+{
+	QMChampionshipGamePlay,
+	MainMenuChallenges,
+	MainMenuCustomizeMatch,
+	MainMenuMapSelection,
+	MainMenuLockerRoomMain
+}
+
 /// <summary>
 /// Scene-persistent singleton showing one coachmark overlay at a time and pausing game time while
 /// it is open.

@@ -4,8 +4,17 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
 using Facebook.Unity;
-using Zenvodor.Component;
 
+
+// Timing of a swipe against the shuttle. Cast to int and compared with 0..4, so the order must stay.
+public enum ShotTimings
+{
+    veryEarly,
+    early,
+    goodShot,
+    late,
+    veryLate
+}
 
 /// <summary>
 /// Drives one badminton smash-practice session: serves a fixed number of shuttles, rates each

@@ -1,5 +1,14 @@
 using UnityEngine;
 
+// Swipe directions for the minigames, as bit flags. None must stay 0 so isSwip can test with &.
+[System.Flags]
+public enum MGSwipeDirections
+{
+    None = 0,
+    Left = 1,
+    Right = 2
+}
+
 public class MGSwipeHandleManager : MonoBehaviour
 {
     private static MGSwipeHandleManager instance;

@@ -66,7 +66,7 @@ public class MGplayerManager : MonoBehaviour {
             GameConfig.ShoeTypes currentShoeType =
                 GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentShoes;
 
-            if (currentGender == GameConfig.AvatarGender.boy)
+            if (currentGender == GameConfig.AvatarGender.Male)
             {
                 mMaleCharacter.SetActive(true);
                 mFemaleCharacter.SetActive(false);

@@ -10,7 +10,64 @@ public enum LoginSource
 {
     LoginHandler,
     SignUpHandler,
-    Silent
+    Silent,
+    ProfileHandler
+}
+
+//Enum for the method the player last logged in with. Saved in GameConfig's LoginData, so None must stay first
+[System.Serializable]
+public enum LoginMethod
+{
+    None,
+    Email,
+    Facebook,
+    Google
+}
+
+//Enum for the reasons an e-mail login can fail
+public enum LoginErrorCode
+{
+    None,
+    InvalidParams,
+    EmailNotRegistered,
+    WrongPassword,
+    ConnectionError
+}
+
+//Enum for the reasons a forgot password request can fail
+public enum RecoveryErrorCode
+{
+    None,
+    InvalidParams,
+    EmailNotRegistered,
+    ConnectionError
+}
+
+//Enum for the reasons a registration can fail
+public enum RegistrationErrorCode
+{
+    None,
+    EmailAddressNotAvailable,
+    UsernameNotAvailable,
+    InvalidEmailAddress,
+    ConnectionError
+}
+
+//Enum for the reasons linking a Facebook account can fail
+public enum FacebookLinkingErrorCode
+{
+    None,
+    InvalidParams,
+    InvalidToken,
+    AccountRegistered,
+    AccountLinked
+}
+
+//Enum for the reasons a leaderboard request can fail
+public enum LeaderboardErrorCode
+{
+    None,
+    ConnectionError
 }
 
 public class PlayFabManager : MonoBehaviour {

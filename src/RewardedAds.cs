@@ -1,6 +1,17 @@
 using UnityEngine;
 using ChartboostSDK;
 
+//Enum for the screen that asked for a rewarded video. QuickMatch and Challenge grant no reward, so
+//QuickMatch comes first and the unset default rewards nothing
+public enum VideoAdSource
+{
+    QuickMatch,
+    Challenge,
+    EarnFreeCoins,
+    PowerUpsScreen,
+    LostChallenge
+}
+
 /// <summary>
 /// Persistent singleton that routes Chartboost callbacks to main-menu state changes and grants a
 /// reward when a rewarded video completes, based on which screen asked for it.

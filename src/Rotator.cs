@@ -24,7 +24,7 @@ public class Rotator : MonoBehaviour
 		// player's.
 		if (Mainmenu.Instance.CurrentState == Mainmenu.states.QuickMatch)
 		{
-			if(GameConfig.Instance.CurrentPlayerQuickMatchPhysicalAttributes.CurrentGender == PhysicalAttributes.Gender.Male)
+			if(GameConfig.Instance.CurrentPlayerQuickMatchPhysicalAttributes.CurrentGender == GameConfig.AvatarGender.Male)
 			{
 				Gender = "Male";
 			}
@@ -35,7 +35,7 @@ public class Rotator : MonoBehaviour
 		}
 		else
 		{
-			if(GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender == PhysicalAttributes.Gender.Male)
+			if(GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender == GameConfig.AvatarGender.Male)
 			{
 				Gender = "Male";
 			}
@@ -59,7 +59,7 @@ public class Rotator : MonoBehaviour
 
 		if (Mainmenu.Instance.CurrentState == Mainmenu.states.QuickMatch)
 		{
-			if(GameConfig.Instance.CurrentPlayerQuickMatchPhysicalAttributes.CurrentGender == PhysicalAttributes.Gender.Male)
+			if(GameConfig.Instance.CurrentPlayerQuickMatchPhysicalAttributes.CurrentGender == GameConfig.AvatarGender.Male)
 			{
 				Gender = "Male";
 			}
@@ -70,7 +70,7 @@ public class Rotator : MonoBehaviour
 		}
 		else
 		{
-			if(GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender == PhysicalAttributes.Gender.Male)
+			if(GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender == GameConfig.AvatarGender.Male)
 			{
 				Gender = "Male";
 			}

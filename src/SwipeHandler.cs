@@ -1,5 +1,13 @@
 using UnityEngine;
 
+//Swipe directions as bit flags, None must stay 0 so isSwip can test with &
+[System.Flags]
+public enum swipeDirections {
+	None = 0,
+	Left = 1,
+	Right = 2
+}
+
 
 
 /// <summary>

@@ -386,7 +386,7 @@ public class UIGameManager : MonoBehaviour {
 		m_iQuickMatchOpponentBonusDefault = GameConfig.Instance.CurrentQuickMatchOpponentNumber * COINS_PER_GAME_WIN;
 
 		//Difficulty bonus
-		if(GameConfig.Instance.CurrentGameDifficulty == GameConfig.GameDifficulty.Junior) //Junior
+		if(GameConfig.Instance.CurrentGameDifficulty == GameConfig.GameDifficulty.Novice) //Novice
 			m_iQuickMatchDifficultyBonusDefault = (m_iQuickMatchWinBonusDefault + m_iQuickMatchOpponentBonusDefault) * 0;
 		else if (GameConfig.Instance.CurrentGameDifficulty == GameConfig.GameDifficulty.Pro)//Pro
 			m_iQuickMatchDifficultyBonusDefault = Mathf.RoundToInt ((m_iQuickMatchWinBonusDefault + m_iQuickMatchOpponentBonusDefault) * 0.50f);
