@@ -515,8 +515,6 @@ public class AIManager : MonoBehaviour
             newPow = UnityEngine.Random.Range(45f, 55f);
             newSpeed = getAIPower();
         }
-        // The later smash and normal branches overwrite newPow, so the loft power and the serve
-        // power set above do not reach the shuttle.
         if (mAIHitLoft)
         {
             newPow = UnityEngine.Random.Range(70f, 75f);
@@ -538,15 +536,19 @@ public class AIManager : MonoBehaviour
         else
         {
             newSpeed = getAIPower();
-            // A near-net target or AI position (within 6 units in z) gets the higher arc of 50–55.
+            // A loft or a serve keeps its angle from above. Otherwise a near-net target or AI position
+            // (within 6 units in z, the AI playing from the far side) gets the higher arc of 50–55.
             // Deeper exchanges use 30–40.
-            if (mTarget.transform.position.z - mNet.transform.position.z < 6 || (mNet.transform.position.z - this.transform.position.z) < 6)
+            if (!mAIHitLoft && !isAIServing)
             {
-                newPow = UnityEngine.Random.Range(50f, 55f);
-            }
-            else
-            {
-                newPow = UnityEngine.Random.Range(30f, 40f);
+                if (mNet.transform.position.z - mTarget.transform.position.z < 6 || (this.transform.position.z - mNet.transform.position.z) < 6)
+                {
+                    newPow = UnityEngine.Random.Range(50f, 55f);
+                }
+                else
+                {
+                    newPow = UnityEngine.Random.Range(30f, 40f);
+                }
             }
             ShuttlecockManager.objShuttlecockManager.SetTrailRendererColor("White");
             ShuttlecockManager.objShuttlecockManager.enableTrailRenderer(true);
@@ -565,6 +567,8 @@ public class AIManager : MonoBehaviour
             PlayerManager.objPlayerManager.SetPlayerTargetVisibility(false);
         }
         PlayerManager.objPlayerManager.restricProtectionForPlayer = false;
+        // Once served, the rest of the rally is played as returns.
+        isAIServing = false;
         // Clears the jump bool a tenth of a second after the shot, giving the animator time to
         // read it.
         Invoke("ResetJump", 0.1f);

@@ -54,7 +54,7 @@ public class DailyBonus : MonoBehaviour
         once = false;
         // Hide "CLAIM" button on start.
         ClaimButton.interactable = false;
-        ClaimButton.GetComponentInChildren<Text>().color = ClaimButton.colors.disabledColor;
+        ClaimButton.GetComponentInChildren<Text>(true).color = ClaimButton.colors.disabledColor;
         ClaimButton.gameObject.SetActive(false);
         BackButton.gameObject.SetActive(true);
     }
@@ -106,7 +106,7 @@ public class DailyBonus : MonoBehaviour
 
                 // If "CLAIM" time, enable "CLAIM" button.
                 ClaimButton.interactable = true;
-                ClaimButton.GetComponentInChildren<Text>().color = ClaimButton.colors.normalColor;
+                ClaimButton.GetComponentInChildren<Text>(true).color = ClaimButton.colors.normalColor;
                 ClaimButton.gameObject.SetActive(true);
                 BackButton.gameObject.SetActive(false);
             }
@@ -126,7 +126,7 @@ public class DailyBonus : MonoBehaviour
 
             // If "CLAIM" time not reached, disable "CLAIM" button.
             ClaimButton.interactable = false;
-            ClaimButton.GetComponentInChildren<Text>().color = ClaimButton.colors.disabledColor;
+            ClaimButton.GetComponentInChildren<Text>(true).color = ClaimButton.colors.disabledColor;
             ClaimButton.gameObject.SetActive(false);
             BackButton.gameObject.SetActive(true);
         }
@@ -149,16 +149,8 @@ public class DailyBonus : MonoBehaviour
 
         Days[currentDay].group.SetAllTogglesOff();
 
-        // Below day 6 the day just paid is currentDay - 1; at day 6 it is currentDay itself,
-        // matching how Update set m_claim.
-        if(currentDay < 6)
-        {
-            Days[currentDay - 1].isOn = true;
-        }
-        else
-        {
-            Days[currentDay].isOn = true;
-        }
+        // Marks the day just paid, which Update recorded in m_claim.
+        Days[m_claim].isOn = true;
 
         SaveData();
     }

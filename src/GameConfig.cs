@@ -1432,6 +1432,8 @@ public class GameConfig : MonoBehaviour
 
 			Debug.Log("Adding Stats :: Old Stats : " + PlayerStats);
 
+			PlayerStats.iWins += stats.iWins;
+			PlayerStats.iLosses += stats.iLosses;
 			PlayerStats.iProtectionCount += stats.iProtectionCount;
 			PlayerStats.iSmashCount += stats.iSmashCount;
 			PlayerStats.iBackhandCount += stats.iBackhandCount;
@@ -1446,6 +1448,7 @@ public class GameConfig : MonoBehaviour
 			PlayerStats.iVeryLateCount += stats.iVeryLateCount;
 			PlayerStats.iMissCount += stats.iMissCount;
 			PlayerStats.iHealthCount += stats.iHealthCount;
+			PlayerStats.iInvestmentCount += stats.iInvestmentCount;
 
 			Debug.Log("Adding Stats :: New Stats : " + PlayerStats);
 
@@ -1881,6 +1884,9 @@ public class GameConfig : MonoBehaviour
 				_iServerData = new ServerData();
 				_iServerData.urlList = new string[1]{"https://www.youtube.com/watch?v=DH2gYB2GdD4"};
 				_iServerData.NotificationList = new NotificationData[0];
+				_iServerData.FacebookList = new string[1]{"https://www.facebook.com/facebook"};
+				_iServerData.TwitterList = new string[1]{"https://twitter.com/twitter"};
+				_iServerData.GooglePlusList = new string[1]{"https://plus.google.com/+google"};
 			}
 			else
 			{

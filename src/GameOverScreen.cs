@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Results screen shown at the end of a match. Each time it is enabled it reads the outcome and
-/// rewards from GamePlayManager or, failing that, MGUIManager, and it bumps the ad pacing counters
-/// in GameConfig.
+/// rewards from GamePlayManager or, failing that, MGUIManager; the first time, it bumps the ad
+/// pacing counters in GameConfig.
 /// </summary>
 public class GameOverScreen : MonoBehaviour
 {
@@ -150,8 +150,8 @@ public class GameOverScreen : MonoBehaviour
 				m_btnNext.gameObject.SetActive(false);
 			}
 		}
-        // Ad Popup Handling
-        if (m_bIsFirstTimeEnabled)
+        // Ad Popup Handling, once per match: coming back from the scorecard or the coin details enables the screen again
+        if (!m_bIsFirstTimeEnabled)
         {
             if (GameConfig.Instance)
             {

@@ -747,11 +747,9 @@ public class GamePlayManager : MonoBehaviour {
       }
 
       /// <summary>
-      /// Hides the set display 10 seconds after this runs, which is itself 5 seconds after the set
-      /// ends.
+      /// Runs 5 seconds after a set ends. The set scores stay on the board: nothing hides them.
       /// </summary>
       void checkCurrentSet() {
-         Invoke("hideCurrentSet", 10.0f);
       }
 
       void resetScore() {

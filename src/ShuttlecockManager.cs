@@ -193,7 +193,8 @@ public class ShuttlecockManager : MonoBehaviour {
         }
        
      
-		// Landing on the player's side: the point goes to the AI unless the AI's shot was out.
+		// Landing on the player's side: the point goes to the AI unless the AI's shot was out or
+		// touched the net.
 		if( col.gameObject.name == "PlayerHitCollider" )
 		{
 
@@ -239,7 +240,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 
 			}
-			else if( AIManager.objAIManager.mAIHitOut )
+			else if( AIManager.objAIManager.mAIHitOut || AIManager.objAIManager.getHitOnNet() )
 			{
 
 				if( AudioManager.Instance )
@@ -298,8 +299,8 @@ public class ShuttlecockManager : MonoBehaviour {
 
 		}
 
-		// Landing on the AI's side: the point goes to the player unless the player's shot was out
-		// or fouled.
+		// Landing on the AI's side: the point goes to the player unless the player's shot was out,
+		// fouled or touched the net.
 		if( col.gameObject.name == "AIHitCollider" )
 		{
 
@@ -338,7 +339,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 
 			}
-			else if(  PlayerManager.objPlayerManager.mPlayerHitOut )
+			else if(  PlayerManager.objPlayerManager.mPlayerHitOut || PlayerManager.objPlayerManager.getHitOnNet() )
 			{
 
 				if( AudioManager.Instance )
@@ -580,7 +581,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 
 			}
-			else if( AIManager.objAIManager.mAIHitOut )
+			else if( AIManager.objAIManager.mAIHitOut || AIManager.objAIManager.getHitOnNet() )
 			{
 
 				if( AudioManager.Instance )
@@ -676,7 +677,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 
 			}
-			else if(  PlayerManager.objPlayerManager.mPlayerHitOut )
+			else if(  PlayerManager.objPlayerManager.mPlayerHitOut || PlayerManager.objPlayerManager.getHitOnNet() )
 			{
 
 

@@ -251,7 +251,7 @@ public class TournamentManager : MonoBehaviour {
 		foreach(Button _mapScreenButton in TournamentButtons)
 		{
 			_mapScreenButton.interactable = false;
-			_mapScreenButton.GetComponentInChildren<Text>().material = m_mTextInActiveMaterial;
+			_mapScreenButton.GetComponentInChildren<Text>(true).material = m_mTextInActiveMaterial;
 			LineImageScript l = _mapScreenButton.GetComponentInChildren(typeof(LineImageScript), true) as LineImageScript;
             if (l != null)
             {
@@ -267,7 +267,7 @@ public class TournamentManager : MonoBehaviour {
 			{
 				TournamentButtons[i].interactable = true;
 
-				TournamentButtons[i].GetComponentInChildren<Text>().material = m_mTextActiveMaterial;
+				TournamentButtons[i].GetComponentInChildren<Text>(true).material = m_mTextActiveMaterial;
 				LineImageScript l = TournamentButtons[i].GetComponentInChildren(typeof(LineImageScript), true) as LineImageScript;
                 if (l != null)
                 {
@@ -864,12 +864,12 @@ public class TournamentManager : MonoBehaviour {
         if (value)
         {
             mPlayButton.SetActive(value);
-            mPlayButton.GetComponentInChildren<Text>().text = "PLAY";
+            mPlayButton.GetComponentInChildren<Text>(true).text = "PLAY";
             
         }
         else
         {
-            mPlayButton.GetComponentInChildren<Text>().text = "REPLAY";
+            mPlayButton.GetComponentInChildren<Text>(true).text = "REPLAY";
         }
     }
     public void OnPlayButtonClicked()

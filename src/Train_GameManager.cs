@@ -938,8 +938,7 @@ public class Train_GameManager : MonoBehaviour
 
     void checkCurrentSet()
     {
-        // Invoke by name with no matching method in this class.
-        Invoke("hideCurrentSet", 10);
+        // Runs 5 seconds after a set ends. The set scores stay on the board: nothing hides them.
     }
     void resetScore()
     {

@@ -314,6 +314,10 @@ public class UIGameManager : MonoBehaviour {
 
 		m_bIsGameOver = true;
 
+		// Adds this match's player counters into the lifetime stats before the rewards are saved,
+		// so the save below keeps them.
+		UpdateGlobalStats ();
+
 		if (GameConfig.Instance) {
 			if (GamePlayManager.objGamePlayManager.isPlayerWin) {
 				m_iCoinsToGive = CalculateCoinsToGive ();
@@ -342,10 +346,6 @@ public class UIGameManager : MonoBehaviour {
 		dictParams.Add ("PlayerScore", "Score_"+ GamePlayManager.objGamePlayManager.TotalPlayerScores);
 		dictParams.Add ("AIScore", "Score_"+ GamePlayManager.objGamePlayManager.TotalAIScores);
 		DFAnalyticsManager.CustomEvent ("Event_GameOver", dictParams);
-
-		// Adds this match's player counters into the saved lifetime stats. This must run after the
-		// rewards are calculated, because it only reads the counters.
-		UpdateGlobalStats ();
 
 		m_gameOverScreen.gameObject.SetActive (true);
 

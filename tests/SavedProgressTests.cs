@@ -1,31 +1,28 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class SavedProgressTests
 {
-    static void StartGame(string data)
-    {
-        Engine.RegisterScene("Boot", () => new GameObject("GameConfig").AddComponent<GameConfig>());
-        Engine.Boot(data, 1);
-        Engine.LoadScene("Boot");
-        Engine.Run(0.5f);
-    }
-
     [Fact]
-    public void CoinsSavedByGameConfigAreReadBackOnTheNextStart()
+    public void CoinsGearPowerupsSettingsAndDailyBonusSurviveQuittingAndStartingAgain()
     {
-        string data = Path.Combine(Path.GetTempPath(), "badminton-" + Guid.NewGuid().ToString("N"));
-        StartGame(data);
-        GameConfig.Instance.IncreaseCurrentCoins(300);
+        var game = Game.AtMainMenu();
+        game.Do("call DailyBonus.ScheduleTimer", "wait 1", "call Mainmenu.Close DailyBonus");
+        GameConfig.Instance.IncreaseCurrentCoins(1000);
         GameConfig.Instance.RequestToSaveFile();
-        Assert.True(File.Exists(Path.Combine(data, "GameConfigFile.belmerex")));
+        game.Do("call Mainmenu.SelectAction LockerRoom", "wait 1", "call InstructionHandler.CloseButtonClick",
+            "call ShopManager.OnLockerRoomButtonsClicked 0", "wait 1", "call ShopManager.OnPurchaseButtonClicked", "wait 1",
+            "call ConfirmationPopup.OnYesClicked", "wait 1", "call ShopManager.OnPurchaseButtonClicked");
+        game.Do("call Mainmenu.SelectAction Powerups", "wait 1", "call PowerupsScreen.OnBuyItemClicked health", "wait 1",
+            "call ConfirmationPopup.OnYesClicked", "wait 1");
+        game.Do("call Mainmenu.SelectAction Settings", "set MusicSlider 0", "quit");
 
-        StartGame(data);
-        Assert.Equal(300, GameConfig.Instance.CurrentCoins);
-        Assert.Empty(Engine.Errors);
+        game = game.Restart();
+        game.Do("wait 5");
+        Assert.False(game.Shown("DailyBonus"));
+        Assert.Equal("350", game.Get("GameConfig.CurrentCoins"));
+        Assert.Equal("Raquet1", game.Get("GameConfig.CurrentPlayerPhysicalAttributes.CurrentRacket"));
+        Assert.Equal("4", game.Get("GameConfig.CurrentHealthCounter"));
+        Assert.Equal("False", game.Get("GameConfig.IsMusicOn"));
+        Assert.Equal("True", game.Get("GameConfig.IsSFXOn"));
     }
 }

@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+        static readonly List<KeyValuePair<int, Action>> s_later = new List<KeyValuePair<int, Action>>();
         internal static int s_activeScene;
         static int s_pendingScene = -1;
         static bool s_layingOut;
@@ -46,7 +47,7 @@ namespace UnityEngine
         public static void Boot(string dataPath, int seed)
         {
             foreach (var go in s_objects.ToArray()) { go.m_destroyed = true; foreach (var c in go.m_components) c.m_destroyed = true; }
-            s_objects.Clear(); s_behaviours.Clear(); s_invokes.Clear(); s_destroyQueue.Clear(); Errors.Clear();
+            s_objects.Clear(); s_behaviours.Clear(); s_invokes.Clear(); s_destroyQueue.Clear(); s_later.Clear(); Errors.Clear();
             s_pendingScene = -1; QuitRequested = false;
             Directory.CreateDirectory(dataPath);
             Application.persistentDataPath = dataPath;
@@ -88,13 +89,20 @@ namespace UnityEngine
 
         static int OrderOf(Component c) { int o; return ExecutionOrder.TryGetValue(c.GetType(), out o) ? o : 0; }
 
-        /// <summary>Runs one frame: Start, physics, Update, coroutines and invokes, LateUpdate, destroys, scene change.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate (one step a frame, none while paused), physics, Update, SDK callbacks
+        /// (Later), coroutines and invokes, LateUpdate, destroys, scene change.</summary>
         public static void Frame()
         {
             Time.BeginFrame();
             foreach (var mb in Sorted()) if (!mb.m_started && mb.isActiveAndEnabled && mb.m_awoken) { mb.m_started = true; Call(mb, "Start"); }
+            if (Time.timeScale > 0f) foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
             Physics.Step(Time.deltaTime);
             foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
+            foreach (var l in s_later.Where(l => l.Key < Time.frameCount).ToArray())
+            {
+                s_later.Remove(l);
+                try { l.Value(); } catch (Exception ex) { LogException(ex); }
+            }
             foreach (var mb in Sorted()) foreach (var c in mb.m_coroutines.ToArray()) if (mb.gameObject.activeInHierarchy) c.Resume();
             RunInvokes();
             foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
@@ -102,6 +110,10 @@ namespace UnityEngine
             if (s_pendingScene >= 0) { int s = s_pendingScene; s_pendingScene = -1; SwitchScene(s); }
             Input.EndFrame();
         }
+
+        /// <summary>Runs an action on a later frame, after Update, as an SDK delivers its callbacks; an exception in it is
+        /// logged and the frame goes on. Boot drops those still pending.</summary>
+        public static void Later(Action action) { s_later.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
 
         /// <summary>Runs frames for the given seconds of (engine) real time.</summary>
         public static void Run(float seconds)

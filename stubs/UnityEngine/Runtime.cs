@@ -76,6 +76,7 @@ namespace UnityEngine
             if (Engine.QuitRequested) return;
             Engine.Broadcast("OnApplicationQuit");
             Engine.QuitRequested = true;
+            foreach (var go in Engine.Objects) Object.DestroyImmediate(go);
         }
     }
 

@@ -1,0 +1,295 @@
+// Scene "Gameplay" (quick match and career match): the court with its markers and the four colliders that decide a
+// rally, both players, the shuttle, the camera, the managers, and the in-match UI: scoreboard, timing, power-ups, pause
+// panel and scorecard, power-ups screen, game-over screen, coin details and the trophy screen.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    // A unit is half a metre, as the heights the code hard-codes show: the floor (server and landing) at -12.963 and the
+    // serve at -10.72, 1.15 m above it. The net hangs from 1.55 m to 0.79 m.
+    const float Floor = -12.963f, NetTop = Floor + 3.1f, NetBottom = Floor + 1.58f;
+
+    static readonly string[] s_statTexts = { "ProtectionUsed", "Smash", "BackHandShots", "ForeHandShots", "LoftShots", "HeathUsed",
+        "InvestmentUsed", "NetShots", "OutShots", "VeryEarly", "Early", "Good", "Late", "VeryLate", "MissedShot" };
+    static readonly string[] s_coinRows = { "Smash", "GoodShot", "PointsScored", "GamesWon", "Domination", "NoError", "MatchWin",
+        "QMOpponentBonus", "QMDifficultyBonus", "AllTournamentsWin", "TournamentWin", "ChallengeWon", "ChallengeDifficulty", "GrandTotal" };
+
+    static void Gameplay()
+    {
+        // The court: 10 wide around x 4 (the camera keeps to x 3..5), net at z 0, the player's half on -z, the AI's on +z,
+        // 13.4 deep each. Each floor reaches past the out targets (4 beyond the side lines, 3.5 beyond the back lines);
+        // the strip under the net takes every shuttle that touched the net, and touches neither floor, so a contact
+        // scores once.
+        var court = Thing("Court", null, new Vector3(4, Floor, 0));
+        var outer = Thing("OuterCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>();
+        var inner = Thing("InnerCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>();
+        Box("PlayerHitCollider", court, new Vector3(4, Floor - 0.5f, -9.775f), new Vector3(20, 1, 17.45f));
+        Box("AIHitCollider", court, new Vector3(4, Floor - 0.5f, 9.775f), new Vector3(20, 1, 17.45f));
+        Box("NetCommonBaseCollider", court, new Vector3(4, Floor - 0.5f, 0), new Vector3(20, 1, 2));
+        var net = Box("NetCollider", court, new Vector3(4, (NetTop + Floor) / 2, 0), new Vector3(12, NetTop - Floor, 1));
+
+        // Markers, per half (z mirrored): 0 left side line, 1 centre line, 2 right side line (their z the front of the
+        // service box), 3 home, 4 back left, 5 unused, 6 back right; targets on the floor.
+        var playerSides = Markers("PlayerPositionSides", court, -1);
+        var aiSides = Markers("AIPositionSides", court, 1);
+        var playerTarget = Thing("PlayerTarget", court, new Vector3(4, Floor, 7)).transform;
+        var aiTarget = Thing("AITarget", court, new Vector3(4, Floor, -7)).transform;
+
+        var player = Thing("Player", null, new Vector3(6, Floor, -7)).AddComponent<PlayerManager>();
+        var ai = Thing("AI", null, new Vector3(1, Floor, 7)).AddComponent<AIManager>();
+        foreach (var side in new MonoBehaviour[] { player, ai })
+            foreach (string model in new[] { "mMaleCharacter", "mFemaleCharacter" })
+            {
+                var body = Thing(model.Substring(1, model.Length - 10), side.gameObject, side.transform.position);
+                body.AddComponent<Animator>();
+                Layout.Set(side, model, body);
+            }
+        Layout.Set(player, "mPlayerPositionSides", playerSides);
+        Layout.Set(player, "mTarget", playerTarget);
+        Layout.Set(player, "mNetTarget", Thing("PlayerNetTarget", court, new Vector3(4, NetTop, 0)).transform);
+        Layout.Set(player, "mNetTargetPoints", NetPoints("PlayerNetPoints", court));
+        Layout.Set(ai, "mAIPositionSides", aiSides);
+        Layout.Set(ai, "mTarget", aiTarget);
+        Layout.Set(ai, "mNet", net);
+        Layout.Set(ai, "mNetTarget", Thing("AINetTarget", court, new Vector3(4, NetTop, 0)).transform);
+        Layout.Set(ai, "mNetTargetPoints", NetPoints("AINetPoints", court));
+        var splash = Thing("Splash", court, new Vector3(4, Floor, 0));
+        splash.AddComponent<MeshRenderer>();
+        splash.AddComponent<Animator>();
+        Layout.Set(player, "mSplashAnim", splash.AddComponent<SplashAnimation>());
+
+        // The shuttle: a rigidbody without gravity until it touches the net, a box collider and a trail.
+        var shuttle = Thing("Shuttlecock", null, new Vector3(6, -10.72f, -6)).AddComponent<ShuttlecockManager>();
+        shuttle.gameObject.AddComponent<Rigidbody>().useGravity = false;
+        shuttle.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+        shuttle.gameObject.AddComponent<TrailRenderer>();
+        var feathers = Thing("Shuttle", shuttle.gameObject, shuttle.transform.position);
+        feathers.AddComponent<MeshRenderer>();
+        Layout.Set(shuttle, "mShuttle", feathers);
+        Layout.Set(shuttle, "innerShuttle", feathers.transform);
+        Layout.Set(shuttle, "mShuttlePostionGameobject", Thing("ShuttleGround", court, new Vector3(4, Floor, 0)));
+
+        // The camera in its rally pose, behind the player's half.
+        var camera = Thing("Main Camera", null, new Vector3(4, 0, -30));
+        camera.tag = "MainCamera";
+        camera.transform.eulerAngles = new Vector3(18, 0, 0);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraFollower>();
+
+        Thing("SwipeHandler", null, Vector3.zero).AddComponent<SwipeHandler>();
+        var game = Thing("GamePlayManager", null, Vector3.zero).AddComponent<GamePlayManager>();
+        game.mOuterCourt = outer.gameObject;
+        game.mInnerCourt = inner.gameObject;
+        var sets = Thing("GameSetManager", null, Vector3.zero).AddComponent<GameSetManager>();
+
+        var canvas = Layout.Obj("Canvas");
+        canvas.AddComponent<Canvas>();
+        var ui = Layout.Add<UIGameManager>("UIGameManager", canvas);
+        var hud = Layout.Obj("HUD", canvas);
+
+        // Scoreboard: names (the server's turns yellow), serving shuttles, and the board for one or three sets.
+        var board = Layout.Obj("ScoreBoard", hud);
+        game.mPlayerScoreText = Layout.Text("PlayerName", board, "YOU");
+        game.mAIScoreText = Layout.Text("AIName", board, "OPPONENT");
+        Layout.Set(game, "m_playerServingShuttle", Layout.Add<Image>("PlayerServing", board).gameObject);
+        Layout.Set(game, "m_aiServingShuttle", Layout.Add<Image>("AIServing", board).gameObject);
+        var set1 = Layout.Obj("Set1ScoreBoard", board);
+        game.playerScoreText = Layout.Text("PlayerScore", set1, "0");
+        game.AIScoreText = Layout.Text("AIScore", set1, "0");
+        var set3 = Layout.Obj("Set3ScoreBoard", board);
+        game.playerScoreFirstTextSet3 = Layout.Text("PlayerSet1", set3, "0");
+        game.playerScoreSecondTextSet3 = Layout.Text("PlayerSet2", set3, "-");
+        game.playerScoreThirdTextSet3 = Layout.Text("PlayerSet3", set3, "-");
+        game.AIScoreFirstTextSet3 = Layout.Text("AISet1", set3, "0");
+        game.AIScoreSecondTextSet3 = Layout.Text("AISet2", set3, "-");
+        game.AIScoreThirdTextSet3 = Layout.Text("AISet3", set3, "-");
+        Layout.Set(sets, "Set1ScoreBoard", set1);
+        Layout.Set(sets, "Set3ScoreBoard", set3);
+
+        // Messages that grow and fade (they start active: each hides itself in its Start).
+        game.GameOrSetPoint = Flash("GameOrSetPoint", hud);
+        ui.scoreTextAnim = Flash("ScoreAnim", hud);
+        ui.faultTextAnim = Flash("FaultAnim", hud);
+        Layout.Set(ui, "m_outTextAnim", Flash("FlashText", hud));
+        Layout.Set(player, "m_TimingText", Flash("TimingText", hud));
+        Layout.Set(ui, "m_serveText", Layout.Text("ServeText", hud));
+        Layout.Button("PauseButton", hud, () => ui.Action("Pause"), "II");
+
+        // Timing: the grade of the last return (a 0..4 slider, 2 = good) and the serve gauge.
+        player.swipeText = Layout.Text("SwipeText", hud);
+        var timing = Layout.Add<Slider>("TimingSlider", hud);
+        timing.maxValue = 4;
+        timing.wholeNumbers = true;
+        timing.handleRect = (RectTransform)Layout.Add<Image>("Handle", timing.gameObject).transform;
+        player.mSlider = timing;
+        var gauge = Layout.Add<ServiceSlider>("ServiceSlider", hud);
+        Layout.Set(gauge, "_rotateTransform", Layout.Add<Image>("Needle", gauge.gameObject).gameObject);
+        player.mServiceSlider = gauge;
+
+        // The player's stats and the power-ups, each button with its counter beside it.
+        var stats = Layout.Obj("Attributes", hud);
+        foreach (string stat in new[] { "accuracy", "agility", "power" })
+        {
+            var bar = Layout.Add<ValueImageFillers>(char.ToUpper(stat[0]) + stat.Substring(1) + "Bar", stats);
+            Layout.Set(bar, "_middleText", Layout.Text("Value", bar.gameObject));
+            Layout.Set(player, stat + "Slider", bar);
+        }
+        foreach (var (name, field, counter, click) in new[] {
+            ("Health", "heartButton", "heartCounterBtn", (UnityAction)player.healthButtonClicked),
+            ("Protection", "protectionButton", "protectionCount", player.onProtectionButtonClicked),
+            ("PowerShot", "investmentButton", "investmentCountButton", player.investmentButtonClick) })
+        {
+            Layout.Set(player, field, Layout.Button(name + "Button", hud, click, name.ToUpper()));
+            Layout.Set(player, counter, Layout.Button(name + "Count", hud, click));
+        }
+        var maxHealth = Popup("MaxHealthPopup", canvas);
+        maxHealth.SetText("HEALTH", "Your stats are at their best already.");
+        Layout.Set(player, "m_maxHealthUserPopup", maxHealth);
+        var healthDone = Popup("HealthLimitPopup", canvas);
+        healthDone.SetText("HEALTH", "Health can be used 3 times a match.");
+        Layout.Set(player, "m_healthPerMatchFinished", healthDone);
+
+        // Pause panel, also the scorecard after the match: title, sets won, both players' statistics.
+        var pause = Layout.Obj("PausePanel", canvas, false);
+        ui.mPauseGmPanel = pause;
+        Layout.Set(ui, "mPausePanelTitle", Layout.Text("Title", pause));
+        ui.PlayerScore = Layout.Text("PlayerSetsWon", pause);
+        ui.EnemyScore = Layout.Text("AISetsWon", pause);
+        foreach (var (prefix, table) in new[] { ("player_", "PlayerStats"), ("oppo_", "OpponentStats") })
+        {
+            var column = Layout.Obj(table, pause);
+            foreach (string stat in s_statTexts) Layout.Set(ui, prefix + stat + "Text", Layout.Text(stat, column));
+        }
+        Layout.Set(ui, "mBackButton", Layout.Button("ResumeButton", pause, () => ui.Action("Pause"), "BACK").gameObject);
+        ui.mRestartButton = Layout.Button("RestartButton", pause, () => ui.Action("Restart"), "RESTART").gameObject;
+        Layout.Set(ui, "m_menuButton", Layout.Button("MenuButton", pause, () => ui.Action("MainMenu"), "MENU"));
+        Layout.Set(ui, "m_musicToggle", SoundToggle("MusicToggle", pause, ui.OnMusicToggled));
+        Layout.Set(ui, "m_sfxToggle", SoundToggle("SFXToggle", pause, ui.OnSFXToggled));
+        var replay = Confirmation("ReplayConfirmation", canvas);
+        replay.SetMiddleText("Restart the match?");
+        Layout.Set(ui, "m_replayConfirmation", replay);
+        var quit = Confirmation("MenuConfirmation", canvas);
+        quit.SetMiddleText("Leave the match for the main menu?");
+        Layout.Set(ui, "m_menuConfirmation", quit);
+
+        // Power-ups screen of the match (tagged, so a rewarded video's coins reach it); closing it resumes play.
+        var shop = Layout.Add<PowerupsScreen>("PowerUps", canvas, false);
+        shop.gameObject.tag = "PowerupScreen";
+        Layout.Set(ui, "m_powerUpsScreen", shop.gameObject);
+        Layout.Text("Title", shop.gameObject, "POWER-UPS");
+        Layout.Set(shop, "ExperienceText", Layout.Text("ExperienceText", shop.gameObject));
+        Layout.Set(shop, "CoinsText", Layout.Text("CoinsText", shop.gameObject));
+        var items = Layout.Obj("MiddlePanel", shop.gameObject);
+        Layout.Set(shop, "m_middlePanel", items);
+        foreach (var (item, field, label) in new[] { ("health", "Health", "HEALTH"), ("investment", "Investment", "POWER SHOT"), ("protection", "Protection", "PROTECTION") })
+        {
+            var row = Layout.Obj(field, items);
+            Layout.Text("Name", row, label);
+            Layout.Set(shop, field + "CounterText", Layout.Text("Counter", row));
+            Layout.Set(shop, field + "CostText", Layout.Text("Cost", row));
+            var buy = Layout.Button("BuyButton", row, () => shop.OnBuyItemClicked(item), "BUY");
+            Layout.Set(shop, "m_img" + field + "Buy", buy.gameObject.AddComponent<Image>());
+        }
+        Layout.Set(shop, "m_playButton", Layout.Button("PlayButton", shop.gameObject, null, "PLAY").gameObject);
+        Layout.Button("CloseButton", shop.gameObject, ui.HidePowerupsScreen, "CLOSE");
+        var funds = Confirmation("InsufficientFundsConfirmation", shop.gameObject);
+        funds.SetMiddleText("Not enough coins. Watch a video for 150 coins?");
+        Layout.Set(shop, "m_insufficientFundsConfirmation", funds);
+        var buyIt = Confirmation("BuyConfirmation", shop.gameObject);
+        buyIt.SetMiddleText("Buy this power-up?");
+        Layout.Set(shop, "m_confirmationPopup", buyIt);
+
+        // Game over: banner, title, stars, coins and XP, the way on, sound switches.
+        var over = Layout.Add<GameOverScreen>("GameOverScreen", canvas, false);
+        Layout.Set(ui, "m_gameOverScreen", over);
+        foreach (string sprite in new[] { "m_sYouWinBlackBanner", "m_sYouLoseBlackBanner", "m_sYouWonTitle", "m_sYouLoseTitle", "m_sYouDominatedTitle" })
+            Layout.Set(over, sprite, new Sprite { name = sprite.Substring(3) });
+        Layout.Set(over, "m_imgblackBanner", Layout.Add<Image>("Banner", over.gameObject));
+        Layout.Set(over, "m_imgTitle", Layout.Add<Image>("Title", over.gameObject));
+        var stars = Layout.Obj("Stars", over.gameObject);
+        Layout.Set(over, "m_gMainStarHolder", stars);
+        Layout.Set(over, "m_gSideStars", Layout.Obj("SideStars", stars));
+        Layout.Set(over, "m_gKeepTryingText", Layout.Text("KeepTrying", over.gameObject, "KEEP TRYING!").gameObject);
+        Layout.Text("CoinsLabel", over.gameObject, "COINS");
+        Layout.Set(over, "m_tCoinsText", Layout.Text("Coins", over.gameObject));
+        Layout.Text("ExperienceLabel", over.gameObject, "XP");
+        Layout.Set(over, "m_tExperienceText", Layout.Text("Experience", over.gameObject));
+        Layout.Set(over, "m_btnNext", Layout.Button("NextButton", over.gameObject, over.OnNextButtonClicked, "NEXT"));
+        Layout.Set(over, "m_btnReplay", Layout.Button("ReplayButton", over.gameObject, over.OnReplayClicked, "REPLAY"));
+        Layout.Button("MenuButton", over.gameObject, over.OnMenuClicked, "MENU");
+        Layout.Button("ScorecardButton", over.gameObject, over.OnScorecardClicked, "SCORECARD");
+        Layout.Button("CoinDetailsButton", over.gameObject, over.OnCoinDetailsButtonClicked, "COIN DETAILS");
+        Layout.Set(over, "m_musicToggle", SoundToggle("MusicToggle", over.gameObject, over.OnMusicToggled));
+        Layout.Set(over, "m_sfxToggle", SoundToggle("SFXToggle", over.gameObject, over.OnSFXToggled));
+        var skip = Confirmation("SkipChallengeConfirmation", over.gameObject);
+        skip.SetMiddleText("Watch a video to skip this challenge?");
+        Layout.Set(over, "m_skipChallengeConfirmation", skip);
+
+        // Coin details: one row (label, count, coins each, total) per reward, then back to the game-over screen.
+        var details = Layout.Add<CoinDetailsScreen>("CoinDetailsScreen", canvas, false);
+        Layout.Set(ui, "m_gCoinDetailsScreen", details.gameObject);
+        foreach (string name in s_coinRows)
+        {
+            var row = Layout.Add<CoinDetailsItem>(name, details.gameObject);
+            foreach (string part in new[] { "Key", "Count", "CoinsPerUnit", "Total" }) Layout.Set(row, "m_txt" + part, Layout.Text(part, row.gameObject));
+            Layout.Set(details, "m_cdi" + name, row);
+        }
+        Layout.Button("BackButton", details.gameObject, ui.OnBackClickedInCoinDetails, "BACK");
+
+        // The trophy of a won tournament final: one per tournament.
+        var trophy = Layout.Add<TournamentWonScreen>("TournamentWonScreen", canvas, false);
+        Layout.Set(trophy, "m_lstTrophies", Blank<Sprite>("Trophy", 10));
+        Layout.Set(trophy, "m_txtTournamentName", Layout.Text("TournamentName", trophy.gameObject));
+        Layout.Set(ui, "m_tournamentWonScreen", trophy);
+    }
+
+    /// <summary>A scene object (not UI) at a world position.</summary>
+    static GameObject Thing(string name, GameObject parent, Vector3 position)
+    {
+        var go = Layout.Obj(name, parent == null ? null : parent.transform, true, false);
+        go.transform.position = position;
+        return go;
+    }
+
+    static GameObject Box(string name, GameObject parent, Vector3 center, Vector3 size)
+    {
+        var go = Thing(name, parent, center);
+        go.AddComponent<BoxCollider>().size = size;
+        return go;
+    }
+
+    /// <summary>The seven position markers of one half; side is -1 for the player's half, 1 for the AI's.</summary>
+    static GameObject[] Markers(string name, GameObject court, float side)
+    {
+        var holder = Thing(name, court, new Vector3(4, Floor, 0));
+        var spots = new[] { (-1f, 4f), (4f, 4f), (9f, 4f), (4f, 7f), (-1f, 13.4f), (9f, 4f), (9f, 13.4f) };
+        return spots.Select((s, i) => Thing(name + i, holder, new Vector3(s.Item1, Floor, side * s.Item2))).ToArray();
+    }
+
+    /// <summary>The net's top left, bottom left and bottom right corners.</summary>
+    static GameObject[] NetPoints(string name, GameObject court)
+    {
+        return new[] { Thing(name + "Top", court, new Vector3(-1, NetTop, 0)), Thing(name + "Bottom", court, new Vector3(-1, NetBottom, 0)),
+            Thing(name + "Right", court, new Vector3(9, NetBottom, 0)) };
+    }
+
+    static ScoreTextAnimation Flash(string name, GameObject parent)
+    {
+        var anim = Layout.Text(name, parent).gameObject.AddComponent<ScoreTextAnimation>();
+        Layout.Set(anim, "_fScaleIncreaseStep", 2f);
+        Layout.Set(anim, "_fAlphaDecreaseStep", 1f);
+        return anim;
+    }
+
+    /// <summary>A sound switch: checked means muted, and a touch hands the toggle to the handler.</summary>
+    static Toggle SoundToggle(string name, GameObject parent, UnityAction<Toggle> handler)
+    {
+        var toggle = Layout.Toggle(name, parent);
+        Layout.Text("Label", toggle.gameObject, name == "MusicToggle" ? "MUSIC OFF" : "SFX OFF");
+        toggle.onValueChanged.AddListener(on => handler(toggle));
+        return toggle;
+    }
+}
