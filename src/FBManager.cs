@@ -190,7 +190,7 @@ public class FBManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancels for a Silent source are dropped; other failures for it go to Mainmenu.
+    /// Cancels and other failures for a Silent source go to Mainmenu.
     /// </summary>
     private void OnFacebookLoginError(bool a_bIsCanceled, string a_strErrorString = "")
     {
@@ -207,6 +207,10 @@ public class FBManager : MonoBehaviour
             else if (m_loginSource == LoginSource.ProfileHandler)
             {
                 ProfileHandler.Instance.OnFacebookLoginCanceled();
+            }
+            else
+            {
+                Mainmenu.Instance.OnFacebookLoginSilentlyError();
             }
         }
         else

@@ -28,6 +28,12 @@ public class GoogleHandler : MonoBehaviour
 		get { return m_strGoogleAccessToken; }
 	}
 
+	private string m_strUserName;
+	public string UserName
+	{
+		get { return m_strUserName; }
+	}
+
 	void Awake()
 	{
 		// The first instance survives scene loads; any later copy destroys its own GameObject.
@@ -64,9 +70,22 @@ public class GoogleHandler : MonoBehaviour
 		AppendText("GoogleHandler :: cbOnLoginComplete :: Google Login Finished : " + a_bSuccess);
 		if (a_bSuccess) 
 		{
-			// The server auth code is requested only after a successful sign-in; on failure
-			// nothing further runs and LoginHandler is not notified.
+			// The server auth code is requested only after a successful sign-in
+			m_strUserName = PlayGamesPlatform.Instance.GetUserDisplayName ();
 			PlayGamesPlatform.Instance.GetServerAuthCode(cbOnServerAuthReceived);
+		}
+		else if (m_loginSource == LoginSource.LoginHandler)
+		{
+			// A failed sign-in only closes the logging-in screen of the screen that asked
+			LoginHandler.Instance.OnPlayFabLoginWithEmailFailed (LoginErrorCode.None);
+		}
+		else if (m_loginSource == LoginSource.SignUpHandler)
+		{
+			SignUpHandler.Instance.OnRegistrationFailed (RegistrationErrorCode.None);
+		}
+		else
+		{
+			Mainmenu.Instance.OnFacebookLoginSilentlyError ();
 		}
 	}
 
@@ -76,11 +95,18 @@ public class GoogleHandler : MonoBehaviour
 		AppendText ("GoogleHandler :: cbOnServerAuthReceived :: a_string received : " + !string.IsNullOrEmpty (a_strAccessToken));
 		m_strGoogleAccessToken = a_strAccessToken;
 
-		// Only requests started from LoginHandler are told of completion; other sources must read
-		// GoogleAccessToken themselves.
+		// The screen that asked logs into PlayFab with the token; a silent login does so here
 		if (m_loginSource == LoginSource.LoginHandler) 
 		{
 			LoginHandler.Instance.OnGoogleLoginComplete ();
+		}
+		else if (m_loginSource == LoginSource.SignUpHandler)
+		{
+			SignUpHandler.Instance.OnGoogleLoginComplete ();
+		}
+		else
+		{
+			PlayFabManager.Instance.RequestLoginWithGoogle (LoginSource.Silent, m_strGoogleAccessToken);
 		}
 	}
 

@@ -307,7 +307,7 @@ public class LeaderboardHandler : MonoBehaviour
 			return;
 		}
 
-		for (int i = 0; i < m_fbLeaderboardEntries.Count; i++)
+		for (int i = 0; i < m_fbLeaderboardEntries.Count && i < 30; i++)
 		{
 			GameObject leaderboardItem;
 			// The global-call player entry is reused here to find the player's row among the
@@ -328,15 +328,17 @@ public class LeaderboardHandler : MonoBehaviour
 			leaderboardItemScript.UpdateFields((m_fbLeaderboardEntries[i].Position + 1).ToString(), m_fbLeaderboardEntries[i].DisplayName, m_fbLeaderboardEntries[i].StatValue.ToString());
 		}
 
-		if (m_fbLeaderboardEntries.Count >= 30)
+		// The player's own row among the friends entries gives the rank among friends.
+		PlayerLeaderboardEntry l_userFBEntry = m_fbLeaderboardEntries.Find(e => e.PlayFabId == m_userLeaderboardEntry.PlayFabId);
+		if (m_fbLeaderboardEntries.Count >= 30 && l_userFBEntry != null)
 		{
 			// Uses the same 30-row threshold and the index-29 comparison as the global list,
 			// against the friends entries.
-			if (m_userLeaderboardEntry.StatValue < m_fbLeaderboardEntries[29].StatValue)
+			if (l_userFBEntry.StatValue < m_fbLeaderboardEntries[29].StatValue)
 			{
 				m_localUserFBLeaderboardItem.SetActive(true);
-				m_localUserFBLeaderboardItem.GetComponent<LeaderboardItem>().UpdateFields((m_userLeaderboardEntry.Position + 1).ToString(), 
-					m_userLeaderboardEntry.DisplayName, m_userLeaderboardEntry.StatValue.ToString());
+				m_localUserFBLeaderboardItem.GetComponent<LeaderboardItem>().UpdateFields((l_userFBEntry.Position + 1).ToString(), 
+					l_userFBEntry.DisplayName, l_userFBEntry.StatValue.ToString());
 			}
 			else
 			{

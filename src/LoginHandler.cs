@@ -99,7 +99,7 @@ public class LoginHandler : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        DFAnalyticsManager.CustomEvent("Screen_SignUp");
+        DFAnalyticsManager.CustomEvent("Screen_SignIn");
 
         //Reset the Input field
         m_tEmailText.text = string.Empty;
@@ -211,9 +211,9 @@ public class LoginHandler : MonoBehaviour
     {
         AppendText("LoginHandler :: OnPlayFabLoginWithGoogleSuccessful :: Login with Google finished");
 
-        // Unlike the Facebook and email paths, this sets no username and does not call
-        // OnLoginComplete.
+        // The username is read from GoogleHandler in OnLoginComplete.
         SignUpLoginProfileHandler.Instance.LoginMethodUsed = LoginMethod.Google;
+        SignUpLoginProfileHandler.Instance.OnLoginComplete();
     }
     #endregion
 

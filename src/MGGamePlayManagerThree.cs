@@ -533,13 +533,12 @@ public class MGGamePlayManagerThree : MinigameManager
 
     public void onProtectionButtonClicked()
     {
-        // This blocks swipes in Update until StartNewRound clears it, so the protected shot is
-        // played automatically.
-        isProtectionRunning = true;
-        isProtectionButtonClicked = true;
-        
         if (protectionsRemaining > 0)
         {
+            // This blocks swipes in Update until StartNewRound clears it, so the protected shot is
+            // played automatically.
+            isProtectionRunning = true;
+            isProtectionButtonClicked = true;
             if (AudioManager.Instance)
             {
                 AudioManager.Instance.PlayAudio(GameSounds.ButtonSound);
@@ -579,14 +578,14 @@ public class MGGamePlayManagerThree : MinigameManager
             {
                 protectionCount.GetComponentInChildren<Text>().text = "+";
             }
+            // The timing is re-evaluated with the clicked flag set, so the stored timing becomes the
+            // required one.
+            CheckSwipeTiming();
         }
         else
         {
             MGUIManager.Instance.OpenPowerupPanel();
         }
-        // The timing is re-evaluated with the clicked flag set, so the stored timing becomes the
-        // required one.
-        CheckSwipeTiming();
     }
 
     public void onProtectionUseComplete()
@@ -636,15 +635,15 @@ public class MGGamePlayManagerThree : MinigameManager
             {
                 investmentCountButton.GetComponentInChildren<Text>().text = "+";
             }
+            isInvestmentButtonClicked = true;
+            // The clicked flag is set before re-checking timing, so the powered shot takes the
+            // required timing.
+            CheckSwipeTiming();
         }
         else
         {
             MGUIManager.Instance.OpenPowerupPanel();
         }
-        isInvestmentButtonClicked = true;
-        // The clicked flag is set before re-checking timing, so the powered shot takes the
-        // required timing.
-        CheckSwipeTiming();
     }
 
     public void enableInvestmentButton(bool enable)
@@ -701,7 +700,7 @@ public class MGGamePlayManagerThree : MinigameManager
 
     public void EnableShieldOnPlayer (bool isActive)
 	{
-        mPlayerShiled.SetActive (false);
+        mPlayerShiled.SetActive (isActive);
 	}
 
 	private void AnimatePlayer(string a_strAnimation)
@@ -983,6 +982,11 @@ public class MGGamePlayManagerThree : MinigameManager
 				RoundFinished (2);
 				break;
 		}
+	}
+
+	public override void OnShuttleTouchedNet()
+	{
+		RoundFinished(PLAYER_MISS_TARGET);
 	}
 
 	private void RoundFinished (uint a_iEndReason)

@@ -863,6 +863,11 @@ public class MGGameplayManager : MinigameManager
         particleShotAtPlayerHand.Stop();
     }
 
+    public override void OnShuttleTouchedNet()
+    {
+        RoundFinished(PLAYER_MISS_TARGET);
+    }
+
     void RoundFinished(uint a_iEndReason)
     {
         switch (a_iEndReason)

@@ -183,9 +183,7 @@ public class Mainmenu : MonoBehaviour
             // Only login if the user has logged into our app and not played as a guest
             if (GameConfig.Instance.IsLoggedInToPlayFab)
             {
-                // The logging-in screen stays up until a success or failure callback hides it. No
-                // callback is ever raised for Google, so on that path StartGame is never called
-                // from here.
+                // The logging-in screen stays up until a success or failure callback hides it.
                 SetLoggingInScreenState(true);
                 switch(GameConfig.Instance.LoginMethodUsed)
                 {
@@ -205,6 +203,7 @@ public class Mainmenu : MonoBehaviour
 
                     case LoginMethod.Google:
                     {
+                        GoogleHandler.Instance.RequestLoginToGoogle(LoginSource.Silent);
                         break;
                     }
                 }

@@ -175,12 +175,7 @@ public class PlayFabManager : MonoBehaviour {
             }
         }, (PlayFabError error) =>
         {
-            // Only the silent path has its own failure callback here; login and sign-up screens
-            // get nothing beyond the log.
-            if (m_loginSource == LoginSource.Silent)
-            {
-                Mainmenu.Instance.OnFacebookLoginSilentlyError();
-            }
+            OnLoginFailed(LoginMethod.Facebook);
             AppendText("PlayFabManager :: RequestLoginWithFacebook :: Error :: HTTP: " + error.HttpCode);
             AppendText("PlayFabManager :: RequestLoginWithFacebook :: Error :: HTTP Status: " + error.HttpStatus);
             AppendText("PlayFabManager :: RequestLoginWithFacebook :: Error :: Error Detail: " + error.ErrorDetails);
@@ -205,12 +200,9 @@ public class PlayFabManager : MonoBehaviour {
             CreateLeaderboardEntryForFirstTimeUser("Facebook", result.DisplayName);
         }, (PlayFabError error) =>
         {
-            // If the display name update fails, only a silent login is notified; the chain stops,
-            // so the first score entry is never created and no success is reported.
-            if(m_loginSource == LoginSource.Silent)
-            {
-                Mainmenu.Instance.OnFacebookLoginSilentlyError();
-            }
+            // If the display name update fails, the chain stops, so the first score entry is never
+            // created and the failure is reported instead.
+            OnLoginFailed(LoginMethod.Facebook);
             Debug.Log("ERROR");
         }
         );
@@ -263,6 +255,7 @@ public class PlayFabManager : MonoBehaviour {
             AppendText("PlayFabManager :: RequestLoginWithGoogle :: Error :: Error Detail: " + error.ErrorDetails);
             AppendText("PlayFabManager :: RequestLoginWithGoogle :: Error :: Error Message" + error.ErrorMessage);
             OnApiCallError(error);
+            OnLoginFailed(LoginMethod.Google);
         }
         );
     }
@@ -271,7 +264,6 @@ public class PlayFabManager : MonoBehaviour {
     {
         AppendText("PlayFabManager :: OnLoginWithGoogleSuccess :: PlayFab Login using Google Successful");
 
-        // A silent Google login has no case here, so it completes without telling any screen.
         switch (m_loginSource)
         {
             case LoginSource.LoginHandler:
@@ -279,6 +271,9 @@ public class PlayFabManager : MonoBehaviour {
                 break;
             case LoginSource.SignUpHandler:
                 SignUpHandler.Instance.OnPlayFabLoginWithGoogleSuccessful();
+                break;
+            case LoginSource.Silent:
+                Mainmenu.Instance.OnPlayFabLoginWithEmailSilentlySuccessful(GoogleHandler.Instance.UserName);
                 break;
         }
     }
@@ -536,7 +531,7 @@ public class PlayFabManager : MonoBehaviour {
             }
         }, (PlayFabError error) =>
         {
-            //Do nothing if this fails
+            OnLoginFailed(a_strRegistrationMethod == "Email" ? LoginMethod.Email : LoginMethod.Facebook);
         }
         );
     }
@@ -559,14 +554,12 @@ public class PlayFabManager : MonoBehaviour {
                     m_userLeaderboardEntry.DisplayName = result.Leaderboard[i].DisplayName;
                     m_userLeaderboardEntry.PlayFabId = result.Leaderboard[i].PlayFabId;
                     // Any mismatch between local experience and the server's score is handled
-                    // here: the server value goes to IncreaseCurrentExperience, the file is saved,
-                    // and the resulting local total is submitted back so both sides end equal.
+                    // here: local experience is raised or lowered to the server value, the file is
+                    // saved, and the resulting local total is submitted back so both sides end equal.
                     if(GameConfig.Instance.CurrentExperiencePoints != m_userLeaderboardEntry.StatValue)
                     {
-                        GameConfig.Instance.IncreaseCurrentExperience(m_userLeaderboardEntry.StatValue);
+                        GameConfig.Instance.IncreaseCurrentExperience(m_userLeaderboardEntry.StatValue - GameConfig.Instance.CurrentExperiencePoints);
                         GameConfig.Instance.RequestToSaveFile();
-                        // Submits whatever CurrentExperiencePoints holds after the increase, not
-                        // the server's StatValue, so the statistic follows the local total.
                         SubmitScore(GameConfig.Instance.CurrentExperiencePoints);
                     }
 
@@ -594,12 +587,7 @@ public class PlayFabManager : MonoBehaviour {
             }
         }, (PlayFabError error) =>
         {
-            // A failed lookup reports to the menu through the Facebook silent error handler for
-            // both login methods.
-            if (m_loginSource == LoginSource.Silent)
-            {
-                Mainmenu.Instance.OnFacebookLoginSilentlyError();
-            }
+            OnLoginFailed(a_loginMethod);
             AppendText("PlayFabManager :: GetUsersLeaderboardEntry :: Error :: HTTP: " + error.HttpCode);
             AppendText("PlayFabManager :: GetUsersLeaderboardEntry :: Error :: HTTP Status: " + error.HttpStatus);
             AppendText("PlayFabManager :: GetUsersLeaderboardEntry :: Error :: Error Detail: " + error.ErrorDetails);
@@ -667,8 +655,9 @@ public class PlayFabManager : MonoBehaviour {
     public void GetFacebookLeaderboard()
     {
         // Friends are matched through linked Facebook accounts; errors are not logged and the
-        // handler gets no error code.
-        var request = new GetFriendLeaderboardRequest { StatisticName = "score", MaxResultsCount = 30, IncludeFacebookFriends = true };
+        // handler gets no error code. Up to 100 rows come back, so the player's own row with its
+        // rank among friends is there even below the 30 the board draws.
+        var request = new GetFriendLeaderboardRequest { StatisticName = "score", MaxResultsCount = 100, IncludeFacebookFriends = true };
         PlayFabClientAPI.GetFriendLeaderboard(request, (GetLeaderboardResult result) =>
         {
             OnFacebookLeaderboardSuccess(result.Leaderboard);
@@ -708,6 +697,35 @@ public class PlayFabManager : MonoBehaviour {
         );
     }
 #endregion
+
+    /// <summary>
+    /// A failed step of a login closes the logging-in screen of the screen that asked: Facebook
+    /// failures show its Facebook error, other ones a connection error; a silent login reports to the
+    /// menu through the Facebook silent error handler for every login method.
+    /// </summary>
+    void OnLoginFailed(LoginMethod a_loginMethod)
+    {
+        if (m_loginSource == LoginSource.Silent)
+        {
+            Mainmenu.Instance.OnFacebookLoginSilentlyError();
+        }
+        else if (a_loginMethod == LoginMethod.Facebook && m_loginSource == LoginSource.LoginHandler)
+        {
+            LoginHandler.Instance.OnFacebookLoginError();
+        }
+        else if (a_loginMethod == LoginMethod.Facebook)
+        {
+            SignUpHandler.Instance.OnFacebookLoginError();
+        }
+        else if (m_loginSource == LoginSource.LoginHandler)
+        {
+            LoginHandler.Instance.OnPlayFabLoginWithEmailFailed(LoginErrorCode.ConnectionError);
+        }
+        else
+        {
+            SignUpHandler.Instance.OnRegistrationFailed(RegistrationErrorCode.ConnectionError);
+        }
+    }
 
     void OnApiCallError(PlayFabError err)
     {

@@ -347,10 +347,11 @@ public class RewardedAds : MonoBehaviour
                 break;
 
             // Grants no coins and shows no toast. It raises the unlock counter of the currently
-            // selected challenge.
+            // selected challenge and saves it.
             case VideoAdSource.LostChallenge:
             {
                 GameConfig.Instance.IncrementChallengeUnlockedCounterByChallengeID(GameConfig.Instance.CurrentChallengeSelected);
+                GameConfig.Instance.RequestToSaveFile();
             }
                 break;
                 

@@ -103,6 +103,8 @@ public class SignUpHandler : MonoBehaviour {
     }
 
 	public void OnGooglePlusButtonClicked () {
+        Mainmenu.Instance.SetLoggingInScreenState( true );
+		GoogleHandler.Instance.RequestLoginToGoogle(LoginSource.SignUpHandler);
 	}
 
 	public void OnGoogleLoginComplete () {
@@ -112,6 +114,7 @@ public class SignUpHandler : MonoBehaviour {
 	public void OnPlayFabLoginWithGoogleSuccessful () {
 		AppendText ("SignUpHandler :: OnPlayFabLoginWithGoogleSuccessful :: Login with Google finished");
         SignUpLoginProfileHandler.Instance.LoginMethodUsed = LoginMethod.Google;
+        SignUpLoginProfileHandler.Instance.OnLoginComplete();
 	}
 
 	/*================================================================================================*/
@@ -147,7 +150,7 @@ public class SignUpHandler : MonoBehaviour {
                                 Mainmenu.Instance.SetLoggingInScreenState(true);
 								PlayFabManager.Instance.RegisterUser(LoginSource.SignUpHandler , l_strEmail, l_strUserName, l_strPassword1);
 							}else {
-                                SignUpLoginProfileHandler.Instance.ShowPopupMessage("USERNAME" , "The username should be 3 to 20 characters long");
+                                SignUpLoginProfileHandler.Instance.ShowPopupMessage("USERNAME" , "The username should be 6 to 20 characters long");
 							}
 						}else {
                             SignUpLoginProfileHandler.Instance.ShowPopupMessage("PASSWORD" , "The password should be at least 6 characters long");

@@ -179,9 +179,12 @@ public class SignUpLoginProfileHandler : MonoBehaviour {
             break;
             case LoginMethod.Facebook:
             l_strEmail = FBManager.Instance.Email;
-            // For Facebook, the username is read from LoginHandler, not from FBManager.
-            l_strUserName = LoginHandler.Instance.UserName;
+            // For Facebook, the username is read from the screen the login started on.
+            l_strUserName = m_gSignUpScreen.activeSelf ? SignUpHandler.Instance.UserName : LoginHandler.Instance.UserName;
             l_strPassword = GameConfig.Instance.Password;
+            break;
+            case LoginMethod.Google:
+            l_strUserName = GoogleHandler.Instance.UserName;
             break;
         }
         ShowPopupMessage(PopupMessageType.LoginShowCoins , "LOGIN SUCCESSFUL" , "Thank you for Logging in! Have fun playing and becoming The World Badminton Champion");

@@ -19,161 +19,20 @@ public static partial class Scenes
 
     static void Gameplay()
     {
-        // The court: 10 wide around x 4 (the camera keeps to x 3..5), net at z 0, the player's half on -z, the AI's on +z,
-        // 13.4 deep each. Each floor reaches past the out targets (4 beyond the side lines, 3.5 beyond the back lines);
-        // the strip under the net takes every shuttle that touched the net, and touches neither floor, so a contact
-        // scores once.
-        var court = Thing("Court", null, new Vector3(4, Floor, 0));
-        var outer = Thing("OuterCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>();
-        var inner = Thing("InnerCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>();
-        Box("PlayerHitCollider", court, new Vector3(4, Floor - 0.5f, -9.775f), new Vector3(20, 1, 17.45f));
-        Box("AIHitCollider", court, new Vector3(4, Floor - 0.5f, 9.775f), new Vector3(20, 1, 17.45f));
-        Box("NetCommonBaseCollider", court, new Vector3(4, Floor - 0.5f, 0), new Vector3(20, 1, 2));
-        var net = Box("NetCollider", court, new Vector3(4, (NetTop + Floor) / 2, 0), new Vector3(12, NetTop - Floor, 1));
-
-        // Markers, per half (z mirrored): 0 left side line, 1 centre line, 2 right side line (their z the front of the
-        // service box), 3 home, 4 back left, 5 unused, 6 back right; targets on the floor.
-        var playerSides = Markers("PlayerPositionSides", court, -1);
-        var aiSides = Markers("AIPositionSides", court, 1);
-        var playerTarget = Thing("PlayerTarget", court, new Vector3(4, Floor, 7)).transform;
-        var aiTarget = Thing("AITarget", court, new Vector3(4, Floor, -7)).transform;
-
-        var player = Thing("Player", null, new Vector3(6, Floor, -7)).AddComponent<PlayerManager>();
-        var ai = Thing("AI", null, new Vector3(1, Floor, 7)).AddComponent<AIManager>();
-        foreach (var side in new MonoBehaviour[] { player, ai })
-            foreach (string model in new[] { "mMaleCharacter", "mFemaleCharacter" })
-            {
-                var body = Thing(model.Substring(1, model.Length - 10), side.gameObject, side.transform.position);
-                body.AddComponent<Animator>();
-                Layout.Set(side, model, body);
-            }
-        Layout.Set(player, "mPlayerPositionSides", playerSides);
-        Layout.Set(player, "mTarget", playerTarget);
-        Layout.Set(player, "mNetTarget", Thing("PlayerNetTarget", court, new Vector3(4, NetTop, 0)).transform);
-        Layout.Set(player, "mNetTargetPoints", NetPoints("PlayerNetPoints", court));
-        Layout.Set(ai, "mAIPositionSides", aiSides);
-        Layout.Set(ai, "mTarget", aiTarget);
-        Layout.Set(ai, "mNet", net);
-        Layout.Set(ai, "mNetTarget", Thing("AINetTarget", court, new Vector3(4, NetTop, 0)).transform);
-        Layout.Set(ai, "mNetTargetPoints", NetPoints("AINetPoints", court));
-        var splash = Thing("Splash", court, new Vector3(4, Floor, 0));
-        splash.AddComponent<MeshRenderer>();
-        splash.AddComponent<Animator>();
-        Layout.Set(player, "mSplashAnim", splash.AddComponent<SplashAnimation>());
-
-        // The shuttle: a rigidbody without gravity until it touches the net, a box collider and a trail.
-        var shuttle = Thing("Shuttlecock", null, new Vector3(6, -10.72f, -6)).AddComponent<ShuttlecockManager>();
-        shuttle.gameObject.AddComponent<Rigidbody>().useGravity = false;
-        shuttle.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
-        shuttle.gameObject.AddComponent<TrailRenderer>();
-        var feathers = Thing("Shuttle", shuttle.gameObject, shuttle.transform.position);
-        feathers.AddComponent<MeshRenderer>();
-        Layout.Set(shuttle, "mShuttle", feathers);
-        Layout.Set(shuttle, "innerShuttle", feathers.transform);
+        var (player, ai, shuttle, court) = World<PlayerManager, AIManager, ShuttlecockManager, CameraFollower>();
         Layout.Set(shuttle, "mShuttlePostionGameobject", Thing("ShuttleGround", court, new Vector3(4, Floor, 0)));
-
-        // The camera in its rally pose, behind the player's half.
-        var camera = Thing("Main Camera", null, new Vector3(4, 0, -30));
-        camera.tag = "MainCamera";
-        camera.transform.eulerAngles = new Vector3(18, 0, 0);
-        camera.AddComponent<Camera>();
-        camera.AddComponent<CameraFollower>();
-
-        Thing("SwipeHandler", null, Vector3.zero).AddComponent<SwipeHandler>();
         var game = Thing("GamePlayManager", null, Vector3.zero).AddComponent<GamePlayManager>();
-        game.mOuterCourt = outer.gameObject;
-        game.mInnerCourt = inner.gameObject;
+        game.mOuterCourt = Thing("OuterCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>().gameObject;
+        game.mInnerCourt = Thing("InnerCourt", court, new Vector3(4, Floor, 0)).AddComponent<MeshRenderer>().gameObject;
         var sets = Thing("GameSetManager", null, Vector3.zero).AddComponent<GameSetManager>();
 
         var canvas = Layout.Obj("Canvas");
         canvas.AddComponent<Canvas>();
         var ui = Layout.Add<UIGameManager>("UIGameManager", canvas);
-        var hud = Layout.Obj("HUD", canvas);
-
-        // Scoreboard: names (the server's turns yellow), serving shuttles, and the board for one or three sets.
-        var board = Layout.Obj("ScoreBoard", hud);
-        game.mPlayerScoreText = Layout.Text("PlayerName", board, "YOU");
-        game.mAIScoreText = Layout.Text("AIName", board, "OPPONENT");
-        Layout.Set(game, "m_playerServingShuttle", Layout.Add<Image>("PlayerServing", board).gameObject);
-        Layout.Set(game, "m_aiServingShuttle", Layout.Add<Image>("AIServing", board).gameObject);
-        var set1 = Layout.Obj("Set1ScoreBoard", board);
-        game.playerScoreText = Layout.Text("PlayerScore", set1, "0");
-        game.AIScoreText = Layout.Text("AIScore", set1, "0");
-        var set3 = Layout.Obj("Set3ScoreBoard", board);
-        game.playerScoreFirstTextSet3 = Layout.Text("PlayerSet1", set3, "0");
-        game.playerScoreSecondTextSet3 = Layout.Text("PlayerSet2", set3, "-");
-        game.playerScoreThirdTextSet3 = Layout.Text("PlayerSet3", set3, "-");
-        game.AIScoreFirstTextSet3 = Layout.Text("AISet1", set3, "0");
-        game.AIScoreSecondTextSet3 = Layout.Text("AISet2", set3, "-");
-        game.AIScoreThirdTextSet3 = Layout.Text("AISet3", set3, "-");
-        Layout.Set(sets, "Set1ScoreBoard", set1);
-        Layout.Set(sets, "Set3ScoreBoard", set3);
-
-        // Messages that grow and fade (they start active: each hides itself in its Start).
+        var hud = Hud(game, sets, ui, player, canvas, () => ui.Action("Pause"),
+            player.healthButtonClicked, player.onProtectionButtonClicked, player.investmentButtonClick);
         game.GameOrSetPoint = Flash("GameOrSetPoint", hud);
-        ui.scoreTextAnim = Flash("ScoreAnim", hud);
-        ui.faultTextAnim = Flash("FaultAnim", hud);
-        Layout.Set(ui, "m_outTextAnim", Flash("FlashText", hud));
-        Layout.Set(player, "m_TimingText", Flash("TimingText", hud));
-        Layout.Set(ui, "m_serveText", Layout.Text("ServeText", hud));
-        Layout.Button("PauseButton", hud, () => ui.Action("Pause"), "II");
-
-        // Timing: the grade of the last return (a 0..4 slider, 2 = good) and the serve gauge.
-        player.swipeText = Layout.Text("SwipeText", hud);
-        var timing = Layout.Add<Slider>("TimingSlider", hud);
-        timing.maxValue = 4;
-        timing.wholeNumbers = true;
-        timing.handleRect = (RectTransform)Layout.Add<Image>("Handle", timing.gameObject).transform;
-        player.mSlider = timing;
-        var gauge = Layout.Add<ServiceSlider>("ServiceSlider", hud);
-        Layout.Set(gauge, "_rotateTransform", Layout.Add<Image>("Needle", gauge.gameObject).gameObject);
-        player.mServiceSlider = gauge;
-
-        // The player's stats and the power-ups, each button with its counter beside it.
-        var stats = Layout.Obj("Attributes", hud);
-        foreach (string stat in new[] { "accuracy", "agility", "power" })
-        {
-            var bar = Layout.Add<ValueImageFillers>(char.ToUpper(stat[0]) + stat.Substring(1) + "Bar", stats);
-            Layout.Set(bar, "_middleText", Layout.Text("Value", bar.gameObject));
-            Layout.Set(player, stat + "Slider", bar);
-        }
-        foreach (var (name, field, counter, click) in new[] {
-            ("Health", "heartButton", "heartCounterBtn", (UnityAction)player.healthButtonClicked),
-            ("Protection", "protectionButton", "protectionCount", player.onProtectionButtonClicked),
-            ("PowerShot", "investmentButton", "investmentCountButton", player.investmentButtonClick) })
-        {
-            Layout.Set(player, field, Layout.Button(name + "Button", hud, click, name.ToUpper()));
-            Layout.Set(player, counter, Layout.Button(name + "Count", hud, click));
-        }
-        var maxHealth = Popup("MaxHealthPopup", canvas);
-        maxHealth.SetText("HEALTH", "Your stats are at their best already.");
-        Layout.Set(player, "m_maxHealthUserPopup", maxHealth);
-        var healthDone = Popup("HealthLimitPopup", canvas);
-        healthDone.SetText("HEALTH", "Health can be used 3 times a match.");
-        Layout.Set(player, "m_healthPerMatchFinished", healthDone);
-
-        // Pause panel, also the scorecard after the match: title, sets won, both players' statistics.
-        var pause = Layout.Obj("PausePanel", canvas, false);
-        ui.mPauseGmPanel = pause;
-        Layout.Set(ui, "mPausePanelTitle", Layout.Text("Title", pause));
-        ui.PlayerScore = Layout.Text("PlayerSetsWon", pause);
-        ui.EnemyScore = Layout.Text("AISetsWon", pause);
-        foreach (var (prefix, table) in new[] { ("player_", "PlayerStats"), ("oppo_", "OpponentStats") })
-        {
-            var column = Layout.Obj(table, pause);
-            foreach (string stat in s_statTexts) Layout.Set(ui, prefix + stat + "Text", Layout.Text(stat, column));
-        }
-        Layout.Set(ui, "mBackButton", Layout.Button("ResumeButton", pause, () => ui.Action("Pause"), "BACK").gameObject);
-        ui.mRestartButton = Layout.Button("RestartButton", pause, () => ui.Action("Restart"), "RESTART").gameObject;
-        Layout.Set(ui, "m_menuButton", Layout.Button("MenuButton", pause, () => ui.Action("MainMenu"), "MENU"));
-        Layout.Set(ui, "m_musicToggle", SoundToggle("MusicToggle", pause, ui.OnMusicToggled));
-        Layout.Set(ui, "m_sfxToggle", SoundToggle("SFXToggle", pause, ui.OnSFXToggled));
-        var replay = Confirmation("ReplayConfirmation", canvas);
-        replay.SetMiddleText("Restart the match?");
-        Layout.Set(ui, "m_replayConfirmation", replay);
-        var quit = Confirmation("MenuConfirmation", canvas);
-        quit.SetMiddleText("Leave the match for the main menu?");
-        Layout.Set(ui, "m_menuConfirmation", quit);
+        PausePanel(ui, canvas, ui.Action, ui.OnMusicToggled, ui.OnSFXToggled);
 
         // Power-ups screen of the match (tagged, so a rewarded video's coins reach it); closing it resumes play.
         var shop = Layout.Add<PowerupsScreen>("PowerUps", canvas, false);
@@ -184,7 +43,8 @@ public static partial class Scenes
         Layout.Set(shop, "CoinsText", Layout.Text("CoinsText", shop.gameObject));
         var items = Layout.Obj("MiddlePanel", shop.gameObject);
         Layout.Set(shop, "m_middlePanel", items);
-        foreach (var (item, field, label) in new[] { ("health", "Health", "HEALTH"), ("investment", "Investment", "POWER SHOT"), ("protection", "Protection", "PROTECTION") })
+        foreach (var (item, field, label) in new[] {
+            ("health", "Health", "HEALTH"), ("investment", "Investment", "POWER SHOT"), ("protection", "Protection", "PROTECTION") })
         {
             var row = Layout.Obj(field, items);
             Layout.Text("Name", row, label);
@@ -205,7 +65,8 @@ public static partial class Scenes
         // Game over: banner, title, stars, coins and XP, the way on, sound switches.
         var over = Layout.Add<GameOverScreen>("GameOverScreen", canvas, false);
         Layout.Set(ui, "m_gameOverScreen", over);
-        foreach (string sprite in new[] { "m_sYouWinBlackBanner", "m_sYouLoseBlackBanner", "m_sYouWonTitle", "m_sYouLoseTitle", "m_sYouDominatedTitle" })
+        foreach (string sprite in new[] {
+            "m_sYouWinBlackBanner", "m_sYouLoseBlackBanner", "m_sYouWonTitle", "m_sYouLoseTitle", "m_sYouDominatedTitle" })
             Layout.Set(over, sprite, new Sprite { name = sprite.Substring(3) });
         Layout.Set(over, "m_imgblackBanner", Layout.Add<Image>("Banner", over.gameObject));
         Layout.Set(over, "m_imgTitle", Layout.Add<Image>("Title", over.gameObject));
@@ -234,7 +95,8 @@ public static partial class Scenes
         foreach (string name in s_coinRows)
         {
             var row = Layout.Add<CoinDetailsItem>(name, details.gameObject);
-            foreach (string part in new[] { "Key", "Count", "CoinsPerUnit", "Total" }) Layout.Set(row, "m_txt" + part, Layout.Text(part, row.gameObject));
+            foreach (string part in new[] { "Key", "Count", "CoinsPerUnit", "Total" })
+                Layout.Set(row, "m_txt" + part, Layout.Text(part, row.gameObject));
             Layout.Set(details, "m_cdi" + name, row);
         }
         Layout.Button("BackButton", details.gameObject, ui.OnBackClickedInCoinDetails, "BACK");
@@ -244,6 +106,176 @@ public static partial class Scenes
         Layout.Set(trophy, "m_lstTrophies", Blank<Sprite>("Trophy", 10));
         Layout.Set(trophy, "m_txtTournamentName", Layout.Text("TournamentName", trophy.gameObject));
         Layout.Set(ui, "m_tournamentWonScreen", trophy);
+    }
+
+    /// <summary>The court with its markers and the four colliders that decide a rally, both players, the shuttle, the
+    /// camera and the swipe handler: the world the match and the training share, each with its own scripts.</summary>
+    static (P player, A ai, S shuttle, GameObject court) World<P, A, S, C>()
+        where P : MonoBehaviour where A : MonoBehaviour where S : MonoBehaviour where C : MonoBehaviour
+    {
+        // The court: 10 wide around x 4 (the camera keeps to x 3..5), net at z 0, the player's half on -z, the AI's on +z,
+        // 13.4 deep each. Each floor reaches past the out targets (4 beyond the side lines, 3.5 beyond the back lines);
+        // the strip under the net takes every shuttle that touched the net, and touches neither floor, so a contact
+        // scores once.
+        var court = Thing("Court", null, new Vector3(4, Floor, 0));
+        Box("PlayerHitCollider", court, new Vector3(4, Floor - 0.5f, -9.775f), new Vector3(20, 1, 17.45f));
+        Box("AIHitCollider", court, new Vector3(4, Floor - 0.5f, 9.775f), new Vector3(20, 1, 17.45f));
+        Box("NetCommonBaseCollider", court, new Vector3(4, Floor - 0.5f, 0), new Vector3(20, 1, 2));
+        var net = Box("NetCollider", court, new Vector3(4, (NetTop + Floor) / 2, 0), new Vector3(12, NetTop - Floor, 1));
+
+        // Markers, per half (z mirrored): 0 left side line, 1 centre line, 2 right side line (their z the front of the
+        // service box), 3 home, 4 back left, 5 unused, 6 back right; targets on the floor.
+        var playerSides = Markers("PlayerPositionSides", court, -1);
+        var aiSides = Markers("AIPositionSides", court, 1);
+        var playerTarget = Thing("PlayerTarget", court, new Vector3(4, Floor, 7)).transform;
+        var aiTarget = Thing("AITarget", court, new Vector3(4, Floor, -7)).transform;
+
+        var player = Thing("Player", null, new Vector3(6, Floor, -7)).AddComponent<P>();
+        var ai = Thing("AI", null, new Vector3(1, Floor, 7)).AddComponent<A>();
+        foreach (var side in new MonoBehaviour[] { player, ai })
+            foreach (string model in new[] { "mMaleCharacter", "mFemaleCharacter" })
+            {
+                var body = Thing(model.Substring(1, model.Length - 10), side.gameObject, side.transform.position);
+                body.AddComponent<Animator>();
+                Layout.Set(side, model, body);
+            }
+        Layout.Set(player, "mPlayerPositionSides", playerSides);
+        Layout.Set(player, "mTarget", playerTarget);
+        Layout.Set(player, "mNetTarget", Thing("PlayerNetTarget", court, new Vector3(4, NetTop, 0)).transform);
+        Layout.Set(player, "mNetTargetPoints", NetPoints("PlayerNetPoints", court));
+        Layout.Set(ai, "mAIPositionSides", aiSides);
+        Layout.Set(ai, "mTarget", aiTarget);
+        Layout.Set(ai, "mNet", net);
+        Layout.Set(ai, "mNetTarget", Thing("AINetTarget", court, new Vector3(4, NetTop, 0)).transform);
+        Layout.Set(ai, "mNetTargetPoints", NetPoints("AINetPoints", court));
+        var splash = Thing("Splash", court, new Vector3(4, Floor, 0));
+        splash.AddComponent<MeshRenderer>();
+        splash.AddComponent<Animator>();
+        Layout.Set(player, "mSplashAnim", splash.AddComponent<SplashAnimation>());
+
+        // The shuttle: a rigidbody without gravity until it touches the net, a box collider and a trail.
+        var shuttle = Thing("Shuttlecock", null, new Vector3(6, -10.72f, -6)).AddComponent<S>();
+        shuttle.gameObject.AddComponent<Rigidbody>().useGravity = false;
+        shuttle.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+        shuttle.gameObject.AddComponent<TrailRenderer>();
+        var feathers = Thing("Shuttle", shuttle.gameObject, shuttle.transform.position);
+        feathers.AddComponent<MeshRenderer>();
+        Layout.Set(shuttle, "mShuttle", feathers);
+        Layout.Set(shuttle, "innerShuttle", feathers.transform);
+
+        // The camera in its rally pose, behind the player's half.
+        var camera = Thing("Main Camera", null, new Vector3(4, 0, -30));
+        camera.tag = "MainCamera";
+        camera.transform.eulerAngles = new Vector3(18, 0, 0);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<C>();
+
+        Thing("SwipeHandler", null, Vector3.zero).AddComponent<SwipeHandler>();
+        return (player, ai, shuttle, court);
+    }
+
+    /// <summary>The match's HUD, shared with the training: scoreboard, messages, pause button, timing, the player's stats
+    /// and the power-ups with their popups; game is the manager holding the score texts, sets the set manager.</summary>
+    static GameObject Hud(MonoBehaviour game, MonoBehaviour sets, MonoBehaviour ui, MonoBehaviour player, GameObject canvas,
+        UnityAction pause, UnityAction health, UnityAction protection, UnityAction power)
+    {
+        var hud = Layout.Obj("HUD", canvas);
+
+        // Scoreboard: names (the server's turns yellow), serving shuttles, and the board for one or three sets.
+        var board = Layout.Obj("ScoreBoard", hud);
+        Layout.Set(game, "mPlayerScoreText", Layout.Text("PlayerName", board, "YOU"));
+        Layout.Set(game, "mAIScoreText", Layout.Text("AIName", board, "OPPONENT"));
+        Layout.Set(game, "m_playerServingShuttle", Layout.Add<Image>("PlayerServing", board).gameObject);
+        Layout.Set(game, "m_aiServingShuttle", Layout.Add<Image>("AIServing", board).gameObject);
+        var set1 = Layout.Obj("Set1ScoreBoard", board);
+        Layout.Set(game, "playerScoreText", Layout.Text("PlayerScore", set1, "0"));
+        Layout.Set(game, "AIScoreText", Layout.Text("AIScore", set1, "0"));
+        var set3 = Layout.Obj("Set3ScoreBoard", board);
+        Layout.Set(game, "playerScoreFirstTextSet3", Layout.Text("PlayerSet1", set3, "0"));
+        Layout.Set(game, "playerScoreSecondTextSet3", Layout.Text("PlayerSet2", set3, "-"));
+        Layout.Set(game, "playerScoreThirdTextSet3", Layout.Text("PlayerSet3", set3, "-"));
+        Layout.Set(game, "AIScoreFirstTextSet3", Layout.Text("AISet1", set3, "0"));
+        Layout.Set(game, "AIScoreSecondTextSet3", Layout.Text("AISet2", set3, "-"));
+        Layout.Set(game, "AIScoreThirdTextSet3", Layout.Text("AISet3", set3, "-"));
+        Layout.Set(sets, "Set1ScoreBoard", set1);
+        Layout.Set(sets, "Set3ScoreBoard", set3);
+
+        // Messages that grow and fade (they start active: each hides itself in its Start).
+        Layout.Set(ui, "scoreTextAnim", Flash("ScoreAnim", hud));
+        Layout.Set(ui, "faultTextAnim", Flash("FaultAnim", hud));
+        Layout.Set(ui, "m_outTextAnim", Flash("FlashText", hud));
+        Layout.Set(player, "m_TimingText", Flash("TimingText", hud));
+        Layout.Set(ui, "m_serveText", Layout.Text("ServeText", hud));
+        Layout.Button("PauseButton", hud, pause, "II");
+
+        // Timing: the grade of the last return (a 0..4 slider, 2 = good) and the serve gauge.
+        Layout.Set(player, "swipeText", Layout.Text("SwipeText", hud));
+        var timing = Layout.Add<Slider>("TimingSlider", hud);
+        timing.maxValue = 4;
+        timing.wholeNumbers = true;
+        timing.handleRect = (RectTransform)Layout.Add<Image>("Handle", timing.gameObject).transform;
+        Layout.Set(player, "mSlider", timing);
+        var gauge = Layout.Add<ServiceSlider>("ServiceSlider", hud);
+        Layout.Set(gauge, "_rotateTransform", Layout.Add<Image>("Needle", gauge.gameObject).gameObject);
+        Layout.Set(player, "mServiceSlider", gauge);
+
+        // The player's stats and the power-ups, each button with its counter beside it and its glows.
+        var stats = Layout.Obj("Attributes", hud);
+        Layout.Set(player, "m_attributePanelGlow", Layout.Obj("Glow", stats));
+        foreach (string stat in new[] { "accuracy", "agility", "power" })
+        {
+            var bar = Layout.Add<ValueImageFillers>(char.ToUpper(stat[0]) + stat.Substring(1) + "Bar", stats);
+            Layout.Set(bar, "_middleText", Layout.Text("Value", bar.gameObject));
+            Layout.Set(player, stat + "Slider", bar);
+        }
+        var turning = new System.Collections.Generic.List<RotateImageConstant>();
+        foreach (var (name, label, field, counter, glow, click) in new[] {
+            ("Health", "HEALTH", "heartButton", "heartCounterBtn", "m_healthGlow", health),
+            ("Protection", "PROTECTION", "protectionButton", "protectionCount", "m_protectionGlow", protection),
+            ("PowerShot", "POWER SHOT", "investmentButton", "investmentCountButton", "m_investmentGlow", power) })
+        {
+            var button = Layout.Button(name + "Button", hud, click, label);
+            Layout.Set(player, field, button);
+            Layout.Set(player, counter, Layout.Button(name + "Count", hud, click));
+            Layout.Set(player, glow, Layout.Obj("Glow", button.gameObject));
+            turning.Add(Layout.Add<RotateImageConstant>("Halo", button.gameObject));
+        }
+        Layout.Set(player, "m_lstPowerUpsGlow", turning);
+        var maxHealth = Popup("MaxHealthPopup", canvas);
+        maxHealth.SetText("HEALTH", "Your stats are at their best already.");
+        Layout.Set(player, "m_maxHealthUserPopup", maxHealth);
+        var healthDone = Popup("HealthLimitPopup", canvas);
+        healthDone.SetText("HEALTH", "Health can be used 3 times a match.");
+        Layout.Set(player, "m_healthPerMatchFinished", healthDone);
+        return hud;
+    }
+
+    /// <summary>The pause panel, also the scorecard after a match: title, sets won, both players' statistics, the way
+    /// back, restart and menu (each asking first) and the sound switches; action is the UI manager's Action.</summary>
+    static GameObject PausePanel(MonoBehaviour ui, GameObject canvas, UnityAction<string> action, UnityAction<Toggle> music, UnityAction<Toggle> sfx)
+    {
+        var pause = Layout.Obj("PausePanel", canvas, false);
+        Layout.Set(ui, "mPauseGmPanel", pause);
+        Layout.Set(ui, "mPausePanelTitle", Layout.Text("Title", pause));
+        Layout.Set(ui, "PlayerScore", Layout.Text("PlayerSetsWon", pause));
+        Layout.Set(ui, "EnemyScore", Layout.Text("AISetsWon", pause));
+        foreach (var (prefix, table) in new[] { ("player_", "PlayerStats"), ("oppo_", "OpponentStats") })
+        {
+            var column = Layout.Obj(table, pause);
+            foreach (string stat in s_statTexts) Layout.Set(ui, prefix + stat + "Text", Layout.Text(stat, column));
+        }
+        Layout.Set(ui, "mBackButton", Layout.Button("ResumeButton", pause, () => action("Pause"), "BACK").gameObject);
+        Layout.Set(ui, "mRestartButton", Layout.Button("RestartButton", pause, () => action("Restart"), "RESTART").gameObject);
+        Layout.Set(ui, "m_menuButton", Layout.Button("MenuButton", pause, () => action("MainMenu"), "MENU"));
+        Layout.Set(ui, "m_musicToggle", SoundToggle("MusicToggle", pause, music));
+        Layout.Set(ui, "m_sfxToggle", SoundToggle("SFXToggle", pause, sfx));
+        var replay = Confirmation("ReplayConfirmation", canvas);
+        replay.SetMiddleText("Restart the match?");
+        Layout.Set(ui, "m_replayConfirmation", replay);
+        var quit = Confirmation("MenuConfirmation", canvas);
+        quit.SetMiddleText("Leave the match for the main menu?");
+        Layout.Set(ui, "m_menuConfirmation", quit);
+        return pause;
     }
 
     /// <summary>A scene object (not UI) at a world position.</summary>

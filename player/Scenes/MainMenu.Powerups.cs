@@ -1,5 +1,6 @@
-// Scene "MainMenu": the Powerups panel.
+// Scene "MainMenu": the Powerups panel. Its layout is shared by every scene that sells power-ups.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -7,6 +8,15 @@ public static partial class Scenes
     static void MainMenuPowerups(Mainmenu menu, GameObject canvas)
     {
         var panel = (GameObject)Layout.Get(menu, "m_gPowerUpsScreen");
+        PowerupsPanel(panel, () => menu.SelectAction("PlayQuickMatch"), "Not enough coins. Earn more coins?");
+        Layout.Button("BackButton", panel, menu.BackHandler, "BACK");
+    }
+
+    /// <summary>The power-ups screen on panel (tagged, so a rewarded video's coins reach it): coins and XP, one row per
+    /// item with its counter, price and buy button, the play button, and the two confirmations; noCoins is what the
+    /// too-few-coins one asks. The way out is the caller's.</summary>
+    public static PowerupsScreen PowerupsPanel(GameObject panel, UnityAction play, string noCoins)
+    {
         panel.tag = "PowerupScreen";
         var screen = panel.AddComponent<PowerupsScreen>();
         Layout.Text("Title", panel, "POWER-UPS");
@@ -25,14 +35,14 @@ public static partial class Scenes
             Layout.Set(screen, "m_img" + field + "Buy", buy.gameObject.AddComponent<Image>());
         }
 
-        Layout.Set(screen, "m_playButton", Layout.Button("PlayButton", panel, () => menu.SelectAction("PlayQuickMatch"), "PLAY").gameObject);
-        Layout.Button("BackButton", panel, menu.BackHandler, "BACK");
+        Layout.Set(screen, "m_playButton", Layout.Button("PlayButton", panel, play, "PLAY").gameObject);
 
         var funds = Confirmation("InsufficientFundsConfirmation", panel);
-        funds.SetMiddleText("Not enough coins. Earn more coins?");
+        funds.SetMiddleText(noCoins);
         Layout.Set(screen, "m_insufficientFundsConfirmation", funds);
         var confirm = Confirmation("BuyConfirmation", panel);
         confirm.SetMiddleText("Buy this power-up?");
         Layout.Set(screen, "m_confirmationPopup", confirm);
+        return screen;
     }
 }

@@ -37,6 +37,8 @@ public static partial class Scenes
         MainMenuEarnCoins(menu, canvas);
         MainMenuTournaments(menu, tournaments, canvas);
         MainMenuCustomizeMatch(menu, canvas);
+        MainMenuLogin(menu, canvas);
+        MainMenuChallenges(menu, canvas);
     }
 
     static GameObject Panel(Mainmenu menu, GameObject canvas, string field)

@@ -13,9 +13,16 @@ public static partial class Scenes
         Engine.ExecutionOrder[typeof(GamePlayManager)] = 100;
         // Gameplay and Training: a swipe is read by the players' Update in the frame SwipeHandler detects it.
         Engine.ExecutionOrder[typeof(SwipeHandler)] = -50;
+        // Training: the lessons' pauses hold only if Train_GameManager's Update reads the player's swipes and taps after
+        // Train_playerManager's has; and the power-ups the player's Start enables are off until their lessons.
+        Engine.ExecutionOrder[typeof(Train_GameManager)] = 100;
         Add("Splash", Splash);
         Add("MainMenu", MainMenu);
         Add("Gameplay", Gameplay);
+        Add("Training", Training);
+        Add("Challenge1", Challenge1);
+        Add("Challenge2", Challenge2);
+        Add("Challenge3", Challenge3);
     }
 
     /// <summary>Registers a layout that ends, as every scene file does, with every unset serialized field filled.</summary>

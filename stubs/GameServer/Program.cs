@@ -14,11 +14,25 @@ using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
 
-static class GameServer
+public static class GameServer
 {
     const string ProfilePath = "/IntegrationService/IntegrationService.svc/updateInfoDetails";
     static string s_data;
     static readonly object s_lock = new object();
+    static HttpListener s_listener;
+
+    /// <summary>Serves on 127.0.0.1:port with the profiles kept in dataDir, until Stop (tests run it in-process).</summary>
+    public static void Start(int port, string dataDir)
+    {
+        s_data = Path.GetFullPath(dataDir);
+        Directory.CreateDirectory(s_data);
+        s_listener = new HttpListener();
+        s_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        s_listener.Start();
+        _ = Serve(s_listener, CancellationToken.None);
+    }
+
+    public static void Stop() { s_listener.Close(); }
 
     static int Main(string[] args)
     {
@@ -30,11 +44,7 @@ static class GameServer
             else if (args[i] == "--data") s_data = Path.GetFullPath(args[i + 1]);
             else { Console.Error.WriteLine("usage: GameServer [--port 8787] [--data DIR]"); return 2; }
         }
-        Directory.CreateDirectory(s_data);
-
-        var listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        try { listener.Start(); }
+        try { Start(port, s_data); }
         catch (HttpListenerException ex) { Console.Error.WriteLine("cannot listen on port " + port + ": " + ex.Message); return 1; }
 
         var stop = new CancellationTokenSource();
@@ -43,9 +53,8 @@ static class GameServer
         if (!IsDevNull()) new Thread(() => { while (Console.In.ReadLine() != null) { } stop.Cancel(); }) { IsBackground = true }.Start();
 
         Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/ (data: " + s_data + ")");
-        _ = Serve(listener, stop.Token);
         stop.Token.WaitHandle.WaitOne();
-        listener.Stop();
+        Stop();
         Console.WriteLine("GameServer stopped");
         return 0;
     }

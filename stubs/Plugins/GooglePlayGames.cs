@@ -69,6 +69,12 @@ namespace GooglePlayGames
             return m_account != null;
         }
 
+        /// <summary>The signed-in player's name, empty when no one is signed in.</summary>
+        public string GetUserDisplayName()
+        {
+            return IsAuthenticated() ? m_account.name ?? "" : "";
+        }
+
         public void GetServerAuthCode(Action<CommonStatusCodes, string> callback)
         {
             Deferred.Call(() =>

@@ -16,7 +16,12 @@ namespace UnityEngine
         internal bool m_destroyed;
         string m_name = "";
 
-        public string name { get { return m_name; } set { m_name = value ?? ""; } }
+        /// <summary>A component's name is its game object's.</summary>
+        public string name
+        {
+            get { var c = this as Component; return c != null && c.m_gameObject != null ? c.m_gameObject.name : m_name; }
+            set { var c = this as Component; if (c != null && c.m_gameObject != null) c.m_gameObject.name = value; else m_name = value ?? ""; }
+        }
         public int GetInstanceID() { return m_id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 

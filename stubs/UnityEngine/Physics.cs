@@ -17,6 +17,7 @@ namespace UnityEngine
             var colliders = Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components)
                 .OfType<Collider>().Where(c => !c.m_destroyed && c.enabled).ToList();
             var touching = new HashSet<Tuple<Collider, Collider>>();
+            var entered = new List<Tuple<Collider, Collider, Rigidbody>>();
             foreach (var body in Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
             {
                 Vector3 before = body.transform.position;
@@ -37,11 +38,14 @@ namespace UnityEngine
                         touching.Add(key);
                         if (s_contacts.Contains(key) || s_contacts.Contains(Tuple.Create(other, own))) continue;
                         s_contacts.Add(key);
-                        Contact(own, other, body);
+                        entered.Add(Tuple.Create(own, other, body));
                     }
                 }
             }
             s_contacts.RemoveWhere(k => !touching.Contains(k) && !touching.Contains(Tuple.Create(k.Item2, k.Item1)));
+            // Sent once every contact of the step is known, as the engine does after its simulation step, so a handler
+            // that moves objects cannot make contacts that were not there.
+            foreach (var e in entered) Contact(e.Item1, e.Item2, e.Item3);
         }
 
         static void Contact(Collider a, Collider b, Rigidbody body)
