@@ -13,7 +13,7 @@ using Xunit;
 public sealed class ServerStandIn : IDisposable
 {
     readonly string m_previous = Environment.GetEnvironmentVariable("WWW_SERVER");
-    public readonly string Data = Path.Combine(Path.GetTempPath(), "gameserver-test-" + Guid.NewGuid().ToString("N"));
+    public readonly string Data = Game.NewFolder();
     bool m_up = true;
 
     public ServerStandIn()
@@ -49,7 +49,7 @@ public class AccountTests
     /// accounts), at the main menu.</summary>
     public static Game Phone(params (string file, string text)[] files)
     {
-        string data = Path.Combine(Path.GetTempPath(), "badminton-test-" + Guid.NewGuid().ToString("N"));
+        string data = Game.NewFolder();
         Directory.CreateDirectory(data);
         foreach (var (file, text) in files) File.WriteAllText(Path.Combine(data, file), text);
         return Game.AtMainMenu(data);

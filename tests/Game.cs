@@ -12,11 +12,22 @@ public sealed class Game
     readonly Player m_player = new Player();
     public readonly string Data;
 
+    static readonly string s_folders = Path.Combine(Path.GetTempPath(), "badminton-tests");
+
+    /// <summary>Each test run starts by clearing the data folders of the last one.</summary>
+    static Game()
+    {
+        if (Directory.Exists(s_folders)) Directory.Delete(s_folders, true);
+    }
+
     public Game(string data = null)
     {
-        Data = data ?? Path.Combine(Path.GetTempPath(), "badminton-test-" + Guid.NewGuid().ToString("N"));
+        Data = data ?? NewFolder();
         m_player.Start(Data, 1);
     }
+
+    /// <summary>A fresh folder for a test's data.</summary>
+    public static string NewFolder() { return Path.Combine(s_folders, Guid.NewGuid().ToString("N")); }
 
     /// <summary>Starts the game again on the same data folder, as a second launch of the app.</summary>
     public Game Restart() { return new Game(Data); }
