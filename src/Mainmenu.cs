@@ -266,8 +266,8 @@ public class Mainmenu : MonoBehaviour
             {
                 // After a won championship match the tournament is reloaded and the rest of the
                 // round is simulated. After a loss, or when coming back without a result, its data
-                // is reset first. Either way the win flag is cleared so the result is never
-                // applied twice.
+                // is reset first and the tournament lost popup says so. Either way the win flag is
+                // cleared so the result is never applied twice.
                 if (GameConfig.Instance.DidPlayerWinLastMatch == true)
                 {
                     TournamentClass.LoadTournament(GameConfig.Instance.CurrentTournamentID);
@@ -279,6 +279,7 @@ public class Mainmenu : MonoBehaviour
                     TournamentClass.ResetData(GameConfig.Instance.CurrentTournamentID);
                     TournamentClass.LoadTournament(GameConfig.Instance.CurrentTournamentID);
                     GameConfig.Instance.DidPlayerWinLastMatch = false;
+                    m_TournamentLostPopup.SetActive(true);
                 }
 
                 if (GameConfig.Instance.NextPressed == true)

@@ -129,10 +129,14 @@ public class TournamentManager : MonoBehaviour {
             bool _isAnyTournamentActive = false;
             for (int i = 0; i < 10; i++)
             {
+                // A won tournament keeps its file for the stars, so only one not completed is in progress.
                 if (File.Exists(Application.persistentDataPath + "/savefile" + i + ".belmerex"))
                 {
-                    _isAnyTournamentActive = true;
-                    break;
+                    FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open);
+                    _isAnyTournamentActive = !((SaveFile)new BinaryFormatter().Deserialize(file)).isCompleted;
+                    file.Close();
+                    if (_isAnyTournamentActive)
+                        break;
                 }
             }
             return _isAnyTournamentActive;

@@ -95,8 +95,8 @@ public class ChallengeTests
     [Fact]
     public void ALostChallengePaysNothingAndUnlocksNothingAndAReplayedWinAtTheSecondDifficultyPaysMore()
     {
+        // The second difficulty is open, as after a won first.
         var game = Game.AtMainMenu();
-        GameConfig.Instance.CurrentSubChallengeSelected = 0;
         GameConfig.Instance.IncrementChallengeUnlockedCounterByChallengeID(1);
         StartChallenge(2, 2, game);
         Assert.Contains("Canvas/HUD/ParScore: SCORE 12 POINTS TO WIN", Result(game));

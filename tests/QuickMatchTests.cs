@@ -26,7 +26,7 @@ public class QuickMatchTests
     /// <summary>Plays as a user would until the game-over screen: swipes to serve from whichever side the server stands
     /// (toward the diagonal box), and, unless told not to return, swipes at each opponent shot as most of its flight has
     /// passed, away from the opponent: to the other side, long when it stands near the net.</summary>
-    static void Play(Game game, bool returns = true)
+    internal static void Play(Game game, bool returns = true)
     {
         var player = game.Live<PlayerManager>();
         var ai = game.Live<AIManager>();

@@ -26,14 +26,13 @@ public static partial class Scenes
         var (game, court, _) = ChallengeScene<MGGamePlayManagerTwo>();
         // The two target slots, left and right, half way down the far half; the extreme landings of a smash at each
         // side line and the centre line, near the net (very early) and at the back (very late).
-        Layout.Set(game, "referenceForColorTarget", new[] { MGThing("LeftSlot", court, new Vector3(-3, MGFloor, 8)), MGThing("RightSlot", court, new Vector3(3, MGFloor, 8)) });
-        Layout.Set(game, "veryEarly", new[] { -3f, 0f, 3f }.Select((x, i) => MGThing("VeryEarly" + i, court, new Vector3(x, MGFloor, 3))));
-        Layout.Set(game, "veryLate", new[] { -3f, 0f, 3f }.Select((x, i) => MGThing("VeryLate" + i, court, new Vector3(x, MGFloor, 13))));
-        Layout.Set(game, "playerBoundary", new[] { MGThing("BoundaryLeft", court, new Vector3(-3, MGFloor, -6)), MGThing("BoundaryRight", court, new Vector3(3, MGFloor, -6)) });
+        Layout.Set(game, "referenceForColorTarget", new[] { Thing("LeftSlot", court, new Vector3(-3, MGFloor, 8)), Thing("RightSlot", court, new Vector3(3, MGFloor, 8)) });
+        Layout.Set(game, "veryEarly", new[] { -3f, 0f, 3f }.Select((x, i) => Thing("VeryEarly" + i, court, new Vector3(x, MGFloor, 3))));
+        Layout.Set(game, "veryLate", new[] { -3f, 0f, 3f }.Select((x, i) => Thing("VeryLate" + i, court, new Vector3(x, MGFloor, 13))));
+        Layout.Set(game, "playerBoundary", new[] { Thing("BoundaryLeft", court, new Vector3(-3, MGFloor, -6)), Thing("BoundaryRight", court, new Vector3(3, MGFloor, -6)) });
         Layout.Set(game, "TargetToHit", MGTarget("PlayerToHitTarget", court, 3).transform);
         Layout.Set(game, "TargetToHitFake", MGTarget("PlayerToHitTargetFake", court, 3).transform);
-        Layout.Set(game, "particleShotAtPlayerHandOnInvestment", MGThing("PowerShotParticles", game.gameObject, Vector3.zero).AddComponent<ParticleSystem>());
-        MGFloors(court);
+        Layout.Set(game, "particleShotAtPlayerHandOnInvestment", Thing("PowerShotParticles", game.gameObject, Vector3.zero).AddComponent<ParticleSystem>());
     }
 
     /// <summary>Timing: the zones of the first challenge, and a point needs a good timing too.</summary>
@@ -52,75 +51,71 @@ public static partial class Scenes
         // 4 back left, 5 unused, 6 back right. A return lands inside a zone inset by 1: x -5..-1 or 1..5, z 4..7 (near)
         // or 9..12 (far).
         var spots = new[] { (-6f, 3f), (0f, 3f), (6f, 3f), (0f, 8f), (-6f, 13f), (6f, 3f), (6f, 13f) };
-        Layout.Set(game, "_gPlayerToHitToObjects", spots.Select((s, i) => MGThing("ZoneMarker" + i, court, new Vector3(s.Item1, MGFloor, s.Item2))));
+        Layout.Set(game, "_gPlayerToHitToObjects", spots.Select((s, i) => Thing("ZoneMarker" + i, court, new Vector3(s.Item1, MGFloor, s.Item2))));
         // The target's places, in the zone order of the third challenge: left near, right far, left far, right near.
         var zones = new[] { ("LeftNear", -3f, 5.5f), ("RightFar", 3f, 10.5f), ("LeftFar", -3f, 10.5f), ("RightNear", 3f, 5.5f) };
-        Layout.Set(game, "referenceForColorTarget", zones.Select(z => MGThing(z.Item1, court, new Vector3(z.Item2, MGFloor, z.Item3))));
-        Layout.Set(game, "playerBoundary", new[] { MGThing("BoundaryBackLeft", court, new Vector3(-3, MGFloor, -8)), MGThing("BoundaryFrontRight", court, new Vector3(3, MGFloor, -4)) });
+        Layout.Set(game, "referenceForColorTarget", zones.Select(z => Thing(z.Item1, court, new Vector3(z.Item2, MGFloor, z.Item3))));
+        Layout.Set(game, "playerBoundary", new[] { Thing("BoundaryBackLeft", court, new Vector3(-3, MGFloor, -8)), Thing("BoundaryFrontRight", court, new Vector3(3, MGFloor, -4)) });
         Layout.Set(game, "targetToHit", MGTarget("PlayerToHitTarget", court, 2).transform);
-        MGFloors(court);
     }
 
-    /// <summary>What the three challenges share: the machine, the player, the shuttle, the net, the camera, the managers and
-    /// the UI. The floors come last (MGFloors), after the targets, so a shuttle that reaches a target and the floor under
-    /// it in the same frame reports the target.</summary>
+    /// <summary>What the three challenges share: the floors, the net, the machine, the player, the shuttle, the camera, the
+    /// managers and the UI.</summary>
     static (MinigameManager game, GameObject court, GameObject hud) ChallengeScene<T>() where T : MinigameManager
     {
         // First, so that a swipe is read by the game's Update in the frame the swipe ends.
-        MGThing("MGSwipeHandleManager", null, Vector3.zero).AddComponent<MGSwipeHandleManager>();
-        var game = MGThing("MinigameManager", null, Vector3.zero).AddComponent<T>();
-        var court = MGThing("Court", null, new Vector3(0, MGFloor, 0));
-        var net = MGThing("netCollider", court, new Vector3(0, (MGFloor + MGNetTop) / 2, 0));
-        var netBox = net.AddComponent<BoxCollider>();
-        netBox.size = new Vector3(14, MGNetTop - MGFloor, 1);
-        netBox.isTrigger = true;
+        Thing("MGSwipeHandleManager", null, Vector3.zero).AddComponent<MGSwipeHandleManager>();
+        var game = Thing("MinigameManager", null, Vector3.zero).AddComponent<T>();
+        var court = Thing("Court", null, new Vector3(0, MGFloor, 0));
+        // The floors of both halves, their tops at floor height, reaching past the zones on every side; the net between.
+        MGTrigger(Thing("PlayerMissCollider", court, new Vector3(0, MGFloor - 0.5f, -10)), new Vector3(24, 1, 19));
+        MGTrigger(Thing("OutCollider", court, new Vector3(0, MGFloor - 0.5f, 12)), new Vector3(24, 1, 23));
+        MGTrigger(Thing("netCollider", court, new Vector3(0, (MGFloor + MGNetTop) / 2, 0)), new Vector3(14, MGNetTop - MGFloor, 1));
 
         // The ball machine sweeps from side to side behind the far half and shoots from its mouth, 2.25 m up.
-        var machine = MGThing("ShuttleMachine", court, new Vector3(0, MGFloor, 15)).AddComponent<MGMachineManager>();
-        Layout.Set(machine, "_leftMaxBoundTransform", MGThing("MachineLeftBound", court, new Vector3(-3, MGFloor, 15)).transform);
-        Layout.Set(machine, "_rightMaxBoundTransform", MGThing("MachineRightBound", court, new Vector3(3, MGFloor, 15)).transform);
-        var emitter = MGThing("Emitter", machine.gameObject, new Vector3(0, MGFloor + 4.5f, 15)).transform;
+        var machine = Thing("ShuttleMachine", court, new Vector3(0, MGFloor, 15)).AddComponent<MGMachineManager>();
+        Layout.Set(machine, "_leftMaxBoundTransform", Thing("MachineLeftBound", court, new Vector3(-3, MGFloor, 15)).transform);
+        Layout.Set(machine, "_rightMaxBoundTransform", Thing("MachineRightBound", court, new Vector3(3, MGFloor, 15)).transform);
+        var emitter = Thing("Emitter", machine.gameObject, new Vector3(0, MGFloor + 4.5f, 15)).transform;
 
         // The shuttle (active at load: its Start hides it until the first serve), a kinematic body whose box is a trigger.
-        var shuttle = MGThing("Shuttlecock", null, emitter.position);
+        var shuttle = Thing("Shuttlecock", null, emitter.position);
         shuttle.AddComponent<Rigidbody>().isKinematic = true;
-        var shuttleBox = shuttle.AddComponent<BoxCollider>();
-        shuttleBox.size = Vector3.one * 0.5f;
-        shuttleBox.isTrigger = true;
+        MGTrigger(shuttle, Vector3.one * 0.5f);
         shuttle.AddComponent<TrailRenderer>();
         var flight = shuttle.AddComponent<MGShuttlecock>();
-        var feathers = MGThing("Shuttle", shuttle, emitter.position);
+        var feathers = Thing("Shuttle", shuttle, emitter.position);
         feathers.AddComponent<MeshRenderer>();
         Layout.Set(flight, "innerShuttle", feathers.transform);
-        var shadow = MGThing("ShuttleShadow", court, new Vector3(0, MGFloor + 0.01f, 15)).AddComponent<MGBlobShadow>();
+        var shadow = Thing("ShuttleShadow", court, new Vector3(0, MGFloor + 0.01f, 15)).AddComponent<MGBlobShadow>();
         shadow.gameObject.AddComponent<MeshRenderer>();
         shadow.hideAtStart = true;
         Layout.Set(shadow, "targetTranform", shuttle.transform);
-        var shuttles = MGThing("MGShuttlecockManager", null, Vector3.zero).AddComponent<MGShuttlecockManager>();
+        var shuttles = Thing("MGShuttlecockManager", null, Vector3.zero).AddComponent<MGShuttlecockManager>();
         Layout.Set(shuttles, "shuttlecock", shuttle);
         Layout.Set(shuttles, "shuttlecockEmitterTransform", emitter);
         Layout.Set(shuttles, "shuttlecockShadowPlane", shadow);
 
         // The player, dressed by his manager: both models, the shield, the hand's sparks; where he runs to, where he
         // returns to, and the splash of a good shot.
-        var player = MGThing("Player", null, new Vector3(0, MGFloor, -6)).AddComponent<MGplayerManager>();
+        var player = Thing("Player", null, new Vector3(0, MGFloor, -6)).AddComponent<MGplayerManager>();
         foreach (string model in new[] { "mMaleCharacter", "mFemaleCharacter" })
         {
-            var body = MGThing(model.Substring(1, model.Length - 10), player.gameObject, player.transform.position);
+            var body = Thing(model.Substring(1, model.Length - 10), player.gameObject, player.transform.position);
             body.AddComponent<Animator>();
             Layout.Set(player, model, body);
         }
-        Layout.Set(game, "mPlayerShiled", MGThing("Shield", player.gameObject, player.transform.position));
-        Layout.Set(game, "particleShotAtPlayerHand", MGThing("HandParticles", player.gameObject, player.transform.position).AddComponent<ParticleSystem>());
-        Layout.Set(game, "mHittngPoint", MGThing("HittingPoint", player.gameObject, player.transform.position + new Vector3(0, 2, 1)).transform);
-        Layout.Set(game, "_referenceForPlayerToMove", MGThing("MovePoint", court, player.transform.position).transform);
-        Layout.Set(game, "_tPlayerToHitToObject", MGThing("ReturnPoint", court, new Vector3(0, MGFloor, 8)).transform);
-        var splash = MGThing("Splash", court, new Vector3(0, MGFloor, 8));
+        Layout.Set(game, "mPlayerShiled", Thing("Shield", player.gameObject, player.transform.position));
+        Layout.Set(game, "particleShotAtPlayerHand", Thing("HandParticles", player.gameObject, player.transform.position).AddComponent<ParticleSystem>());
+        Layout.Set(game, "mHittngPoint", Thing("HittingPoint", player.gameObject, player.transform.position + new Vector3(0, 2, 1)).transform);
+        Layout.Set(game, "_referenceForPlayerToMove", Thing("MovePoint", court, player.transform.position).transform);
+        Layout.Set(game, "_tPlayerToHitToObject", Thing("ReturnPoint", court, new Vector3(0, MGFloor, 8)).transform);
+        var splash = Thing("Splash", court, new Vector3(0, MGFloor, 8));
         splash.AddComponent<MeshRenderer>();
         splash.AddComponent<Animator>();
         Layout.Set(game, "mSplashAnim", splash.AddComponent<SplashAnimation>());
 
-        var camera = MGThing("Main Camera", null, new Vector3(0, MGFloor + 8, -24));
+        var camera = Thing("Main Camera", null, new Vector3(0, MGFloor + 8, -24));
         camera.tag = "MainCamera";
         camera.transform.eulerAngles = new Vector3(18, 0, 0);
         camera.AddComponent<Camera>();
@@ -209,18 +204,11 @@ public static partial class Scenes
         return (game, court, hud);
     }
 
-    /// <summary>The floors of both halves, their tops at floor height, reaching past the zones on every side.</summary>
-    static void MGFloors(GameObject court)
-    {
-        MGTrigger(MGThing("PlayerMissCollider", court, new Vector3(0, MGFloor - 0.5f, -10)), new Vector3(24, 1, 19));
-        MGTrigger(MGThing("OutCollider", court, new Vector3(0, MGFloor - 0.5f, 12)), new Vector3(24, 1, 23));
-    }
-
     /// <summary>A target on the floor, 3 wide and depth deep, whose trigger stands above the floor's, from 0.3 m to 1.25 m:
     /// a shuttle coming down on it meets it before the floor, and never meets both in one step.</summary>
     static GameObject MGTarget(string name, GameObject court, float depth)
     {
-        var target = MGThing(name, court, new Vector3(0, MGFloor, 8));
+        var target = Thing(name, court, new Vector3(0, MGFloor, 8));
         target.AddComponent<MeshRenderer>();
         var box = MGTrigger(target, new Vector3(3, 1.9f, depth));
         box.center = new Vector3(0, 1.55f, 0);
@@ -233,14 +221,6 @@ public static partial class Scenes
         box.size = size;
         box.isTrigger = true;
         return box;
-    }
-
-    /// <summary>A scene object (not UI) at a world position.</summary>
-    static GameObject MGThing(string name, GameObject parent, Vector3 position)
-    {
-        var go = Layout.Obj(name, parent == null ? null : parent.transform, true, false);
-        go.transform.position = position;
-        return go;
     }
 
     /// <summary>The results screen of a match or a challenge: banner, title, stars, coins and XP, the ways on (next, replay,

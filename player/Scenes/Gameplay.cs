@@ -34,72 +34,14 @@ public static partial class Scenes
         game.GameOrSetPoint = Flash("GameOrSetPoint", hud);
         PausePanel(ui, canvas, ui.Action, ui.OnMusicToggled, ui.OnSFXToggled);
 
-        // Power-ups screen of the match (tagged, so a rewarded video's coins reach it); closing it resumes play.
-        var shop = Layout.Add<PowerupsScreen>("PowerUps", canvas, false);
-        shop.gameObject.tag = "PowerupScreen";
-        Layout.Set(ui, "m_powerUpsScreen", shop.gameObject);
-        Layout.Text("Title", shop.gameObject, "POWER-UPS");
-        Layout.Set(shop, "ExperienceText", Layout.Text("ExperienceText", shop.gameObject));
-        Layout.Set(shop, "CoinsText", Layout.Text("CoinsText", shop.gameObject));
-        var items = Layout.Obj("MiddlePanel", shop.gameObject);
-        Layout.Set(shop, "m_middlePanel", items);
-        foreach (var (item, field, label) in new[] {
-            ("health", "Health", "HEALTH"), ("investment", "Investment", "POWER SHOT"), ("protection", "Protection", "PROTECTION") })
-        {
-            var row = Layout.Obj(field, items);
-            Layout.Text("Name", row, label);
-            Layout.Set(shop, field + "CounterText", Layout.Text("Counter", row));
-            Layout.Set(shop, field + "CostText", Layout.Text("Cost", row));
-            var buy = Layout.Button("BuyButton", row, () => shop.OnBuyItemClicked(item), "BUY");
-            Layout.Set(shop, "m_img" + field + "Buy", buy.gameObject.AddComponent<Image>());
-        }
-        Layout.Set(shop, "m_playButton", Layout.Button("PlayButton", shop.gameObject, null, "PLAY").gameObject);
-        Layout.Button("CloseButton", shop.gameObject, ui.HidePowerupsScreen, "CLOSE");
-        var funds = Confirmation("InsufficientFundsConfirmation", shop.gameObject);
-        funds.SetMiddleText("Not enough coins. Watch a video for 150 coins?");
-        Layout.Set(shop, "m_insufficientFundsConfirmation", funds);
-        var buyIt = Confirmation("BuyConfirmation", shop.gameObject);
-        buyIt.SetMiddleText("Buy this power-up?");
-        Layout.Set(shop, "m_confirmationPopup", buyIt);
+        // Power-ups screen of the match; closing it resumes play.
+        var shop = Layout.Obj("PowerUps", canvas, false);
+        PowerupsPanel(shop, null, "Not enough coins. Watch a video for 150 coins?");
+        Layout.Button("CloseButton", shop, ui.HidePowerupsScreen, "CLOSE");
+        Layout.Set(ui, "m_powerUpsScreen", shop);
 
-        // Game over: banner, title, stars, coins and XP, the way on, sound switches.
-        var over = Layout.Add<GameOverScreen>("GameOverScreen", canvas, false);
-        Layout.Set(ui, "m_gameOverScreen", over);
-        foreach (string sprite in new[] {
-            "m_sYouWinBlackBanner", "m_sYouLoseBlackBanner", "m_sYouWonTitle", "m_sYouLoseTitle", "m_sYouDominatedTitle" })
-            Layout.Set(over, sprite, new Sprite { name = sprite.Substring(3) });
-        Layout.Set(over, "m_imgblackBanner", Layout.Add<Image>("Banner", over.gameObject));
-        Layout.Set(over, "m_imgTitle", Layout.Add<Image>("Title", over.gameObject));
-        var stars = Layout.Obj("Stars", over.gameObject);
-        Layout.Set(over, "m_gMainStarHolder", stars);
-        Layout.Set(over, "m_gSideStars", Layout.Obj("SideStars", stars));
-        Layout.Set(over, "m_gKeepTryingText", Layout.Text("KeepTrying", over.gameObject, "KEEP TRYING!").gameObject);
-        Layout.Text("CoinsLabel", over.gameObject, "COINS");
-        Layout.Set(over, "m_tCoinsText", Layout.Text("Coins", over.gameObject));
-        Layout.Text("ExperienceLabel", over.gameObject, "XP");
-        Layout.Set(over, "m_tExperienceText", Layout.Text("Experience", over.gameObject));
-        Layout.Set(over, "m_btnNext", Layout.Button("NextButton", over.gameObject, over.OnNextButtonClicked, "NEXT"));
-        Layout.Set(over, "m_btnReplay", Layout.Button("ReplayButton", over.gameObject, over.OnReplayClicked, "REPLAY"));
-        Layout.Button("MenuButton", over.gameObject, over.OnMenuClicked, "MENU");
-        Layout.Button("ScorecardButton", over.gameObject, over.OnScorecardClicked, "SCORECARD");
-        Layout.Button("CoinDetailsButton", over.gameObject, over.OnCoinDetailsButtonClicked, "COIN DETAILS");
-        Layout.Set(over, "m_musicToggle", SoundToggle("MusicToggle", over.gameObject, over.OnMusicToggled));
-        Layout.Set(over, "m_sfxToggle", SoundToggle("SFXToggle", over.gameObject, over.OnSFXToggled));
-        var skip = Confirmation("SkipChallengeConfirmation", over.gameObject);
-        skip.SetMiddleText("Watch a video to skip this challenge?");
-        Layout.Set(over, "m_skipChallengeConfirmation", skip);
-
-        // Coin details: one row (label, count, coins each, total) per reward, then back to the game-over screen.
-        var details = Layout.Add<CoinDetailsScreen>("CoinDetailsScreen", canvas, false);
-        Layout.Set(ui, "m_gCoinDetailsScreen", details.gameObject);
-        foreach (string name in s_coinRows)
-        {
-            var row = Layout.Add<CoinDetailsItem>(name, details.gameObject);
-            foreach (string part in new[] { "Key", "Count", "CoinsPerUnit", "Total" })
-                Layout.Set(row, "m_txt" + part, Layout.Text(part, row.gameObject));
-            Layout.Set(details, "m_cdi" + name, row);
-        }
-        Layout.Button("BackButton", details.gameObject, ui.OnBackClickedInCoinDetails, "BACK");
+        Layout.Set(ui, "m_gameOverScreen", GameOverPanel(canvas));
+        Layout.Set(ui, "m_gCoinDetailsScreen", CoinDetailsPanel(canvas, s_coinRows, ui.OnBackClickedInCoinDetails).gameObject);
 
         // The trophy of a won tournament final: one per tournament.
         var trophy = Layout.Add<TournamentWonScreen>("TournamentWonScreen", canvas, false);

@@ -13,7 +13,7 @@ public static partial class Scenes
 
         // The toggles come before the screen's own object, so that when the panel opens they are back in their groups
         // by the time the screen switches them.
-        var challenges = Layout.Add<ToggleGroup>("Challenges", panel);
+        var challenges = Layout.Add<ToggleGroup>("Games", panel);
         var games = new[] { "TARGET ZONES", "REAL OR FAKE", "TIMING" }.Select((label, i) =>
         {
             var toggle = Layout.Toggle("Challenge" + (i + 1), challenges.gameObject, challenges, i == 0);

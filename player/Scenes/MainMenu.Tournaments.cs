@@ -73,6 +73,11 @@ public static partial class Scenes
         ((Text)Layout.Get(replay, "m_middleText")).text = "Play this tournament again? Its bracket starts over.";
         Layout.Set(tournaments, "m_replayTournamentConfirmation", replay);
 
+        // After a lost career match, over the menu: the message and Back.
+        var lost = (GameObject)Layout.Get(menu, "m_TournamentLostPopup");
+        Layout.Text("Message", lost, "YOU LOST THE MATCH. THE TOURNAMENT STARTS OVER.");
+        Layout.Button("BackButton", lost, menu.OnBackInTournamentLostPopupClicked, "BACK");
+
         // Opponents: name ID k is inspector entry k-1 (a blank goes in front at Awake); sprite ID k is entry k, 0 unused.
         Layout.Set(tournaments, "m_lstMaleNames", s_maleNames);
         Layout.Set(tournaments, "m_lstFemaleNames", s_femaleNames);

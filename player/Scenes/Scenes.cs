@@ -14,8 +14,10 @@ public static partial class Scenes
         // Gameplay and Training: a swipe is read by the players' Update in the frame SwipeHandler detects it.
         Engine.ExecutionOrder[typeof(SwipeHandler)] = -50;
         // Training: the lessons' pauses hold only if Train_GameManager's Update reads the player's swipes and taps after
-        // Train_playerManager's has; and the power-ups the player's Start enables are off until their lessons.
+        // Train_playerManager's has, and the power-ups the player's Start enables are off until their lessons; the AI
+        // takes the training's skills in its Start only after Train_GameManager's has turned training on.
         Engine.ExecutionOrder[typeof(Train_GameManager)] = 100;
+        Engine.ExecutionOrder[typeof(Train_AiManager)] = 110;
         Add("Splash", Splash);
         Add("MainMenu", MainMenu);
         Add("Gameplay", Gameplay);
