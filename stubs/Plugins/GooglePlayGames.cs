@@ -28,7 +28,7 @@ namespace GooglePlayGames
     {
         sealed class Account
         {
-            public string id, name, email;
+            public string id, name;
         }
 
         sealed class LocalUser : ILocalUser

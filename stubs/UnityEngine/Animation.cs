@@ -4,20 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class RuntimeAnimatorController : Object { }
-
     // Triggers: a trigger is set by SetTrigger and stays set until ResetTrigger (no state machine consumes it).
     // triggerCounts counts every SetTrigger by name; triggerHistory lists them in order.
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         public readonly HashSet<string> setTriggers = new HashSet<string>();
         public readonly Dictionary<string, int> triggerCounts = new Dictionary<string, int>();
         public readonly List<string> triggerHistory = new List<string>();
-        public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         public void SetTrigger(string name)
         {
@@ -27,13 +21,7 @@ namespace UnityEngine
         }
 
         public void ResetTrigger(string name) => setTriggers.Remove(name);
-        public bool IsTriggerSet(string name) => setTriggers.Contains(name);
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetInteger(string name, int value) => integers[name] = value;
-        public int GetInteger(string name) => integers.TryGetValue(name, out var v) ? v : 0;
     }
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         [NonSerialized] internal Renderer m_Owner;   // the renderer this is the per-renderer instance of
 
         public Material() { m_Colors["_Color"] = Color.white; }
@@ -69,7 +68,6 @@ namespace UnityEngine
             name = source.name;
             foreach (var kv in source.m_Colors) m_Colors[kv.Key] = kv.Value;
             foreach (var kv in source.m_Textures) m_Textures[kv.Key] = kv.Value;
-            foreach (var kv in source.m_Floats) m_Floats[kv.Key] = kv.Value;
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
@@ -79,13 +77,9 @@ namespace UnityEngine
         public Color GetColor(string name) => m_Colors.TryGetValue(name, out var c) ? c : new Color(0f, 0f, 0f, 0f);
         public void SetTexture(string name, Texture value) => m_Textures[name] = value;
         public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
-        public void SetFloat(string name, float value) => m_Floats[name] = value;
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out var f) ? f : 0f;
-        public bool HasProperty(string name) =>
-            m_Colors.ContainsKey(name) || m_Textures.ContainsKey(name) || m_Floats.ContainsKey(name);
     }
 
-    // sharedMaterial(s) are the assigned materials. Reading material(s) first replaces each with a copy that belongs
+    // sharedMaterial(s) are the assigned materials. Reading material first replaces it with a copy that belongs
     // to this renderer (named "... (Instance)"), so changes through it affect this renderer only; later reads give
     // the same copy. A renderer with no material gets a blank one.
     public class Renderer : Component
@@ -113,17 +107,6 @@ namespace UnityEngine
             set => sharedMaterial = value;
         }
 
-        public Material[] materials
-        {
-            get
-            {
-                var result = new Material[m_Materials.Length];
-                for (int i = 0; i < result.Length; i++) result[i] = Instance(i);
-                return result;
-            }
-            set => sharedMaterials = value;
-        }
-
         private Material Instance(int i)
         {
             var m = m_Materials[i];
@@ -137,10 +120,9 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    // No trail points are simulated, so Clear has nothing to remove; time is how long a point would last.
+    // No trail points are simulated, so Clear has nothing to remove.
     public class TrailRenderer : Renderer
     {
-        public float time = 5f;
         public void Clear() { }
     }
 
@@ -148,7 +130,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
 
         public void Play() => Play(true);
         public void Play(bool withChildren) => ForEach(withChildren, ps => ps.isPlaying = true);
@@ -178,8 +159,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;      // vertical, degrees
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public static Camera main
         {
@@ -253,9 +232,6 @@ namespace UnityEngine
 
     public class GUIStyle
     {
-        public string name = "";
-        public int fontSize;
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) { name = other.name; fontSize = other.fontSize; } }
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult { Ok }
-    public enum Gender { Male, Female, Unknown }
+    public enum Gender { Male, Female }
 
     public static class Analytics
     {

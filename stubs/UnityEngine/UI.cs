@@ -10,20 +10,13 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    // Listeners run in the order they were added; one added or removed while the event runs takes effect next time.
+    // Listeners run in the order they were added; one added while the event runs takes effect next time.
     [Serializable]
     public abstract class UnityEventBase
     {
         private List<Delegate> m_Calls;
         protected List<Delegate> Calls => m_Calls ??= new List<Delegate>();
-        public int GetListenerCount() => Calls.Count;
-        public void RemoveAllListeners() => Calls.Clear();
         protected void Add(Delegate call) { if (call != null) Calls.Add(call); }
-        protected void Remove(Delegate call)
-        {
-            int i = Calls.FindIndex(d => d.Equals(call));
-            if (i >= 0) Calls.RemoveAt(i);
-        }
         protected Delegate[] Snapshot() => Calls.ToArray();
     }
 
@@ -31,25 +24,21 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (var d in Snapshot()) ((UnityAction)d)(); }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) { foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
     }
 }
 
 namespace UnityEngine.EventSystems
 {
-    // Base of every UI component. IsActive: enabled and in an active hierarchy.
+    // Base of every UI component.
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() => enabled && gameObject != null && gameObject.activeInHierarchy;
         protected virtual void OnEnable() { }
         protected virtual void OnDisable() { }
     }
@@ -57,13 +46,9 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera;
-        public int sortingOrder;
     }
 }
 
@@ -78,7 +63,6 @@ namespace UnityEngine.UI
         private static Material s_DefaultMaterial;
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private Material m_Material;
-        public bool raycastTarget = true;
         private float m_FadeFrom = 1f, m_FadeTo = 1f, m_FadeStart, m_FadeDuration;
         private bool m_FadeRealtime;
 
@@ -97,8 +81,6 @@ namespace UnityEngine.UI
             m_FadeStart = FadeClock();
         }
 
-        public float crossFadeTargetAlpha => m_FadeTo;
-
         public float crossFadeAlpha
         {
             get
@@ -116,7 +98,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Text : MaskableGraphic
@@ -127,10 +108,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private float m_FillAmount = 1f;
-        public Type type = Type.Simple;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
@@ -147,7 +126,6 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         [SerializeField] private Texture m_Texture;
-        public Texture texture { get => m_Texture; set => m_Texture = value; }
 
         public override void SetNativeSize()
         {
@@ -178,11 +156,9 @@ namespace UnityEngine.UI
     {
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
-        public virtual bool IsInteractable() => m_Interactable;
     }
 
     public class Button : Selectable
@@ -296,8 +272,6 @@ namespace UnityEngine.UI
 
         public bool AnyTogglesOn() => Members().Exists(t => t.isOn);
 
-        public IEnumerable<Toggle> ActiveToggles() => Members().FindAll(t => t.isOn);
-
         public void SetAllTogglesOff()
         {
             bool old = m_AllowSwitchOff;
@@ -318,18 +292,10 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         public SliderEvent onValueChanged = new SliderEvent();
         public RectTransform handleRect;
-        public RectTransform fillRect;
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value); } }
         public float value { get => m_Value; set => Set(value); }
-
-        public float normalizedValue
-        {
-            get => m_MaxValue == m_MinValue ? 0f : Mathf.Clamp01((m_Value - m_MinValue) / (m_MaxValue - m_MinValue));
-            set => this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01(value);
-        }
 
         private void Set(float input)
         {
@@ -344,10 +310,8 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] private string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
 
         public string text
         {
@@ -370,10 +334,8 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
         [SerializeField] private int m_Value;
@@ -407,9 +369,6 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content;
-        public bool horizontal = true;
-        public bool vertical = true;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         [SerializeField] private Vector2 m_Normalized;
 
@@ -429,12 +388,5 @@ namespace UnityEngine.UI
         {
             get => m_Normalized.x;
             set => normalizedPosition = new Vector2(value, m_Normalized.y);
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get => m_Normalized.y;
-            set => normalizedPosition = new Vector2(m_Normalized.x, value);
-        }
-    }
+        }    }
 }
