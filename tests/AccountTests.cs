@@ -9,10 +9,9 @@ using UnityEngine.Analytics;
 using Xunit;
 
 /// <summary>The game's server stand-in, run in-process on a free port and reached through WWW_SERVER; Down stops it
-/// (the game then meets a closed port) and Dispose puts WWW_SERVER back.</summary>
+/// (the game then meets a closed port) and Dispose points WWW_SERVER at no server again.</summary>
 public sealed class ServerStandIn : IDisposable
 {
-    readonly string m_previous = Environment.GetEnvironmentVariable("WWW_SERVER");
     public readonly string Data = Game.NewFolder();
     bool m_up = true;
 
@@ -35,7 +34,7 @@ public sealed class ServerStandIn : IDisposable
     public void Dispose()
     {
         Down();
-        Environment.SetEnvironmentVariable("WWW_SERVER", m_previous);
+        Environment.SetEnvironmentVariable("WWW_SERVER", Game.NoServer);
     }
 }
 

@@ -12,12 +12,15 @@ public sealed class Game
     readonly Player m_player = new Player();
     public readonly string Data;
 
+    public const string NoServer = "http://127.0.0.1:9";
     static readonly string s_folders = Path.Combine(Path.GetTempPath(), "badminton-tests");
 
-    /// <summary>Each test run starts by clearing the data folders of the last one.</summary>
+    /// <summary>Each test run starts by clearing the data folders of the last one. The game's web requests go to this
+    /// machine, where nothing answers unless a test starts the server stand-in.</summary>
     static Game()
     {
         if (Directory.Exists(s_folders)) Directory.Delete(s_folders, true);
+        Environment.SetEnvironmentVariable("WWW_SERVER", NoServer);
     }
 
     public Game(string data = null)
