@@ -94,18 +94,19 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.BeginFrame();
-            foreach (var mb in Sorted()) if (!mb.m_started && mb.isActiveAndEnabled && mb.m_awoken) { mb.m_started = true; Call(mb, "Start"); }
-            if (Time.timeScale > 0f) foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+            var all = Sorted();
+            foreach (var mb in all) if (!mb.m_started && mb.isActiveAndEnabled && mb.m_awoken) { mb.m_started = true; Call(mb, "Start"); }
+            if (Time.timeScale > 0f) foreach (var mb in all) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
             Physics.Step(Time.deltaTime);
-            foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
+            foreach (var mb in all) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
             foreach (var l in s_later.Where(l => l.Key < Time.frameCount).ToArray())
             {
                 s_later.Remove(l);
                 try { l.Value(); } catch (Exception ex) { LogException(ex); }
             }
-            foreach (var mb in Sorted()) foreach (var c in mb.m_coroutines.ToArray()) if (mb.gameObject.activeInHierarchy) c.Resume();
+            foreach (var mb in all) foreach (var c in mb.m_coroutines.ToArray()) if (mb.gameObject.activeInHierarchy) c.Resume();
             RunInvokes();
-            foreach (var mb in Sorted()) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            foreach (var mb in all) if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
             foreach (var d in s_destroyQueue.Where(d => d.Value <= Time.time).ToArray()) { s_destroyQueue.Remove(d); DestroyNow(d.Key); }
             if (s_pendingScene >= 0) { int s = s_pendingScene; s_pendingScene = -1; SwitchScene(s); }
             Input.EndFrame();
