@@ -385,7 +385,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_routine;
-        internal readonly string m_method;
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         object m_wait;
         float m_waitUntil;
@@ -395,7 +394,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner; m_routine = routine;
-            m_method = routine.GetType().Name.Split('>')[0].TrimStart('<');
             m_stack.Push(routine);
         }
 

@@ -17,7 +17,7 @@ namespace UnityEngine
             var colliders = Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components)
                 .OfType<Collider>().Where(c => !c.m_destroyed && c.enabled).ToList();
             var touching = new HashSet<Tuple<Collider, Collider>>();
-            var entered = new List<Tuple<Collider, Collider, Rigidbody>>();
+            var entered = new List<Tuple<Collider, Collider>>();
             foreach (var body in Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
             {
                 Vector3 before = body.transform.position;
@@ -38,17 +38,17 @@ namespace UnityEngine
                         touching.Add(key);
                         if (s_contacts.Contains(key) || s_contacts.Contains(Tuple.Create(other, own))) continue;
                         s_contacts.Add(key);
-                        entered.Add(Tuple.Create(own, other, body));
+                        entered.Add(key);
                     }
                 }
             }
             s_contacts.RemoveWhere(k => !touching.Contains(k) && !touching.Contains(Tuple.Create(k.Item2, k.Item1)));
             // Sent once every contact of the step is known, as the engine does after its simulation step, so a handler
             // that moves objects cannot make contacts that were not there.
-            foreach (var e in entered) Contact(e.Item1, e.Item2, e.Item3);
+            foreach (var e in entered) Contact(e.Item1, e.Item2);
         }
 
-        static void Contact(Collider a, Collider b, Rigidbody body)
+        static void Contact(Collider a, Collider b)
         {
             if (a.isTrigger || b.isTrigger)
             {
@@ -57,8 +57,8 @@ namespace UnityEngine
             }
             else
             {
-                a.gameObject.SendMessage("OnCollisionEnter", new Collision(b, body.velocity), SendMessageOptions.DontRequireReceiver);
-                if (!b.m_destroyed) b.gameObject.SendMessage("OnCollisionEnter", new Collision(a, -body.velocity), SendMessageOptions.DontRequireReceiver);
+                a.gameObject.SendMessage("OnCollisionEnter", new Collision(b), SendMessageOptions.DontRequireReceiver);
+                if (!b.m_destroyed) b.gameObject.SendMessage("OnCollisionEnter", new Collision(a), SendMessageOptions.DontRequireReceiver);
             }
         }
     }
@@ -88,7 +88,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1f;
     }
 
     public class Collider : Component
@@ -135,9 +134,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(Collider other, Vector3 relativeVelocity) { collider = other; this.relativeVelocity = relativeVelocity; }
+        internal Collision(Collider other) { collider = other; }
         public Collider collider { get; private set; }
-        public Vector3 relativeVelocity { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public Rigidbody rigidbody { get { return collider.GetComponent<Rigidbody>(); } }

@@ -94,21 +94,13 @@ namespace UnityEngine
         static void Set(string key, object value) { s_values[key] = JsonSerializer.SerializeToElement(value); Save(); }
 
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(s_values)); }
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (s_values.Remove(key)) Save(); }
-        public static void DeleteAll() { s_values.Clear(); Save(); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             JsonElement e;
             return s_values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            JsonElement e;
-            return s_values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -232,8 +224,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public int order { get; set; } public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }
