@@ -148,7 +148,7 @@ public class Player
         foreach (Transform child in t) ShowTexts(child, sb);
     }
 
-    public static string PathOf(Transform t) { return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name; }
+    static string PathOf(Transform t) { return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name; }
 
     static string Get(string path)
     {
