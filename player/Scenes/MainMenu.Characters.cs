@@ -23,11 +23,7 @@ public static partial class Scenes
 
         var panel = menu.CharacterSelectionScreen;
         var selection = panel.AddComponent<CharacterSelection>();
-        Layout.Set(selection, "ExperienceText", Layout.Text("ExperienceText", panel));
-        Layout.Set(selection, "CoinsText", Layout.Text("CoinsText", panel));
-        foreach (string stat in new[] { "Accuracy", "Agility", "Power" })
-            Layout.Set(selection, stat + "ValueFiller", Layout.Add<ValueImageFillers>(stat + "Bar", panel));
-        for (int i = 0; i < 7; i++) Layout.Set(selection, s_lookMaterials[i], s_looks[i]);
+        PlayerSheet(selection, panel, "ValueFiller");
 
         // A touch on a gender toggle picks the gender, turns the rotator to that model and shows it.
         var genders = Layout.Add<ToggleGroup>("GenderToggles", panel);
@@ -61,5 +57,16 @@ public static partial class Scenes
         model.AddComponent<MeshRenderer>().sharedMaterials = new[] { s_looks[first], s_looks[first + 1], s_looks[first + 2] };
         Layout.Obj("Racquet", model.transform, true, false).AddComponent<MeshRenderer>().sharedMaterial = s_looks[6];
         return model;
+    }
+
+    /// <summary>What the character and locker-room screens both show of the player: XP and coins, a bar per stat (its
+    /// field named stat + fillerSuffix) and the seven shared look materials.</summary>
+    static void PlayerSheet(MonoBehaviour screen, GameObject panel, string fillerSuffix)
+    {
+        Layout.Set(screen, "ExperienceText", Layout.Text("ExperienceText", panel));
+        Layout.Set(screen, "CoinsText", Layout.Text("CoinsText", panel));
+        foreach (string stat in new[] { "Accuracy", "Agility", "Power" })
+            Layout.Set(screen, stat + fillerSuffix, Layout.Add<ValueImageFillers>(stat + "Bar", panel));
+        for (int i = 0; i < 7; i++) Layout.Set(screen, s_lookMaterials[i], s_looks[i]);
     }
 }

@@ -26,11 +26,7 @@ public static partial class Scenes
     {
         var panel = menu.Shop;
         var shop = panel.AddComponent<ShopManager>();
-        Layout.Set(shop, "ExperienceText", Layout.Text("ExperienceText", panel));
-        Layout.Set(shop, "CoinsText", Layout.Text("CoinsText", panel));
-        foreach (string stat in new[] { "Accuracy", "Agility", "Power" })
-            Layout.Set(shop, stat + "Filler", Layout.Add<ValueImageFillers>(stat + "Bar", panel));
-        for (int i = 0; i < 7; i++) Layout.Set(shop, s_lookMaterials[i], s_looks[i]);   // made by MainMenuCharacters, which runs first
+        PlayerSheet(shop, panel, "Filler");   // the look materials are made by MainMenuCharacters, which runs first
 
         var trophies = Layout.Obj("Trophies", panel);
         var trophyList = new List<GameObject>();
