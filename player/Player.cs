@@ -32,7 +32,13 @@ public class Player
         {
             case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return "";
             case "call": return Call(words[1], words.Length > 2 ? words[2] : null);
-            case "set": return SetValue(rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))), rest.Substring(rest.LastIndexOf(' ') + 1));
+            case "set":
+                // A name may hold spaces ("Racquet 2"), and so may a value: the name is the longest run of leading words
+                // that names a scene object.
+                int cut = rest.Length;
+                while (cut > 0 && Named(rest.Substring(0, cut)) == null) cut = rest.LastIndexOf(' ', cut - 1);
+                if (cut <= 0) return "no object " + rest;
+                return SetValue(rest.Substring(0, cut), rest.Substring(cut).Trim());
             case "swipe": return Swipe(words.Length > 1 ? words[1] : "right", words.Length > 2 ? words[2] : "short");
             case "key":
                 if (rest != "escape") return "unknown key " + rest;
@@ -48,10 +54,8 @@ public class Player
 
     static Type GameType(string name)
     {
-        Type t = typeof(GameConfig).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
+        return typeof(GameConfig).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
             ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + name);
-        if (t == null) throw new ArgumentException("no type " + name);
-        return t;
     }
 
     /// <summary>The live component of that type: an active and enabled one first, else any.</summary>
@@ -72,6 +76,7 @@ public class Player
     {
         int dot = target.LastIndexOf('.');
         Type type = GameType(target.Substring(0, dot));
+        if (type == null) return "no type " + target.Substring(0, dot);
         string name = target.Substring(dot + 1);
         Component c = Live(type);
         if (c == null) return "no live " + type.Name;
@@ -153,7 +158,9 @@ public class Player
     static string Get(string path)
     {
         string[] parts = path.Split('.');
-        object value = Live(GameType(parts[0]));
+        Type type = GameType(parts[0]);
+        if (type == null) return "no type " + parts[0];
+        object value = Live(type);
         if (value == null) return "no live " + parts[0];
         foreach (string member in parts.Skip(1))
         {

@@ -94,11 +94,13 @@ public class ConfirmationPopup : MonoBehaviour {
 		}
 		// IsYesClicked is set with the down slide, so listeners can read it once the callback
 		// runs.
+		m_bStartUpAnim = false;
 		m_bStartDownAnim = true;
 		m_bYesClicked = true;
 	}
 
 	public void OnNoClicked() {
+		m_bStartUpAnim = false;
 		m_bStartDownAnim = true;
 		m_bYesClicked = false;
 	}

@@ -246,8 +246,8 @@ public class FBManager : MonoBehaviour
             m_strFBUserName = m_strFBFirstName + " " + m_strFBLastName;
             m_strFBEmail = string.Empty + result.ResultDictionary["email"];
             m_strGender = string.Empty + result.ResultDictionary["gender"];
-            // Any value other than exactly "Male", including an empty one, is reported as Female.
-            UnityEngine.Analytics.Gender gender = m_strGender == "Male" ? UnityEngine.Analytics.Gender.Male : UnityEngine.Analytics.Gender.Female;
+            // Any value other than "male" in any case, including an empty one, is reported as Female.
+            UnityEngine.Analytics.Gender gender = string.Compare( m_strGender, "male", true ) == 0 ? UnityEngine.Analytics.Gender.Male : UnityEngine.Analytics.Gender.Female;
             DFAnalyticsManager.SetUserGender(gender);
             AppendText("FacebookManager :: cbOnFacebookUserNameComplete :: m_strFBUserName : " + m_strFBUserName);
             AppendText("FacebookManager :: cbOnFacebookUserNameComplete :: m_strFBEmail : " + m_strFBEmail);

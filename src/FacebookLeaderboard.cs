@@ -241,8 +241,8 @@ public class FacebookLeaderboard : MonoBehaviour {
 	}
 	public void FriendLists(){
 		string fiendInString = string.Empty;
-		// 30 results here match the index 29 check in GetFriends.
-		var request = new GetFriendLeaderboardRequest{StatisticName ="score", MaxResultsCount = 30, IncludeFacebookFriends =true};
+		// Up to 100 results, so the player's own row is among them; GetFriends shows the first 30.
+		var request = new GetFriendLeaderboardRequest{StatisticName ="score", MaxResultsCount = 100, IncludeFacebookFriends =true};
 		PlayFabClientAPI.GetFriendLeaderboard (request, GetFriends, OnApiCallError);
 
 
@@ -279,7 +279,7 @@ public class FacebookLeaderboard : MonoBehaviour {
 			string fiendInString = string.Empty;
 			TotalIdRetrieved = friendsList.Count;
 			Debug.Log ("Total ID" + TotalIdRetrieved);
-			for (int i = 0; i < friendsList.Count; i++) {
+			for (int i = 0; i < friendsList.Count && i < 30; i++) {
 				Debug.Log("Creating Facebook Leaderboard Items");
 				Debug.Log (string.Format ("\t {0}: {1}\n", friendsList [i].PlayFabId, friendsList [i].Position + 1));
 
@@ -316,14 +316,15 @@ public class FacebookLeaderboard : MonoBehaviour {
 				isLoaded = true;
 			}
 
-			// The own-rank row shows only when all 30 rows came back and the player's score is
-			// below the 30th; with the 30th at 500 and the player at 420, Position 57, it shows
-			// rank 58. A tie with the 30th hides it.
-			if (friendsList.Count > 29) {
+			// The own-rank row shows only when 30 rows came back and the player's score is below
+			// the 30th; its rank is the player's own row among the friends entries, so Position 31
+			// shows rank 32. A tie with the 30th hides it.
+			PlayerLeaderboardEntry l_userFriendEntry = friendsList.Find(e => e.PlayFabId == MyPlayfabID);
+			if (friendsList.Count > 29 && l_userFriendEntry != null) {
 				if (MyPlayFabUserScore < friendsList [29].StatValue) {
 					UserScoreObject.SetActive (true);
 					UserScoreObject.transform.Find ("Description").GetComponent<Text> ().text = MyPlayFabUserName;
-					UserScoreObject.transform.Find ("Position").GetComponent<Text> ().text = (MyPlayFabUserPosition + 1).ToString ();
+					UserScoreObject.transform.Find ("Position").GetComponent<Text> ().text = (l_userFriendEntry.Position + 1).ToString ();
 					UserScoreObject.transform.Find ("Score").GetComponent<Text> ().text = MyPlayFabUserScore.ToString ();
 				} else {
 					UserScoreObject.SetActive (false);

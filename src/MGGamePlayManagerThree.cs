@@ -999,11 +999,11 @@ public class MGGamePlayManagerThree : MinigameManager
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
                 }
 				MGUIManager.Instance.IncrementPlayerStats("missedshots");
+				MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 				// _iRoundsRemaining was already decremented when this round started. Zero
 				// therefore means the last shuttle has just been played.
 				if ( _iRoundsRemaining > 0 )
 				{
-					MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 					StartNewRound();
 				}
 				else
@@ -1027,9 +1027,9 @@ public class MGGamePlayManagerThree : MinigameManager
                     }
                 }
 				UpdateScore();
+				MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 				if ( _iRoundsRemaining > 0 )
 				{
-					MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 					StartNewRound();
 				}
 				else
@@ -1043,9 +1043,9 @@ public class MGGamePlayManagerThree : MinigameManager
 				{
 					AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
 				}
+				MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 				if(_iRoundsRemaining > 0 )
 				{
-					MGUIManager.Instance.UpdateAttemptsDone (_iRoundCount);
 					StartNewRound();
 				}
 				else

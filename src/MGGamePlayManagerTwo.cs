@@ -969,9 +969,9 @@ public class MGGamePlayManagerTwo : MinigameManager
                 {
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
                 }
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else
@@ -985,9 +985,9 @@ public class MGGamePlayManagerTwo : MinigameManager
                     AudioManager.Instance.PlayAudio(GameSounds.WinPointSound);
                 }
                 UpdateScore();
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else
@@ -1000,9 +1000,9 @@ public class MGGamePlayManagerTwo : MinigameManager
                 {
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
                 }
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else
@@ -1015,9 +1015,9 @@ public class MGGamePlayManagerTwo : MinigameManager
                 {
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
                 }
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else

@@ -877,11 +877,11 @@ public class MGGameplayManager : MinigameManager
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
 
                 MGUIManager.Instance.IncrementPlayerStats("missedshots");
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 // Twenty rounds are played. StartNewRound decrements the counter before each one,
                 // so the game ends when a round finishes with zero left.
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else
@@ -893,9 +893,9 @@ public class MGGameplayManager : MinigameManager
                     AudioManager.Instance.PlayAudio(GameSounds.WinPointSound);
 
                 UpdateScore();
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else
@@ -905,9 +905,9 @@ public class MGGameplayManager : MinigameManager
                 if (AudioManager.Instance)
                     AudioManager.Instance.PlayAudio(GameSounds.LosePoint);
 
+                MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                 if (_iRoundsRemaining > 0)
                 {
-                    MGUIManager.Instance.UpdateAttemptsDone(_iRoundCount);
                     StartNewRound();
                 }
                 else

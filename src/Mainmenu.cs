@@ -380,8 +380,9 @@ public class Mainmenu : MonoBehaviour
     {
         switch(myState)
         {
-            // Resets the menu completely: every panel is hidden and the depth goes back to 0. This
-            // is the recovery path used after gameplay and after login.
+            // Resets the menu completely: every panel is hidden, the depth goes back to 0 and the
+            // last state is the main menu. This is the recovery path used after gameplay and after
+            // login.
             case "MainMenu":
             {
                 if (AudioManager.Instance)
@@ -390,6 +391,7 @@ public class Mainmenu : MonoBehaviour
                 }
 
                 CurrentState = states.MainMenu;
+                _lastState = states.MainMenu;
                 DFAnalyticsManager.CustomEvent("Screen_MainMenu");
                 MainMenu.SetActive(true);
                 CharacterSelectionScreen.SetActive(false);
@@ -956,6 +958,13 @@ public class Mainmenu : MonoBehaviour
  
             case states.LockerRoom:
 		    {
+                // On the character screen opened from the shop, back does what that screen's BACK
+                // does.
+                if(_lastState == states.LockerRoom)
+                {
+                    OnCloseSelectCharacterFromLockerRoom();
+                    break;
+                }
                 Hierarchy--;
                 Shop.SetActive(false);
                 Debug.Log("lastState : " + _lastState);

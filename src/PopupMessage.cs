@@ -96,6 +96,7 @@ public class PopupMessage : MonoBehaviour
     }
     public void OnCloseClicked()
     {
+        m_bStartUpAnim = false;
         m_bStartDownAnim = true;
     }
 

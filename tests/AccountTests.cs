@@ -318,9 +318,10 @@ public class AccountTests
             Assert.Contains("\"Gender\": \"Female\"", stored);
             Assert.Contains("\"SignUP\": \"Facebook\"", stored);
 
-            game.Do("call ProfileHandler.OnSubmitClicked");
+            game.Do("set ProfileName Mara Kunz", "call ProfileHandler.OnSubmitClicked");
             Uploaded(game);
             Assert.Equal("PROFILE UPDATED / YOU HAVE SUCCESSFULLY UPDATED YOUR ACCOUNT DETAILS.", Say(game));
+            Assert.Contains("\"UserName\": \"Mara Kunz\"", File.ReadAllText(Path.Combine(server.Data, "profiles.json")));
             Close(game);
             server.Down();
             game.Do("set ProfileGender 0", "call ProfileHandler.OnSubmitClicked");

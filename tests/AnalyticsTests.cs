@@ -21,5 +21,8 @@ public class AnalyticsTests
         Assert.Equal(new[] { "Screen_EarnFreeCoins", "Button_EarnFreeCoins_YouTube", "Screen_MainMenu", "Screen_Powerups", "Event_GameQuit" },
             Analytics.Events.Skip(events).Select(e => e.Key));
         Assert.Equal("Coins_200", Analytics.Events.Last().Value["Coins"]);
+
+        AccountTests.Phone(("facebook.json", AccountTests.Dia.Replace("female", "male"))).Do("call Mainmenu.SelectAction LoginScreen", "call LoginHandler.OnFacebookButtonClicked", "wait 1");
+        Assert.Equal(Gender.Male, Analytics.userGender);
     }
 }

@@ -76,6 +76,7 @@ public class ChallengeTests
             : r <= 6 ? "call MGGameplayManager.investmentButtonClick" : TowardTarget(game));
         string result = Result(game);
         Assert.True(int.Parse(game.Get("MGGameplayManager._iScore")) >= 10, result);
+        Assert.Contains("Canvas/HUD/Shuttles: 20", result);
         Assert.Contains("Canvas/GameOverScreen/Coins: 50", result);
         Assert.Contains("Canvas/GameOverScreen/Experience: 10", result);
 
@@ -106,6 +107,7 @@ public class ChallengeTests
         Play(game, "MGGamePlayManagerTwo", r => Fake());
         string result = Result(game);
         Assert.Contains("Canvas/HUD/Score: 0", result);
+        Assert.Contains("Canvas/HUD/Shuttles: 20", result);
         Assert.Contains("Canvas/GameOverScreen/KeepTrying: KEEP TRYING!", result);
         Assert.Contains("Canvas/GameOverScreen/Coins: 0", result);
         Assert.Contains("Canvas/GameOverScreen/Experience: 0", result);
@@ -141,6 +143,7 @@ public class ChallengeTests
             Assert.Equal(lost == 5, game.Shown("SkipChallengeConfirmation"));
             if (lost < 5) game.Do("call GameOverScreen.OnReplayClicked", "wait 0.5");
         }
+        Assert.Contains("Canvas/HUD/Shuttles: 20", game.Do("show"));
         int shown = Chartboost.Shown.Count;
         game.Do("call ConfirmationPopup.OnYesClicked", "wait 1");
         Assert.Equal("RewardedVideo@Default", Assert.Single(Chartboost.Shown.Skip(shown)));

@@ -46,6 +46,14 @@ public class CharacterSelectionTests
         Assert.True(game.Shown("Shop"));
         Assert.Equal("Female", game.Get("GameConfig.CurrentPlayerPhysicalAttributes.CurrentGender"));
         Assert.Equal("Skin3", game.Get("GameConfig.CurrentPlayerPhysicalAttributes.CurrentSkinColor"));
+
+        // The back key does what BACK does; a quick match afterwards goes on to the match setup.
+        game.Do("call ShopManager.OnCharacterClicked", "wait 1", "key escape");
+        Assert.True(game.Shown("Shop"));
+        Assert.False(game.Shown("CharacterSelectionScreen"));
+        game.Do("key escape", "call Mainmenu.SelectAction QuickMatch", "call CharacterSelection.OnNextButtonClicked");
+        Assert.True(game.Shown("CharacterCustomization"));
+        Assert.Equal("no type CharacterSelectionScreen", game.Get("CharacterSelectionScreen.x"));
     }
 
     [Fact]

@@ -118,6 +118,8 @@ public class LeaderboardTests
         string shown = game.Do("show");
         Assert.Contains("Canvas/FriendsLeaderboard/Content/FriendsLeaderboarditem0/Description: Friend30", shown);
         Assert.Contains("Canvas/FriendsLeaderboard/Content/FriendsLeaderboarditem29/Score: 1010", shown);
+        Assert.DoesNotContain("FriendsLeaderboarditem30", shown);
+        Assert.Contains("Canvas/FriendsLeaderboard/UserScore/Position: 32", shown);
 
         shown = game.Do("call Mainmenu.LeaderboardOptions Back", "call Mainmenu.ShowLeaderboard Global", "wait 1", "show");
         Assert.Contains("Canvas/GlobalLeaderboard/Scroll View/Viewport/Content/GlobalLeaderboarditem0/Description: Star4", shown);

@@ -26,7 +26,7 @@ public class MenuTests
     public void PanelsOpenAndCloseAndBackFromTheMenuAsksToQuit()
     {
         var game = Game.AtMainMenu();
-        game.Do("call Mainmenu.Close DailyBonus", "call QuickTourScreen.OnCloseClicked", "wait 2", "call PopupMessage.OnCloseClicked", "wait 2");
+        game.Do("call Mainmenu.Close DailyBonus", "call QuickTourScreen.OnCloseClicked", "call PopupMessage.OnCloseClicked", "wait 2");
         Assert.False(game.Shown("QuickTour"));
 
         game.Do("call Mainmenu.SelectAction Settings");

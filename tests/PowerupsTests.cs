@@ -20,7 +20,7 @@ public class PowerupsTests
         Assert.True(game.Shown("PlayButton"));
         foreach (var (item, row, coinsLeft) in new[] { ("health", "Health", 850), ("investment", "Investment", 350), ("protection", "Protection", 0) })
         {
-            string screen = game.Do("call PowerupsScreen.OnBuyItemClicked " + item, "wait 1", "call ConfirmationPopup.OnYesClicked", "wait 1", "show");
+            string screen = game.Do("call PowerupsScreen.OnBuyItemClicked " + item, "call ConfirmationPopup.OnYesClicked", "wait 1", "show");
             Assert.Contains("Canvas/PowerUps/CoinsText: " + coinsLeft, screen);
             Assert.Contains("Canvas/PowerUps/MiddlePanel/" + row + "/Counter: 4", screen);
         }
@@ -58,5 +58,10 @@ public class PowerupsTests
         Assert.Equal("3", game.Get("GameConfig.CurrentHealthCounter"));
         Assert.Equal("3", game.Get("GameConfig.CurrentInvestmentCounter"));
         Assert.Equal("3", game.Get("GameConfig.CurrentProtectionCounter"));
+
+        // The same from the locker room: the main menu then forgets it, and a quick match goes on to the match setup.
+        game.Do("key escape", "call Mainmenu.SelectAction LockerRoom", "wait 1", "call InstructionHandler.CloseButtonClick", "call Mainmenu.SelectAction Powerups",
+            "call PowerupsScreen.OnBuyItemClicked protection", "wait 1", "call ConfirmationPopup.OnYesClicked", "wait 1", "key escape", "call Mainmenu.SelectAction QuickMatch");
+        Assert.Contains("Canvas/CharacterSelectionScreen/NextButton/Text: NEXT", game.Do("show"));
     }
 }

@@ -99,6 +99,10 @@ public class TrainingTests
         screen = game.Do("show");
         Assert.Contains("Canvas/HUD/ScoreBoard/Set1ScoreBoard/PlayerScore: " + rally.PlayerScore, screen);
         Assert.Contains("Canvas/HUD/ScoreBoard/Set1ScoreBoard/AIScore: " + rally.AIScore, screen);
+
+        // Its end (at 950 points) shows the results screen, whose Menu leads out.
+        Assert.Contains("Canvas/GameOverScreen/MenuButton/Text: MENU", game.Do("call Train_UIGameManager.ShowGameOver", "show"));
+        Assert.StartsWith("MainMenu", game.Do("call GameOverScreen.OnMenuClicked", "wait 1", "show"));
     }
 
     [Fact]

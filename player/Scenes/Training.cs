@@ -17,7 +17,7 @@ public static partial class Scenes
         var hud = Hud(game, sets, ui, player, canvas, () => ui.Action("Pause"),
             player.healthButtonClicked, player.onProtectionButtonClicked, player.investmentButtonClick);
         PausePanel(ui, canvas, ui.Action, ui.OnMusicToggled, ui.OnSFXToggled);
-        Layout.Set(ui, "m_gameOverScreen", Layout.Add<GameOverScreen>("GameOverScreen", canvas, false));
+        Layout.Set(ui, "m_gameOverScreen", GameOverPanel(canvas));
 
         // The coach: the lesson's instruction, then the praise or the fault, and an arrow on the power-up being taught.
         game.TrainCoachInstruction = Layout.Obj("TrainCoachInstruction", hud, false);

@@ -164,7 +164,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Real HTTP. The WWW_SERVER setting sends every request to that base address, path and query kept.</summary>
+    /// <summary>Real HTTP. Every request goes to the base address of the WWW_SERVER setting, path and query kept; without
+    /// the setting, to this machine's server stand-in.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -190,7 +191,7 @@ namespace UnityEngine
         static string Redirect(string url)
         {
             string server = Environment.GetEnvironmentVariable("WWW_SERVER");
-            if (string.IsNullOrEmpty(server)) return url;
+            if (string.IsNullOrEmpty(server)) server = "http://127.0.0.1:8787";
             var u = new Uri(url);
             return server.TrimEnd('/') + u.PathAndQuery;
         }

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: platform services. UnityEngine.Analytics records what it is sent; SystemInfo
+// Part of the Unity engine stand-in: platform services. UnityEngine.Analytics records and logs what it is sent; SystemInfo
 // describes this host; Social has no platform until an SDK stand-in installs one; AndroidJavaClass/AndroidJavaObject
 // have no Android behind them and log each call.
 using System;
@@ -23,10 +23,11 @@ namespace UnityEngine.Analytics
         {
             Events.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName,
                 eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData)));
+            Debug.Log("Analytics.CustomEvent: " + customEventName + (eventData == null ? "" : " " + string.Join(", ", eventData.Select(d => d.Key + "=" + d.Value))));
             return AnalyticsResult.Ok;
         }
-        public static AnalyticsResult SetUserId(string id) { userId = id; return AnalyticsResult.Ok; }
-        public static AnalyticsResult SetUserGender(Gender gender) { userGender = gender; return AnalyticsResult.Ok; }
+        public static AnalyticsResult SetUserId(string id) { userId = id; Debug.Log("Analytics.SetUserId: " + id); return AnalyticsResult.Ok; }
+        public static AnalyticsResult SetUserGender(Gender gender) { userGender = gender; Debug.Log("Analytics.SetUserGender: " + gender); return AnalyticsResult.Ok; }
     }
 }
 
