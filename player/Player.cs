@@ -110,6 +110,9 @@ public class Player
     {
         GameObject go = Named(name);
         if (go == null) return "no object " + name;
+        // As a touch on it does nothing, a control that is not interactable refuses the value.
+        Selectable control = go.GetComponent<Selectable>();
+        if (control != null && !control.interactable) return name + " is not interactable";
         InputField input = go.GetComponent<InputField>();
         Toggle toggle = go.GetComponent<Toggle>();
         Slider slider = go.GetComponent<Slider>();

@@ -35,9 +35,9 @@ public class ChallengesScreen : MonoBehaviour
     {
         DFAnalyticsManager.CustomEvent(AnalyticsConstants.SCREEN_CHALLENGES);
 
-        Toggle challenge = m_lstChallengeToggles[GameConfig.Instance.CurrentChallengeSelected];
-        challenge.isOn = true;
-        OnChallengeToggled(challenge);
+        Toggle _challenge = m_lstChallengeToggles[GameConfig.Instance.CurrentChallengeSelected];
+        _challenge.isOn = true;
+        OnChallengeToggled(_challenge);
 
         if (InstructionHandler.Instance)
         {
@@ -74,35 +74,27 @@ public class ChallengesScreen : MonoBehaviour
         {
             GameConfig.Instance.CurrentChallengeSelected = m_lstChallengeToggles.IndexOf(a_toggle);
 
-            int iUnlocked = UnlockedCounter;
+            int _iUnlocked = UnlockedCounter;
             for (int i = 0; i < m_lstDifficultyToggles.Count; i++)
             {
-                m_lstDifficultyToggles[i].interactable = i < iUnlocked;
-                m_lstDifficultyLocks[i].SetActive(i >= iUnlocked);
+                m_lstDifficultyToggles[i].interactable = i < _iUnlocked;
+                m_lstDifficultyLocks[i].SetActive(i >= _iUnlocked);
             }
 
-            Toggle difficulty = m_lstDifficultyToggles[iUnlocked - 1];
-            difficulty.isOn = true;
-            OnDifficultyToggled(difficulty);
+            Toggle _difficulty = m_lstDifficultyToggles[_iUnlocked - 1];
+            _difficulty.isOn = true;
+            OnDifficultyToggled(_difficulty);
         }
     }
 
     /// <summary>
-    /// A locked difficulty is not taken: the chosen one is switched back on.
+    /// Only unlocked difficulties can be chosen: OnChallengeToggled makes the locked ones non-interactable.
     /// </summary>
     public void OnDifficultyToggled(Toggle a_toggle)
     {
         if (a_toggle.isOn)
         {
-            int iDifficulty = m_lstDifficultyToggles.IndexOf(a_toggle);
-            if (iDifficulty < UnlockedCounter)
-            {
-                GameConfig.Instance.CurrentSubChallengeSelected = iDifficulty;
-            }
-            else
-            {
-                m_lstDifficultyToggles[GameConfig.Instance.CurrentSubChallengeSelected].isOn = true;
-            }
+            GameConfig.Instance.CurrentSubChallengeSelected = m_lstDifficultyToggles.IndexOf(a_toggle);
         }
     }
 

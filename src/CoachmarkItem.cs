@@ -6,17 +6,8 @@ using UnityEngine;
 /// </summary>
 public class CoachmarkItem : MonoBehaviour 
 {
-	//Screen this coachmark belongs to
-	[SerializeField]
-	private CoachmarkLocation m_coachmarkLocation;
-
 	//Set when shown; cleared only by InstructionHandler.OnInstructionsEnabledAgain
 	private bool m_bHasShowedThisCoachMarkThisSession = false;
-
-	public CoachmarkLocation Location
-	{
-		get { return m_coachmarkLocation; }
-	}
 
 	public bool HasShowedThisCoachMarkThisSession
 	{

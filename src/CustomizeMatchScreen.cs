@@ -40,21 +40,21 @@ public class CustomizeMatchScreen : MonoBehaviour
     {
         DFAnalyticsManager.CustomEvent("Screen_CustomizeMatch");
 
-        int iOpponent = GameConfig.Instance.CurrentQuickMatchOpponentNumber;
+        int _iOpponent = GameConfig.Instance.CurrentQuickMatchOpponentNumber;
         if (GameConfig.Instance.ShouldChangeQuickMatchOpponent)
         {
             GameConfig.Instance.ShouldChangeQuickMatchOpponent = false;
-            if (iOpponent < m_lstOpponents.Count - 1)
+            if (_iOpponent < m_lstOpponents.Count - 1)
             {
-                iOpponent++;
+                _iOpponent++;
             }
         }
 
-        m_lstOpponents[iOpponent].GetComponent<Toggle>().isOn = true;
+        m_lstOpponents[_iOpponent].GetComponent<Toggle>().isOn = true;
         m_lstDifficultyToggles[(int)GameConfig.Instance.CurrentGameDifficulty].isOn = true;
 
         OnDifficultyToggled(m_lstDifficultyToggles[(int)GameConfig.Instance.CurrentGameDifficulty]);
-        OnOpponentToggled(m_lstOpponents[iOpponent].GetComponent<Toggle>());
+        OnOpponentToggled(m_lstOpponents[_iOpponent].GetComponent<Toggle>());
         OnSetsToggled(m_tSets1Toggle.isOn ? m_tSets1Toggle : m_tSets3Toggle);
         OnPointsToggled(m_tPoints11Toggle.isOn ? m_tPoints11Toggle : m_tPoints21Toggle);
 
@@ -71,10 +71,10 @@ public class CustomizeMatchScreen : MonoBehaviour
     {
         if (a_toggle.isOn)
         {
-            QuickMatchOpponentItem opponent = a_toggle.GetComponent<QuickMatchOpponentItem>();
+            QuickMatchOpponentItem _opponent = a_toggle.GetComponent<QuickMatchOpponentItem>();
 
-            GameConfig.Instance.CurrentQuickMatchOpponentNumber = m_lstOpponents.IndexOf(opponent);
-            GameConfig.Instance.CurrentQuickMatchOpponentItem = opponent;
+            GameConfig.Instance.CurrentQuickMatchOpponentNumber = m_lstOpponents.IndexOf(_opponent);
+            GameConfig.Instance.CurrentQuickMatchOpponentItem = _opponent;
         }
     }
 
@@ -88,9 +88,9 @@ public class CustomizeMatchScreen : MonoBehaviour
         {
             GameConfig.Instance.CurrentGameDifficulty = (GameConfig.GameDifficulty)m_lstDifficultyToggles.IndexOf(a_toggle);
 
-            foreach (QuickMatchOpponentItem opponent in m_lstOpponents)
+            foreach (QuickMatchOpponentItem _opponent in m_lstOpponents)
             {
-                opponent.OnDifficultyChanged((int)GameConfig.Instance.CurrentGameDifficulty);
+                _opponent.OnDifficultyChanged((int)GameConfig.Instance.CurrentGameDifficulty);
             }
 
             if (GameConfig.Instance.CurrentQuickMatchOpponentItem)

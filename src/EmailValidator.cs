@@ -1,4 +1,3 @@
-using System.Net.Mail;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -21,17 +20,6 @@ public static class EmailValidator {
 		}
 
 		//Must match the local@domain.tld shape
-		if(!m_emailRegex.IsMatch(a_strEmail)){
-			return false;
-		}
-
-		//Must also parse as a mail address, and be exactly that address (no display name)
-		try{
-			MailAddress l_address = new MailAddress(a_strEmail);
-			return l_address.Address == a_strEmail;
-		}
-		catch(System.FormatException){
-			return false;
-		}
+		return m_emailRegex.IsMatch(a_strEmail);
 	}
 }

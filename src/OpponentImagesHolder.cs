@@ -69,27 +69,19 @@ public class OpponentImagesHolder : MonoBehaviour
 
     #region PRIVATE_METHODS
     /// <summary>
-    /// Picks the entry for the outfit and skin colour. An index past the list end, or an
-    /// unassigned slot, falls back to entry 0; an empty or missing list gives null.
+    /// Picks the entry for the outfit and skin colour. An index past the list end throws
+    /// ArgumentOutOfRangeException; an unassigned slot falls back to entry 0.
     /// </summary>
     private Sprite GetSpriteFromList(List<Sprite> a_lstSprites, GameConfig.OutfitTypes a_outfit, GameConfig.SkinColor a_skinColor)
     {
-        if (a_lstSprites == null || a_lstSprites.Count == 0)
-        {
-            Debug.LogWarning("OpponentImagesHolder :: GetSpriteFromList :: No sprites assigned");
-            return null;
-        }
-
         int _iSkinColorCount = System.Enum.GetValues(typeof(GameConfig.SkinColor)).Length;
-        int _iIndex = ((int)a_outfit * _iSkinColorCount) + (int)a_skinColor;
-
-        if (_iIndex >= 0 && _iIndex < a_lstSprites.Count && a_lstSprites[_iIndex] != null)
+        Sprite _sprite = a_lstSprites[((int)a_outfit * _iSkinColorCount) + (int)a_skinColor];
+        if (_sprite != null)
         {
-            return a_lstSprites[_iIndex];
+            return _sprite;
         }
         else
         {
-            Debug.LogWarning("OpponentImagesHolder :: GetSpriteFromList :: No sprite for " + a_outfit + " " + a_skinColor);
             return a_lstSprites[0];
         }
     }

@@ -356,7 +356,6 @@ public class ProfileHandler : MonoBehaviour {
     public void OnPostProfileDataFailed() {
 
         Mainmenu.Instance.SetLoadingScreenState( false );
-        SignUpLoginProfileHandler.Instance.ShowPopupMessage( "CONNECTION ERROR", "Please check your internet connection or try again in sometime" );
     }
 
     public void OnBackButtonClicked() {

@@ -132,11 +132,14 @@ public class TournamentManager : MonoBehaviour {
                 // A won tournament keeps its file for the stars, so only one not completed is in progress.
                 if (File.Exists(Application.persistentDataPath + "/savefile" + i + ".belmerex"))
                 {
+                    BinaryFormatter bf = new BinaryFormatter();
                     FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open);
-                    _isAnyTournamentActive = !((SaveFile)new BinaryFormatter().Deserialize(file)).isCompleted;
+                    _isAnyTournamentActive = !((SaveFile)bf.Deserialize(file)).isCompleted;
                     file.Close();
                     if (_isAnyTournamentActive)
+                    {
                         break;
+                    }
                 }
             }
             return _isAnyTournamentActive;

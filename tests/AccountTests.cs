@@ -298,7 +298,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void TheProfileIsSubmittedToTheServerForCoinsOnceAndAFailureIsShownWhenTheServerIsDown()
+    public void TheProfileIsSubmittedToTheServerForCoinsOnceAndNothingIsPaidWhenTheServerIsDown()
     {
         using (var server = new ServerStandIn())
         {
@@ -326,9 +326,7 @@ public class AccountTests
             server.Down();
             game.Do("set ProfileGender 0", "call ProfileHandler.OnSubmitClicked");
             Uploaded(game);
-            Assert.StartsWith("CONNECTION ERROR", Say(game));
             Assert.False(game.Shown("LoadingScreen"));
-            Close(game);
             Assert.Equal("3500", game.Get("GameConfig.CurrentCoins"));
         }
     }

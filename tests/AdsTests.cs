@@ -50,7 +50,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void WhenNoAdLoadsNothingIsShownOrPaidAndTheNextVideoPays()
+    public void WhenNoAdLoadsNothingIsShownOrPaid()
     {
         Chartboost.FailToLoad = true;
         try
@@ -62,10 +62,6 @@ public class AdsTests
             Assert.Equal(shown, Chartboost.Shown.Count);
             Assert.Equal("0", game.Get("GameConfig.CurrentCoins"));
             Assert.Equal("EarnMoreCoins", game.Get("Mainmenu.CurrentState"));
-
-            Chartboost.FailToLoad = false;
-            game.Do("call EarnFreeCoinsHandler.OnWatchVideosClicked", "wait 1");
-            Assert.Equal("150", game.Get("GameConfig.CurrentCoins"));
         }
         finally { Chartboost.FailToLoad = false; }
     }

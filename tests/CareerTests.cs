@@ -52,7 +52,13 @@ public class CareerTests
     public void TheFirstTournamentIsWonByPlayingItsThreeMatchesAndItsFinalUnlocksTheNextRaisesTheStatsAndShowsTheTrophyAndStars()
     {
         var game = ToBracket(Game.AtMainMenu(), 0, true);
-        Assert.DoesNotContain("SemiFinals", game.Do("show"));
+        Assert.False(Open(game, 1));
+        // The bracket: the player and seven opponents.
+        string[] lines = game.Do("show").Split('\n');
+        Assert.DoesNotContain(lines, l => l.Contains("SemiFinals"));
+        var names = lines.Where(l => l.StartsWith("Canvas/Tournament/Group")).Select(l => l.Split(": ")[1]).ToList();
+        Assert.Equal(8, names.Distinct().Count());
+        Assert.Equal("You", names[7]);
         // Each round: the look the code picks for the opponent's slot (its image ID), and the slot the player wins into.
         var rounds = new[] { ("Outfit2", "SemiFinalsB2"), ("Outfit5", "Finals2"), ("Outfit3", "Winner") };
         int dominated = 0;
@@ -163,12 +169,15 @@ public class CareerTests
         Assert.True(game.Shown("CharacterSelectionScreen"));
         game.Do("call CharacterSelection.OnNextButtonClicked", "call Mainmenu.SelectAction MainMenu");
 
-        // The second tournament's quarter-final won: now the change asks, and Yes resets every tournament.
+        // The second tournament's quarter-final won: now the change asks, No keeps it, and Yes resets every tournament.
         ToBracket(game, 1, true);
         Round(game, true);
         game.Do("call Mainmenu.SelectAction MainMenu", "call Mainmenu.SelectAction LockerRoom", "wait 1", "call ShopManager.OnCharacterClicked", "wait 1");
         Assert.True(game.Shown("CharacterChangeConfirmationPanel"));
-        game.Do("call ConfirmationPopup.OnYesClicked", "wait 1");
+        game.Do("call ConfirmationPopup.OnNoClicked", "wait 1");
+        Assert.True(game.Shown("Shop"));
+        Assert.Equal("True", game.Get("TournamentManager.IsAnyTournamentActive"));
+        game.Do("call ShopManager.OnCharacterClicked", "wait 1", "call ConfirmationPopup.OnYesClicked", "wait 1");
         Assert.True(game.Shown("CharacterSelectionScreen"));
         Assert.False(File.Exists(Save(game, 0)) || File.Exists(Save(game, 1)));
         game.Do("call CharacterSelection.OnNextButtonClicked", "call Mainmenu.SelectAction MainMenu");

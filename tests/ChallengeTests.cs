@@ -64,7 +64,8 @@ public class ChallengeTests
     public void AWonChallengePaysItsCoinsAndXPAndUnlocksTheNextDifficultyForGood()
     {
         var game = Game.AtMainMenu();
-        string panel = game.Do("call Mainmenu.SelectAction Challenge", "wait 0.5", "call InstructionHandler.CloseButtonClick", "set Difficulty2 true", "show");
+        Assert.Equal("Difficulty2 is not interactable", game.Do("call Mainmenu.SelectAction Challenge", "wait 0.5", "call InstructionHandler.CloseButtonClick", "set Difficulty2 true"));
+        string panel = game.Do("show");
         Assert.Contains("Canvas/Challenges/Difficulties/Difficulty2/Locked: LOCKED", panel);
         Assert.DoesNotContain("Difficulty1/Locked", panel);
         Assert.Equal("0", game.Get("GameConfig.CurrentSubChallengeSelected"));

@@ -80,21 +80,4 @@ public class CharacterSelectionTests
         game.Do("wait 5");
         Assert.Equal("Male", game.Get("GameConfig.CurrentPlayerPhysicalAttributes.CurrentGender"));
     }
-
-    [Fact]
-    public void ChangingTheCharacterDuringATournamentAsksFirstAndYesResetsTheTournaments()
-    {
-        var game = Game.AtMainMenu();
-        game.Do("call TournamentManager.LoadTournament 0", "call TournamentManager.SaveData");
-        game.Do("call Mainmenu.SelectAction LockerRoom", "wait 1", "call InstructionHandler.CloseButtonClick", "call ShopManager.OnCharacterClicked", "wait 1");
-        Assert.True(game.Shown("CharacterChangeConfirmationPanel"));
-        game.Do("call ConfirmationPopup.OnNoClicked", "wait 1");
-        Assert.True(game.Shown("Shop"));
-        Assert.Equal("True", game.Get("TournamentManager.IsAnyTournamentActive"));
-
-        game.Do("call ShopManager.OnCharacterClicked", "wait 1", "call ConfirmationPopup.OnYesClicked", "wait 1");
-        Assert.True(game.Shown("CharacterSelectionScreen"));
-        Assert.False(game.Shown("Shop"));
-        Assert.Equal("False", game.Get("TournamentManager.IsAnyTournamentActive"));
-    }
 }

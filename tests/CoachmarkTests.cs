@@ -26,6 +26,10 @@ public class CoachmarkTests
         Assert.False(game.Shown("InstructionHandler"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("MainMenu", game.Get("Mainmenu.CurrentState"));
+
+        // A reset in Settings shows each again this session.
+        game.Do("call Mainmenu.SelectAction Settings", "call SettingsScreen.OnResetInstructionsClicked", "call InstructionHandler.ShowCoachmark MainMenuLockerRoomMain");
+        Assert.True(game.Shown("Menu_LockerRoomInstructionScreen"));
     }
 
     [Fact]

@@ -13,13 +13,13 @@ public sealed class Game
     public readonly string Data;
 
     public const string NoServer = "http://127.0.0.1:9";
-    static readonly string s_folders = Path.Combine(Path.GetTempPath(), "badminton-tests");
+    static readonly string s_folders = Path.Combine(Path.GetTempPath(), "badminton-tests-" + Environment.ProcessId);
 
-    /// <summary>Each test run starts by clearing the data folders of the last one. The game's web requests go to this
-    /// machine, where nothing answers unless a test starts the server stand-in.</summary>
+    /// <summary>Each test run keeps its data folders under a folder of its own, removed when the run ends. The game's web
+    /// requests go to this machine, where nothing answers unless a test starts the server stand-in.</summary>
     static Game()
     {
-        if (Directory.Exists(s_folders)) Directory.Delete(s_folders, true);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => { if (Directory.Exists(s_folders)) Directory.Delete(s_folders, true); };
         Environment.SetEnvironmentVariable("WWW_SERVER", NoServer);
     }
 

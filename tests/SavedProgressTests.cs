@@ -24,5 +24,7 @@ public class SavedProgressTests
         Assert.Equal("4", game.Get("GameConfig.CurrentHealthCounter"));
         Assert.Equal("False", game.Get("GameConfig.IsMusicOn"));
         Assert.Equal("True", game.Get("GameConfig.IsSFXOn"));
+        Assert.Equal("False", game.Get("AudioManager.m_audioBackgroundSound.IsPlaying"));
+        Assert.Equal("0", game.Do("call Mainmenu.SelectAction Settings", "get SettingsScreen._MusicSlider.value"));
     }
 }

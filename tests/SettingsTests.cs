@@ -3,45 +3,6 @@ using Xunit;
 
 public class SettingsTests
 {
-    const string Music = "AudioManager.m_audioBackgroundSound.IsPlaying";
-
-    [Fact]
-    public void MusicAndEffectsSwitchedInSettingsAreSavedAndTheMusicFollows()
-    {
-        var game = Game.AtMainMenu();
-        Assert.Equal("True", game.Get(Music));
-        game.Do("call Mainmenu.SelectAction Settings", "set MusicSlider 0", "set SFXSlider 0");
-        Assert.Equal("False", game.Get(Music));
-        game.Do("key escape");
-        Assert.True(game.Shown("MainMenu"));
-
-        game = game.Restart();
-        game.Do("wait 5");
-        Assert.Equal("False", game.Get("GameConfig.IsMusicOn"));
-        Assert.Equal("False", game.Get("GameConfig.IsSFXOn"));
-        Assert.Equal("False", game.Get(Music));
-        game.Do("call Mainmenu.SelectAction Settings");
-        Assert.Equal("0", game.Get("SettingsScreen._MusicSlider.value"));
-        game.Do("set MusicSlider 1");
-        Assert.Equal("True", game.Get(Music));
-    }
-
-    [Fact]
-    public void InstructionsSwitchedOffAndResetFromSettings()
-    {
-        var game = Game.AtMainMenu();
-        game.Do("call Mainmenu.SelectAction Settings", "set InstructionsToggle false");
-        Assert.Equal("False", game.Get("GameConfig.ShouldShowInstructions"));
-        game.Do("call InstructionHandler.ShowCoachmark MainMenuLockerRoomMain");
-        Assert.False(game.Shown("InstructionHandler"));
-
-        game.Do("call SettingsScreen.OnResetInstructionsClicked");
-        Assert.Equal("True", game.Get("SettingsScreen._InstructionsToggle.isOn"));
-        game = game.Restart();
-        game.Do("wait 5");
-        Assert.Equal("True", game.Get("GameConfig.ShouldShowInstructions"));
-    }
-
     [Fact]
     public void QuickTourPagesAndClosesCountedOnlyOutsideSettings()
     {

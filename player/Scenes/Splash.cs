@@ -40,16 +40,13 @@ public static partial class Scenes
         Layout.Set(toast, "m_toastText", Layout.Text("Text", message.gameObject));
 
         var instructions = Layout.Obj("InstructionHandler").AddComponent<InstructionHandler>();
-        foreach (var pair in new[] { "QuickMatchChampGameplay", "Menu_Challenges", "Menu_CustomizeMatch", "Menu_LockerRoom", "Menu_TournamentSelection" }
-            .Zip(new[] { CoachmarkLocation.QMChampionshipGamePlay, CoachmarkLocation.MainMenuChallenges, CoachmarkLocation.MainMenuCustomizeMatch,
-                CoachmarkLocation.MainMenuLockerRoomMain, CoachmarkLocation.MainMenuMapSelection }, (n, l) => new { n, l }))
+        foreach (var name in new[] { "QuickMatchChampGameplay", "Menu_Challenges", "Menu_CustomizeMatch", "Menu_LockerRoom", "Menu_TournamentSelection" })
         {
-            var item = Layout.Add<CoachmarkItem>(pair.n + "InstructionScreen", instructions.gameObject, false);
-            Layout.Set(item, "m_coachmarkLocation", pair.l);
+            var item = Layout.Add<CoachmarkItem>(name + "InstructionScreen", instructions.gameObject, false);
             Layout.Text("Title", item.gameObject, "TIPS");
             Layout.Button("CloseButton", item.gameObject, instructions.CloseButtonClick, "GOT IT");
             Layout.Button("DisableButton", item.gameObject, instructions.DisableButtonClick, "DON'T SHOW AGAIN");
-            Layout.Set(instructions, pair.n + "InstructionScreen", item);
+            Layout.Set(instructions, name + "InstructionScreen", item);
         }
         var disable = Confirmation("DisableConfirmation", instructions.gameObject);
         disable.SetMiddleText("Stop showing the guide? You can turn it on again in Settings.");

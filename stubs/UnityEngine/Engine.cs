@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Invocation { public MonoBehaviour target; public string method; public float due, rate; }
+        internal class Invocation { public MonoBehaviour target; public string method; public float due; }
 
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
         internal static readonly List<Invocation> s_invokes = new List<Invocation>();
@@ -140,8 +140,8 @@ namespace UnityEngine
             foreach (var inv in s_invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToArray())
             {
                 if (!s_invokes.Contains(inv)) continue;
-                if (inv.target.m_destroyed) { s_invokes.Remove(inv); continue; }
-                if (inv.rate > 0) inv.due += inv.rate; else s_invokes.Remove(inv);
+                s_invokes.Remove(inv);
+                if (inv.target.m_destroyed) continue;
                 if (!SendTo(inv.target, inv.method, null))
                     Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
             }

@@ -22,7 +22,6 @@ namespace UnityEngine
             get { var c = this as Component; return c != null && c.m_gameObject != null ? c.m_gameObject.name : m_name; }
             set { var c = this as Component; if (c != null && c.m_gameObject != null) c.m_gameObject.name = value; else m_name = value ?? ""; }
         }
-        public int GetInstanceID() { return m_id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
@@ -100,8 +99,6 @@ namespace UnityEngine
             Engine.ApplyActiveChanges(before);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
@@ -156,7 +153,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
         public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_gameObject.tag == t; }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
@@ -212,15 +208,8 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopAllCoroutines() { foreach (var c in m_coroutines.ToArray()) c.Stop(); }
 
-        public void Invoke(string methodName, float time) { Engine.s_invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = -1 }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.s_invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = repeatRate });
-        }
-        public void CancelInvoke() { Engine.s_invokes.RemoveAll(i => i.target == (object)this); }
+        public void Invoke(string methodName, float time) { Engine.s_invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time }); }
         public void CancelInvoke(string methodName) { Engine.s_invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking() { return Engine.s_invokes.Any(i => i.target == (object)this); }
-        public bool IsInvoking(string methodName) { return Engine.s_invokes.Any(i => i.target == (object)this && i.method == methodName); }
     }
 
     public class ScriptableObject : Object

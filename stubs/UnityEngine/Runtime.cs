@@ -17,7 +17,6 @@ namespace UnityEngine
         static float s_timeScale = 1f;
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_held && !s_wasHeld; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !s_held && s_wasHeld; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_held; }
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
 
         /// <summary>Host side: the pointer for the coming frame.</summary>

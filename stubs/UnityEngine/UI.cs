@@ -138,17 +138,12 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color normalColor, disabledColor;
 
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             normalColor = new Color(1f, 1f, 1f, 1f),
-            highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f),
-            pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f),
             disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f,
         };
     }
 
