@@ -92,9 +92,9 @@ public class ConfirmationPopup : MonoBehaviour {
 		if(AudioManager.Instance) {
 			AudioManager.Instance.StopAudio(GameSounds.BackgroundSound);
 		}
+		m_bStartUpAnim = false;
 		// IsYesClicked is set with the down slide, so listeners can read it once the callback
 		// runs.
-		m_bStartUpAnim = false;
 		m_bStartDownAnim = true;
 		m_bYesClicked = true;
 	}
