@@ -237,15 +237,18 @@ public class FBManager : MonoBehaviour
     private void cbOnFacebookUserNameComplete(IResult result)
     {
         // Only a null Error counts as success here, unlike the picture callback, which also treats
-        // an empty Error as success; the dictionary lookups throw if a field is absent from the
-        // response.
+        // an empty Error as success; email and gender are absent from the response when the user
+        // declined the email permission or has no gender, and are then left empty.
         if(result.Error == null)
         {
+            object l_email, l_gender;
+            result.ResultDictionary.TryGetValue("email", out l_email);
+            result.ResultDictionary.TryGetValue("gender", out l_gender);
             m_strFBFirstName = string.Empty + result.ResultDictionary["first_name"];
             m_strFBLastName = string.Empty + result.ResultDictionary["last_name"];
             m_strFBUserName = m_strFBFirstName + " " + m_strFBLastName;
-            m_strFBEmail = string.Empty + result.ResultDictionary["email"];
-            m_strGender = string.Empty + result.ResultDictionary["gender"];
+            m_strFBEmail = string.Empty + l_email;
+            m_strGender = string.Empty + l_gender;
             // Any value other than "male" in any case, including an empty one, is reported as Female.
             UnityEngine.Analytics.Gender gender = string.Compare( m_strGender, "male", true ) == 0 ? UnityEngine.Analytics.Gender.Male : UnityEngine.Analytics.Gender.Female;
             DFAnalyticsManager.SetUserGender(gender);

@@ -195,6 +195,8 @@ public class AccountTests
         game.Do("call ProfileHandler.OnLogOutClicked");
         Assert.Equal("None  False", game.Get("GameConfig.LoginMethodUsed") + " " + game.Get("GameConfig.UserName") + " " + game.Get("GameConfig.IsLoggedInForCurrentSession"));
         game.Do("call Mainmenu.SelectAction LoginScreen", "call LoginHandler.OnSignUpClicked");
+        // Now the user declined the email permission and gave no gender.
+        File.WriteAllText(Path.Combine(game.Data, "facebook.json"), Dia.Replace("\"email\":\"dia@example.com\",\"gender\":\"female\",", ""));
         Assert.StartsWith("LOGIN SUCCESSFUL", Say(game, "call SignUpHandler.OnFacebookButtonClicked"));
         Assert.Equal("Facebook Dia Reyes True Dia Reyes", Recorded(game));
     }

@@ -2,7 +2,8 @@
 // The Facebook user signed in on the device comes from the settings file facebook.json in the persistent-data
 // folder: {"id", "first_name", "last_name", "name", "email", "gender", "friends": [ids]}. Without it a login is
 // cancelled. A login hands out an access token that the PlayFab stand-in resolves to that user; the Graph API
-// answers "/me?fields=..." from the file and any "/{id}/picture" with a blank texture; a feed share succeeds.
+// answers "/me?fields=..." from the file, leaving out an email or gender it lacks as Facebook leaves out a field
+// the user declined or never gave, and any "/{id}/picture" with a blank texture; a feed share succeeds.
 // Every callback comes on a later frame.
 // No type here may share a name with a PlayFab.ClientModels type: several files import both namespaces.
 using System;
@@ -155,7 +156,7 @@ namespace Facebook.Unity
                 if (path.Length != 1 || id != user.id) return new Answer(null) { Error = "Unsupported get request: " + query };
                 var values = new Dictionary<string, object>();
                 foreach (string field in (args.ContainsKey("fields") ? args["fields"] : "id,name").Split(',').Append("id"))
-                    values[field] = Field(user, field);
+                    if (Field(user, field) != null) values[field] = Field(user, field);
                 return new Answer(values);
             });
         }
@@ -185,8 +186,8 @@ namespace Facebook.Unity
                 case "first_name": return user.first_name ?? "";
                 case "last_name": return user.last_name ?? "";
                 case "name": return user.name ?? (user.first_name + " " + user.last_name).Trim();
-                case "email": return user.email ?? "";
-                case "gender": return user.gender ?? "";
+                case "email": return user.email;
+                case "gender": return user.gender;
                 default: return "";
             }
         }
