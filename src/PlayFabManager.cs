@@ -540,8 +540,8 @@ public class PlayFabManager : MonoBehaviour {
     {
         var request = new GetLeaderboardAroundPlayerRequest { StatisticName = "score", PlayFabId = m_strPlayFabID, MaxResultsCount = 1};
         // Asks for a single row around this player; that row is the one whose PlayFabId matches
-        // m_strPlayFabID, and success callbacks fire only inside that match, so an empty result
-        // reports nothing to any screen.
+        // m_strPlayFabID. The experience is synced only with that row, but the login completes
+        // with or without it, so a player with no score row is logged in too.
         PlayFabClientAPI.GetLeaderboardAroundPlayer(request, (GetLeaderboardAroundPlayerResult result) =>
         {
             m_userLeaderboardEntry = new PlayerLeaderboardEntry();
@@ -562,27 +562,27 @@ public class PlayFabManager : MonoBehaviour {
                         GameConfig.Instance.RequestToSaveFile();
                         SubmitScore(GameConfig.Instance.CurrentExperiencePoints);
                     }
+                }
+            }
 
-                    // Facebook and email logins both end here once the player's own row is found;
-                    // Google login never goes through this method.
-                    if(a_loginMethod == LoginMethod.Facebook)
-                    {
-                        OnLoginWithFacebookSuccess(m_strFBLoggedInUsername);
-                    }
-                    else if(a_loginMethod == LoginMethod.Email)
-                    {
-                        
-                        // An email login whose source is SignUpHandler gets no callback from this
-                        // point.
-                        if(m_loginSource == LoginSource.LoginHandler)
-                        {
-                            LoginHandler.Instance.OnPlayFabLoginWithEmailSuccessful(m_strFBLoggedInUsername);
-                        }
-                        else if(m_loginSource == LoginSource.Silent)
-                        {
-                            Mainmenu.Instance.OnPlayFabLoginWithEmailSilentlySuccessful(m_strFBLoggedInUsername);
-                        }
-                    }
+            // Facebook and email logins both end here; Google login never goes through this
+            // method.
+            if(a_loginMethod == LoginMethod.Facebook)
+            {
+                OnLoginWithFacebookSuccess(m_strFBLoggedInUsername);
+            }
+            else if(a_loginMethod == LoginMethod.Email)
+            {
+                
+                // An email login whose source is SignUpHandler gets no callback from this
+                // point.
+                if(m_loginSource == LoginSource.LoginHandler)
+                {
+                    LoginHandler.Instance.OnPlayFabLoginWithEmailSuccessful(m_strFBLoggedInUsername);
+                }
+                else if(m_loginSource == LoginSource.Silent)
+                {
+                    Mainmenu.Instance.OnPlayFabLoginWithEmailSilentlySuccessful(m_strFBLoggedInUsername);
                 }
             }
         }, (PlayFabError error) =>
