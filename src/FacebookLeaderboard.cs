@@ -106,7 +106,7 @@ public class FacebookLeaderboard : MonoBehaviour {
 
 	/// <summary>
 	/// Both login branches end here, and leaderboards are requested only after the display name is
-	/// set, so GetFriends can match UserName against entry display names.
+	/// set, so the player's own entry carries the Facebook name.
 	/// </summary>
 	void OnTitleDisplayCallback(UpdateUserTitleDisplayNameResult result)
 	{
@@ -200,6 +200,7 @@ public class FacebookLeaderboard : MonoBehaviour {
 			
 		}else {
 			Debug.Log("error" + result.Error);
+			Mainmenu.Instance.SetLoadingScreenState(false);
 		}
 	}
 
@@ -286,9 +287,9 @@ public class FacebookLeaderboard : MonoBehaviour {
 				PlayFabString = friendsList [i].PlayFabId;
 				PlayFabID.Add (PlayFabString);
 				GameObject oj;
-				// Matched by display name, not PlayFab id, so any entry with the same name also
-				// gets the local-user prefab.
-				if (UserName != friendsList[i].DisplayName) {
+				// Matched by PlayFab id, so another entry with the same display name is not taken
+				// for the local user.
+				if (MyPlayfabID != friendsList[i].PlayFabId) {
 					oj =(GameObject) Instantiate (ItemPrefab);
 				} else {
 					oj =(GameObject) Instantiate (LocalUserItemPrefab);
@@ -345,7 +346,7 @@ public class FacebookLeaderboard : MonoBehaviour {
 		{
 			FbPicture.Add (result.Texture);
 
-			if (CurrentIdNumber < TotalIdRetrieved) {
+			if (CurrentIdNumber + 1 < FacebookID.Count) {
 				CurrentIdNumber++;
 				FbCallPicture (CurrentIdNumber);
                 Debug.Log("CurrentID: " + CurrentIdNumber + " Value: " + FacebookID[CurrentIdNumber]);

@@ -113,9 +113,9 @@ public class Leaderboard : MonoBehaviour {
             fiendInString = string.Format("\t {0}: {1}\n", LeaderboardList[i].DisplayName, LeaderboardList[i].Position + 1);
             Debug.Log("CheckIn Results:" + fiendInString);
             GameObject oj;
-			// Matched by display name, so another player with the local player's name also gets
+			// Matched by PlayFab id, so another player with the local player's name does not get
 			// the local-user prefab.
-			if (UserName != LeaderboardList[i].DisplayName) {
+			if (m_strLocalUserPlayFabID != LeaderboardList[i].PlayFabId) {
 				oj =(GameObject) Instantiate (ItemPrefab);
 			} else {
 				oj =(GameObject) Instantiate (LocalUserItemPrefab);
