@@ -636,7 +636,7 @@ public class GameConfig : MonoBehaviour
 			
 			file.Close ();
 			
-			_isDirty = false;
+			RequestToSaveFile();
 		}
 		
 		/// <summary>
@@ -648,11 +648,10 @@ public class GameConfig : MonoBehaviour
 			{
 				BinaryFormatter bf = new BinaryFormatter ();
 				
-				FileStream file = File.Open (Application.persistentDataPath + LoginConfigFilePath, FileMode.Open);
-				
-				LocalCopyOfLoginData = (LoginData)bf.Deserialize (file);
-				
-				file.Close ();
+				using (FileStream file = File.Open (Application.persistentDataPath + LoginConfigFilePath, FileMode.Open))
+				{
+					LocalCopyOfLoginData = (LoginData)bf.Deserialize (file);
+				}
 				
 				m_strEmailAddress = LocalCopyOfLoginData.Email;
 				
@@ -1600,11 +1599,10 @@ public class GameConfig : MonoBehaviour
 			{
 				BinaryFormatter bf = new BinaryFormatter ();
 				
-				FileStream file = File.Open (Application.persistentDataPath + GameConfigFilePath, FileMode.Open);
-				
-				LocalCopyOfConfigData = (GameConfigSaveFile)bf.Deserialize (file);
-				
-				file.Close ();
+				using (FileStream file = File.Open (Application.persistentDataPath + GameConfigFilePath, FileMode.Open))
+				{
+					LocalCopyOfConfigData = (GameConfigSaveFile)bf.Deserialize (file);
+				}
 				
 				_bIsMusicOn = LocalCopyOfConfigData.IsMusicOn;
 				
@@ -1933,7 +1931,7 @@ public class GameConfig : MonoBehaviour
 		/// <param name="pData">P data.</param>
 		IEnumerator PostProfileData(ProfileData pData)
 		{
-			string postScoreURL = "http://profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
+			string postScoreURL = "https://profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
 			
 			pData.profileData.Platform = "Android";
 			pData.profileData.Device = SystemInfo.deviceModel;
@@ -2314,6 +2312,7 @@ public class GameConfig : MonoBehaviour
 			else if (_instance != this)
 			{
 				Destroy(this.gameObject);
+				return;
 			}
 			DontDestroyOnLoad(this.gameObject);
 
