@@ -633,7 +633,7 @@ public class ShopManager : MonoBehaviour {
 
 			// Saved entries are matched by position and checked against the name. An entry whose
 			// name differs at the same index is skipped, and that item keeps its defaults.
-			for (int i = 0; i < LocalCopyOfShopItemsData.items.Length; i++) {
+			for (int i = 0; i < LocalCopyOfShopItemsData.items.Length && i < ItemContent.Length; i++) {
 				if (LocalCopyOfShopItemsData.items [i].ItemName == ItemContent [i].ItemName) {
 					ItemContent [i].Bought = LocalCopyOfShopItemsData.items [i].Bought;
 					ItemContent [i].IsEquiped = LocalCopyOfShopItemsData.items [i].IsEquiped;

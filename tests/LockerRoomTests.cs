@@ -54,6 +54,9 @@ public class LockerRoomTests
         Assert.False(Saved(game, 1).IsEquiped);
         Assert.True(Saved(game, 2).IsEquiped);
 
+        // A file from a build that sold one item more still loads.
+        string file = Path.Combine(game.Data, "ShopItems.belmerex");
+        File.WriteAllText(file, File.ReadAllText(file).Replace("]}", ",{\"ItemName\":\"Racquet 6\",\"Bought\":1,\"IsEquiped\":false}]}"));
         game = game.Restart();
         game.Do("wait 5");
         Assert.Equal(" Accuracy : 6 :: Agility : 2 :: Power : 6", game.Get("GameConfig.SecondaryPlayerAttributes"));
