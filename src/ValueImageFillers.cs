@@ -150,9 +150,9 @@ public class ValueImageFillers : MonoBehaviour
 		_minValue = a_fMinimumValue;
 		_maxValue = a_fMaximumValue;
 
-		// Fill is current divided by the span, with no offset by the minimum: min 10, max 110,
-		// current 50 gives 0.5, shown as "50%". Equal min and max divide by zero.
-		float fillValue = a_fCurrentValue / (_maxValue - _minValue);
+		// Fill is the current value's offset from the minimum divided by the span: min 10, max
+		// 110, current 50 gives 0.4, shown as "40%". Equal min and max divide by zero.
+		float fillValue = (a_fCurrentValue - _minValue) / (_maxValue - _minValue);
 
 		_primaryImage.fillAmount = fillValue;
 		_currentValue = Mathf.Floor(fillValue * 100.0f);
@@ -173,7 +173,7 @@ public class ValueImageFillers : MonoBehaviour
 		}
 		// A target below the primary fill never animates; Update goes straight to clean-up and
 		// snaps down to it.
-		_valueToAnimateTo = a_fSecondaryValue / (_maxValue - _minValue);
+		_valueToAnimateTo = (a_fSecondaryValue - _minValue) / (_maxValue - _minValue);
 
 		// Always copy the base and snap the glow (will set invisible later) to the correct value
 		_secondaryImage.fillAmount = _primaryImage.fillAmount;
@@ -232,7 +232,7 @@ public class ValueImageFillers : MonoBehaviour
 
 	public void setSecondaryToMax(bool a_bShouldAnimate, bool a_bShouldGlow)
 	{
-		// Passing the maximum gives a fill of 1 only when the minimum is zero.
+		// Passing the maximum gives a fill of 1.
 		IncreaseSecondaryValueTo(_maxValue, a_bShouldAnimate, a_bShouldGlow, false);
 	}
 
