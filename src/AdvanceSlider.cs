@@ -53,8 +53,7 @@ public class AdvanceSlider : MonoBehaviour
                 if (bShouldGlow)
                 {
                     GlowImage.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, widthAmt);
-                    // The glow pulse starts with the first grow step and nothing here turns it off
-                    // again.
+                    // The glow pulse starts with the first grow step.
                     bStartGlowing = true;
                 }
             }
@@ -129,6 +128,10 @@ public class AdvanceSlider : MonoBehaviour
         }
 
         bShouldGlow = shouldGlow;
+        // Only a glowing increase pulses, and an increase without glow hides the glow of an
+        // earlier one. Without the lerp the glow takes the full width and pulses at once.
+        bStartGlowing = bShouldGlow && !shouldLerp;
+        GlowImage.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, bShouldGlow ? widthAmt : 0f);
 
         if (bShouldGlow)
         {

@@ -110,6 +110,8 @@ public class DFToastMessage : MonoBehaviour {
 
 		m_bIncreaseAlpha = true;
 		m_bDecreaseAlpha = false;
+		// A hold timer still pending from the previous toast would fade this one out early.
+		StopAllCoroutines();
 
 	}
 

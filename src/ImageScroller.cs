@@ -81,10 +81,10 @@ public class ImageScroller : MonoBehaviour
 		// 2 gives -600.
 		_fXToGoTo = -_fWidth * iCurrentCounter / _rtItems.Count;
 
-		// A single item meets the first test, leaving the right button enabled.
+		// A single item has no next page, so its right button stays disabled.
 		if (iCurrentCounter <= 0) {
 			_leftButton.interactable = false;
-			_rightButton.interactable = true;
+			_rightButton.interactable = _rtItems.Count > 1;
 		} else if (iCurrentCounter >= _rtItems.Count - 1) {
 			_rightButton.interactable = false;
 			_leftButton.interactable = true;
@@ -113,7 +113,7 @@ public class ImageScroller : MonoBehaviour
 
 		if (iCurrentCounter <= 0) {
 			_leftButton.interactable = false;
-			_rightButton.interactable = true;
+			_rightButton.interactable = _rtItems.Count > 1;
 		} else if (iCurrentCounter >= _rtItems.Count - 1) {
 			_rightButton.interactable = false;
 			_leftButton.interactable = true;

@@ -724,6 +724,8 @@ public class Mainmenu : MonoBehaviour
         }
         else if (CurrentState == states.EarnMoreCoins)
         {
+            // The setup counts the screen again, so its count is undone first.
+            Hierarchy--;
             SelectAction("EarnMoreCoins");
         }
     }
@@ -930,10 +932,9 @@ public class Mainmenu : MonoBehaviour
 			    break;
 		    }
 
-            // Hierarchy is not decreased here, although SelectAction raised it when this screen
-            // opened.
             case states.EarnMoreCoins:
 		    {
+                Hierarchy--;
 			    CurrentState = states.MainMenu;
                 DFAnalyticsManager.CustomEvent("Screen_MainMenu");
                 MainMenu.SetActive(true);
