@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the shadow under the target and shrinks and fades it as the target moves away from its
+/// Keeps the shadow under the target and shrinks and fades it as the target rises above its
 /// starting height.
 /// </summary>
 public class MGBlobShadow : MonoBehaviour
@@ -46,9 +46,11 @@ public class MGBlobShadow : MonoBehaviour
 		var zTargetPos = targetTranform.position.z;
 
 		this.transform.position = new Vector3 (xTargetPos, this.transform.position.y, zTargetPos);
-		// The ratio is the starting height over the current height. With a start of 1 and a
-		// current height of 2 it is 0.5, so scale and alpha halve.
-		var scaledHeightFloat = Mathf.Abs (yTargetOriginalPos / targetTranform.position.y) * scalingFactor; 
+		// The factor grows by scalingFactor for each unit the target rises above its starting
+		// height: with a start of 1 and a current height of 2 it is 2, so scale and alpha halve.
+		// At or below the starting height they stay as they were at Start.
+		var heightAboveStart = targetTranform.position.y - yTargetOriginalPos;
+		var scaledHeightFloat = 1 + (heightAboveStart > 0 ? heightAboveStart : 0) * scalingFactor; 
 		float newScaleX = xOriginalScale / scaledHeightFloat;
 		float newScaleZ = zOriginalScale / scaledHeightFloat;
 		this.transform.localScale = new Vector3 (newScaleX,this.transform.localScale.y,newScaleZ);

@@ -177,6 +177,30 @@ public class ChallengeTests
     }
 
     [Fact]
+    public void TheShuttlesShadowShrinksAndFadesWhileTheServeRises()
+    {
+        // The smash challenge's serve climbs from the machine's mouth to well above the court.
+        var game = StartChallenge(2);
+        var shuttle = game.Live<MGShuttlecock>().transform;
+        var shadow = game.Live<MGBlobShadow>();
+        var look = shadow.GetComponent<MeshRenderer>().material;
+        float y = shuttle.position.y, size = shadow.transform.localScale.x, alpha = look.color.a;
+        int rising = 0;
+        for (int f = 0; game.Get("MGGamePlayManagerTwo._iRoundCount") != "2"; f++)
+        {
+            Assert.True(f < 300, "no second serve");
+            game.Do("wait 0.03");
+            if (shadow.gameObject.activeSelf && shuttle.position.y > y)
+            {
+                rising++;
+                Assert.True(shadow.transform.localScale.x <= size && look.color.a <= alpha, $"at {shuttle.position.y}: {shadow.transform.localScale.x}, {look.color.a} after {size}, {alpha}");
+            }
+            (y, size, alpha) = (shuttle.position.y, shadow.transform.localScale.x, look.color.a);
+        }
+        Assert.True(rising > 10);
+    }
+
+    [Fact]
     public void InTheTimingChallengeTheShieldShowsAndAPowerUpWithNoneLeftOnlyOpensTheShop()
     {
         var game = Game.AtMainMenu();
