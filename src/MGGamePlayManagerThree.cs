@@ -284,12 +284,15 @@ public class MGGamePlayManagerThree : MinigameManager
             AudioManager.Instance.PlayAudio(GameSounds.CrowdNoiseSound);
         }
 
-        Dictionary<string, object> dict = new Dictionary<string, object>();
-        dict.Add("Challenge_Number", "Challenge_3");
-        // Analytics reports difficulty one-based, so sub-challenge 0 is sent as Difficulty_1.
-        dict.Add("Challenge_Difficulty", "Difficulty_" + (GameConfig.Instance.CurrentSubChallengeSelected + 1));
-        dict.Add("Gender", GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender.ToString());
-        DFAnalyticsManager.CustomEvent("Event_ChallengeStarted", dict);
+        if (GameConfig.Instance)
+        {
+            Dictionary<string, object> dict = new Dictionary<string, object>();
+            dict.Add("Challenge_Number", "Challenge_3");
+            // Analytics reports difficulty one-based, so sub-challenge 0 is sent as Difficulty_1.
+            dict.Add("Challenge_Difficulty", "Difficulty_" + (GameConfig.Instance.CurrentSubChallengeSelected + 1));
+            dict.Add("Gender", GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender.ToString());
+            DFAnalyticsManager.CustomEvent("Event_ChallengeStarted", dict);
+        }
     }
 
 	/// <summary>

@@ -266,12 +266,14 @@ public class MGGamePlayManagerTwo : MinigameManager
             AudioManager.Instance.PlayAudio(GameSounds.CrowdNoiseSound);
         }
 
-        Dictionary<string,object> _challenge2Details = new Dictionary<string, object>();
-        _challenge2Details.Add("Challenge_Number", "Challenge_2");
-        // Reads GameConfig without the null check used above, so this needs GameConfig to exist.
-        _challenge2Details.Add("Challenge_Difficulty", "Difficulty_" + (GameConfig.Instance.CurrentSubChallengeSelected + 1));
-        _challenge2Details.Add("Gender", GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender.ToString());
-        DFAnalyticsManager.CustomEvent("Event_ChallengeStarted", _challenge2Details);
+        if (GameConfig.Instance)
+        {
+            Dictionary<string,object> _challenge2Details = new Dictionary<string, object>();
+            _challenge2Details.Add("Challenge_Number", "Challenge_2");
+            _challenge2Details.Add("Challenge_Difficulty", "Difficulty_" + (GameConfig.Instance.CurrentSubChallengeSelected + 1));
+            _challenge2Details.Add("Gender", GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender.ToString());
+            DFAnalyticsManager.CustomEvent("Event_ChallengeStarted", _challenge2Details);
+        }
 
     }
 
