@@ -468,6 +468,7 @@ public class MGGameplayManager : MinigameManager
             isProtectionRunning = true;
             UpdateShotTimng(2);
             UpdateSwipeSliderValue(2);
+            p_TimingTString = "Good Timing";
 
             isprotectionEnable = true;
             _canHeartBeUsed = false;
@@ -529,6 +530,7 @@ public class MGGameplayManager : MinigameManager
             isInvestmentEnable = true;
             UpdateShotTimng(2);
             UpdateSwipeSliderValue(2);
+            p_TimingTString = "Good Timing";
 
             if (AudioManager.Instance)
                 AudioManager.Instance.PlayAudio(GameSounds.ButtonSound);
