@@ -318,6 +318,7 @@ public class MGGamePlayManagerTwo : MinigameManager
             OnPlayerHitShuttle();
         }else if (isprotectionEnable && MGplayerManager.Instance.HasReachedHittableArea() && Vector3.Distance(MGplayerManager.Instance.GetPlayerPosition(), MGShuttlecockManager.Instance.GetShuttlecockPosition()) <= _fDistanceRequiredBetweenPlayerAndShuttleToHit)
         {
+            _bHasPlayerHit = true;
             OnPlayerHitShuttle();
         }else if (isInvestmentEnable&& MGplayerManager.Instance.HasReachedHittableArea() && Vector3.Distance(MGplayerManager.Instance.GetPlayerPosition(), MGShuttlecockManager.Instance.GetShuttlecockPosition()) <= Mathf.Abs(_fdistanceRequiredBetweenBatAndShuttleToHit))
         {
