@@ -467,10 +467,11 @@ public class MGGamePlayManagerThree : MinigameManager
 
                 m_healthGlow.SetActive(true);
                 m_attributePanelGlow.SetActive(true);
-                StopCoroutine(HideHealthGlow());
+                if (m_hideHealthGlowRoutine != null)
+                    StopCoroutine(m_hideHealthGlowRoutine);
                 // The glow hides itself after 2 s of scaled time. It stays lit while the game is
                 // paused at timeScale 0.
-                StartCoroutine(HideHealthGlow());
+                m_hideHealthGlowRoutine = StartCoroutine(HideHealthGlow());
                 // Snapshot the boosted agility so the value restored after protection includes
                 // heart boosts.
                 currentAgility = mPlayerAgility;
@@ -497,6 +498,7 @@ public class MGGamePlayManagerThree : MinigameManager
         
     }
 
+    private Coroutine m_hideHealthGlowRoutine;
     private IEnumerator HideHealthGlow()
     {
         yield return new WaitForSeconds(2.0f);

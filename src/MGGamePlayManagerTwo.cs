@@ -422,10 +422,11 @@ public class MGGamePlayManagerTwo : MinigameManager
                 m_healthGlow.SetActive(true);
                 m_attributePanelGlow.SetActive(true);
 
-                // StopCoroutine with a new iterator does not stop the running one, so a second tap
-                // within two seconds starts another timer alongside the first.
-                StopCoroutine(HideHealthGlow());
-                StartCoroutine(HideHealthGlow());
+                // Restarting the coroutine restarts the 2 s hide timer, so a second tap within two
+                // seconds keeps the new glow for its full two seconds.
+                if (m_hideHealthGlowRoutine != null)
+                    StopCoroutine(m_hideHealthGlowRoutine);
+                m_hideHealthGlowRoutine = StartCoroutine(HideHealthGlow());
 
                 // Saved so onProtectionUseComplete can restore agility to this boosted value.
                 currentAgility = mPlayerAgility;
@@ -449,6 +450,7 @@ public class MGGamePlayManagerTwo : MinigameManager
         }
     }
 
+    Coroutine m_hideHealthGlowRoutine;
     IEnumerator HideHealthGlow()
     {
         yield return new WaitForSeconds(2);

@@ -386,8 +386,9 @@ public class MGGameplayManager : MinigameManager
                 m_healthGlow.SetActive(true);
                 m_attributePanelGlow.SetActive(true);
                 // Restarting the coroutine restarts the 2 s hide timer for the glow.
-                StopCoroutine(HideHealthGlow());
-                StartCoroutine(HideHealthGlow());
+                if (m_hideHealthGlowRoutine != null)
+                    StopCoroutine(m_hideHealthGlowRoutine);
+                m_hideHealthGlowRoutine = StartCoroutine(HideHealthGlow());
 
                 currentAgility = mPlayerAgility;
 
@@ -409,6 +410,7 @@ public class MGGameplayManager : MinigameManager
         }
     }
 
+    Coroutine m_hideHealthGlowRoutine;
     IEnumerator HideHealthGlow()
     {
         yield return new WaitForSeconds(2.0f);
