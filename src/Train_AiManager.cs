@@ -728,7 +728,7 @@ public class Train_AiManager : MonoBehaviour
             // If either the target or the opponent is within 6 units of the net in z, the angle is
             // steeper, 50 to 55 degrees, to clear the net. Otherwise it is flatter, 30 to 40
             // degrees.
-            if (mTarget.transform.position.z - mNet.transform.position.z < 6 || mNet.transform.position.z - transform.position.z < 6)
+            if (mNet.transform.position.z - mTarget.transform.position.z < 6 || transform.position.z - mNet.transform.position.z < 6)
             {
                 ballAngle = Random.Range(50f, 55f);
             }

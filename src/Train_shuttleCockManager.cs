@@ -535,9 +535,8 @@ public class Train_shuttleCockManager : MonoBehaviour
 								Train_AiManager.objTrain_AiManager.ResetTriggers ();
 								Train_playerManager.objTrain_playerManager.ResetTriggers ();
 								Invoke ("resetCamera", 3f);
-								// Unlike the collision path, no instruction reset is scheduled
-								// here.
 								Invoke ("playerLeft", invoketimer);
+								Invoke ("ResetInstruction", invoketimer);
 						}
 				}
 		

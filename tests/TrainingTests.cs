@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -46,22 +47,31 @@ public class TrainingTests
     }
 
     /// <summary>Practice points as QuickMatchTests.Play plays them: a serve toward the diagonal box, and a swipe at each
-    /// opponent shot once most of its flight has passed, away from the opponent.</summary>
-    static void Practice(Game game, int points)
+    /// opponent shot once most of its flight has passed, away from the opponent. Returns the firing angle of each opponent
+    /// shot (not a loft or a net shot) from 6 or more units behind the net to as deep in the player's half, from its
+    /// flight's length d, time T and pull g (20 and the opponent's shot power 0.21 p + 10): tan θ = g T² / 2d.</summary>
+    static List<double> Practice(Game game, int points)
     {
         var rally = game.Live<Train_GameManager>();
         var player = game.Live<Train_playerManager>();
         var ai = game.Live<Train_AiManager>();
         var shuttle = game.Live<Train_shuttleCockManager>();
+        var deep = new List<double>();
+        float flown = 0;
         for (int frame = 0, end = rally.PlayerScore + rally.AIScore + points; rally.PlayerScore + rally.AIScore < end; frame++)
         {
             Assert.True(frame < 120 * 30 * points, "the practice match stalled");
+            if (shuttle.getElapsetime() < flown && shuttle.transform.forward.z < 0 && !ai.mAIHitLoft && !ai.hitOnNet
+                && ai.transform.position.z > 6.5f && ai.mTarget.position.z < -6.5f)
+                deep.Add(Math.Atan((30 + 0.21f * ai.mAIPower) * Math.Pow(shuttle.getFlightDuration(), 2) / (2 * shuttle.target_Distance)) * 180 / Math.PI);
+            flown = shuttle.getElapsetime();
             if (player.isPlayerServing && !player.isPlayerLeftShuttleOnService)
                 game.Do("swipe " + (player.playerStandingSide == "right" ? "left" : "right"));
             else if (player.isSwipe && !player.isPlayerAbleToHit && !ai.mAIHitOut && shuttle.getElapsetime() >= 0.7f * shuttle.getFlightDuration() - 0.1f)
                 game.Do("swipe " + (ai.transform.position.x > 4 ? "left" : "right") + (ai.transform.position.z < 7 ? " long" : " short"));
             else game.Do("wait 0.03");
         }
+        return deep;
     }
 
     [Fact]
@@ -92,8 +102,11 @@ public class TrainingTests
         game.Do("wait 6");
         Assert.False(game.Shown("TrainCoachInstruction"));
 
-        // The practice match: the player serves from the left now, and the points go on the board.
-        Practice(game, 3);
+        // The practice match: the player serves from the left now, and the points go on the board. From its back court to
+        // the player's, the opponent plays flat (under 45 degrees).
+        var deep = Practice(game, 3);
+        Assert.NotEmpty(deep);
+        Assert.All(deep, angle => Assert.InRange(angle, 0, 45));
         var rally = game.Live<Train_GameManager>();
         Assert.Equal(4, rally.PlayerScore + rally.AIScore);
         screen = game.Do("show");
@@ -112,6 +125,11 @@ public class TrainingTests
         var player = game.Live<Train_playerManager>();
         Assert.False(player.heartButton.interactable || player.protectionButton.interactable || player.investmentButton.interactable);
 
+        // The fault's text gives way to the lesson again, whether the shuttle meets the opponent's floor as a collision
+        // or as a trigger.
+        Assert.Equal(new[] { Serve, "Oops !! You got it wrong.\n" + Serve }, Coach(game, "Oops", fouls: 1));
+        Coach(game, Serve);
+        game.Named("AIHitCollider").GetComponent<BoxCollider>().isTrigger = true;
         var seen = Coach(game, "You are a quick learner!", fouls: 1);
         Assert.Equal(new[] { Serve, "Oops !! You got it wrong.\n" + Serve, Serve, "You are a quick learner!" }, seen);
         Assert.Equal("1", game.Get("Train_GameManager.correctTrainingShortCount"));
