@@ -217,6 +217,9 @@ public class Train_GameManager : MonoBehaviour
                     trainingService = true;
                     trainingSmash=false;
                     trainingLoft=false;
+                    trainingProtection=false;
+                    trainingHealth=false;
+                    trainingInvestment=false;
                    Train_playerManager.objTrain_playerManager.shouldHealthSwipe=false;
 
                 disableAllPowerShorts();
