@@ -119,6 +119,7 @@ public class Train_UIGameManager : MonoBehaviour {
 
 	public WinType m_winType = WinType.None;
 	[SerializeField] private Text m_serveText;
+	private Coroutine m_hideServeTextRoutine;
 
 	/******************************************/
 	void Awake() 
@@ -640,8 +641,9 @@ public class Train_UIGameManager : MonoBehaviour {
 			m_serveText.text = "OPPONENT TO SERVE";
 		}
 		// Restarting the timer keeps the serve text up for 2 seconds from the latest serve.
-		StopCoroutine(HideServeText());
-		StartCoroutine(HideServeText());
+		if (m_hideServeTextRoutine != null)
+			StopCoroutine(m_hideServeTextRoutine);
+		m_hideServeTextRoutine = StartCoroutine(HideServeText());
 	}
 
 	IEnumerator HideServeText()

@@ -148,6 +148,7 @@ public class Train_playerManager : MonoBehaviour
 	private RulesScreen m_rulesScreen = null;
 
 	float lastTimeScale;
+	Coroutine m_hideHealthGlowRoutine;
 
 	void Awake()
 	{
@@ -2570,8 +2571,9 @@ public class Train_playerManager : MonoBehaviour
 				m_healthGlow.SetActive(true);
 				m_attributePanelGlow.SetActive(true);
 
-				StopCoroutine(HideHealthGlow());
-				StartCoroutine(HideHealthGlow());
+				if (m_hideHealthGlowRoutine != null)
+					StopCoroutine(m_hideHealthGlowRoutine);
+				m_hideHealthGlowRoutine = StartCoroutine(HideHealthGlow());
 
 				// currentAgility is the base that protection restores, so it must follow the
 				// boosted value.
