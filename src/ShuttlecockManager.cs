@@ -184,18 +184,19 @@ public class ShuttlecockManager : MonoBehaviour {
 	{
         Debug.Log("ShuttlecockManager :: OnCollisionEnter :: " + col.gameObject.name);
 
-        // A player foul renames the collider that was hit, so the AI-side branch below runs and
-        // scores the point to the AI with the fault sound.
+        // A player foul counts whatever was hit as the AI's side, so the AI-side branch below runs
+        // and scores the point to the AI with the fault sound. The scene object keeps its name.
+        string colName = col.gameObject.name;
         if (PlayerManager.objPlayerManager.playerFoul)
         {
-            col.gameObject.name = "AIHitCollider";
+            colName = "AIHitCollider";
             PlayerManager.objPlayerManager.mPlayerHitOut = true;
         }
        
      
 		// Landing on the player's side: the point goes to the AI unless the AI's shot was out or
 		// touched the net.
-		if( col.gameObject.name == "PlayerHitCollider" )
+		if( colName == "PlayerHitCollider" )
 		{
 
 			StopCoroutine( mSimulateProjectile );
@@ -301,7 +302,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 		// Landing on the AI's side: the point goes to the player unless the player's shot was out,
 		// fouled or touched the net.
-		if( col.gameObject.name == "AIHitCollider" )
+		if( colName == "AIHitCollider" )
 		{
 
 			StopCoroutine( mSimulateProjectile );
@@ -405,7 +406,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
         // Touching the net only marks who hit it and lets gravity take over; the point is scored
         // later when the shuttle reaches the net base.
-        if (col.gameObject.name == "NetCollider")
+        if (colName == "NetCollider")
         {
 
             // Only the first net touch is recorded, so a bounce on the net cannot give the fault
@@ -454,7 +455,7 @@ public class ShuttlecockManager : MonoBehaviour {
         }
 
         // The net base ends the rally: whoever is marked for the net hit loses the point.
-        if (col.gameObject.name == "NetCommonBaseCollider")
+        if (colName == "NetCommonBaseCollider")
         {
 
             StopCoroutine(mSimulateProjectile);
@@ -535,13 +536,14 @@ public class ShuttlecockManager : MonoBehaviour {
 
         Debug.Log("ShuttlecockManager :: OnTriggerEnter :: " + col.gameObject.name);
 
+        string colName = col.gameObject.name;
         if (PlayerManager.objPlayerManager.playerFoul)
         {
-            col.gameObject.name = "AIHitCollider";
+            colName = "AIHitCollider";
             PlayerManager.objPlayerManager.mPlayerHitOut = true;
         }
 
-        if ( col.gameObject.name == "PlayerHitCollider" )
+        if ( colName == "PlayerHitCollider" )
 		{
 
 			StopCoroutine( mSimulateProjectile );
@@ -638,7 +640,7 @@ public class ShuttlecockManager : MonoBehaviour {
 
 		}
 
-		if( col.gameObject.name == "AIHitCollider" )
+		if( colName == "AIHitCollider" )
 		{
 
 			StopCoroutine( mSimulateProjectile );
@@ -744,7 +746,7 @@ public class ShuttlecockManager : MonoBehaviour {
 		}
 
 
-        if (col.gameObject.name == "NetCollider")
+        if (colName == "NetCollider")
         {
 
             if (!PlayerManager.objPlayerManager.getHitOnNet() && !AIManager.objAIManager.getHitOnNet())
@@ -790,7 +792,7 @@ public class ShuttlecockManager : MonoBehaviour {
             AIManager.objAIManager.isAIAbleToHit = false;
         }
 
-        if (col.gameObject.name == "NetCommonBaseCollider")
+        if (colName == "NetCommonBaseCollider")
         {
 
             StopCoroutine(mSimulateProjectile);
