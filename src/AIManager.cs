@@ -281,7 +281,7 @@ public class AIManager : MonoBehaviour
             }
 
             // For an out shot the AI stops at the court edge (index 2 or 0) instead of chasing the
-            // target. If the target is between the edges, newPosToMove stays at zero.
+            // target. A long out between the edges stops it on the back line (z of index 4).
             if (PlayerManager.objPlayerManager.mPlayerHitOut)
             {
                 if (PlayerManager.objPlayerManager.mTarget.transform.position.x >= mAIPositionSides[2].transform.position.x)
@@ -293,6 +293,10 @@ public class AIManager : MonoBehaviour
                 else if (PlayerManager.objPlayerManager.mTarget.transform.position.x <= mAIPositionSides[0].transform.position.x)
                 {
                     newPosToMove = new Vector3(mAIPositionSides[0].transform.position.x, PlayerManager.objPlayerManager.mTarget.transform.position.y, PlayerManager.objPlayerManager.mTarget.transform.position.z - 1.5f);
+                }
+                else
+                {
+                    newPosToMove = new Vector3(PlayerManager.objPlayerManager.mTarget.transform.position.x, PlayerManager.objPlayerManager.mTarget.transform.position.y, mAIPositionSides[4].transform.position.z);
                 }
             }
             else
