@@ -74,8 +74,8 @@ public class GamePlayManager : MonoBehaviour {
    }
 
    /// <summary>
-   /// In three-set mode this reads the stored slot for currentSet, which stays 0 while a set is
-   /// still being played.
+   /// The live score of the set being played. In three-set mode, once the match is over, the
+   /// stored score of its last set.
    /// </summary>
    public int CurrentPlayerSetScore
    {
@@ -84,7 +84,7 @@ public class GamePlayManager : MonoBehaviour {
          if(setType == "set1")
             return PlayerScore; 
          else
-            return playerScoreArray[currentSet];
+            return isPlayerWin || isAIWin ? playerScoreArray[currentSet - 1] : PlayerScore;
       }
    }
 
@@ -95,7 +95,7 @@ public class GamePlayManager : MonoBehaviour {
          if(setType == "set1")
             return AIScore;
          else
-            return AIScoreArray[currentSet]; 
+            return isPlayerWin || isAIWin ? AIScoreArray[currentSet - 1] : AIScore; 
       }
    }
 
@@ -187,7 +187,7 @@ public class GamePlayManager : MonoBehaviour {
          }
 
          if (Input.GetKeyDown (KeyCode.Escape)) {
-            if (InstructionHandler.Instance.gameObject.activeInHierarchy) {
+            if (InstructionHandler.Instance && InstructionHandler.Instance.gameObject.activeInHierarchy) {
                InstructionHandler.Instance.OnBackClicked ();
             }
          }

@@ -128,6 +128,11 @@ public class QuickMatchTests
         var game = StartQuickMatch("set Opponent2 true", "set Sets3 true");
         Assert.Equal("1", game.Get("GameConfig.CurrentQuickMatchOpponentNumber"));
         Assert.True(game.Shown("Set3ScoreBoard"));
+        // During a set, the current set's score is the live one.
+        game.Do("swipe left", "wait 8");
+        string live = Values(game, "GamePlayManager.PlayerScore", "GamePlayManager.AIScore");
+        Assert.NotEqual("0 0", live);
+        Assert.Equal(live, Values(game, "GamePlayManager.CurrentPlayerSetScore", "GamePlayManager.CurrentAISetScore"));
         Play(game);
 
         int playerSets = Int(game, "GamePlayManager.PlayerSetWinCount"), aiSets = Int(game, "GamePlayManager.AISetWinCount");
@@ -141,6 +146,10 @@ public class QuickMatchTests
             Assert.Contains("Set3ScoreBoard/PlayerSet" + (set + 1) + ": " + sets.playerScoreArray[set], screen);
             Assert.Contains("Set3ScoreBoard/AISet" + (set + 1) + ": " + sets.AIScoreArray[set], screen);
         }
+        // The match over, the current set's score is its last set's.
+        int last = playerSets + aiSets - 1;
+        Assert.Equal(sets.playerScoreArray[last] + " " + sets.AIScoreArray[last],
+            Values(game, "GamePlayManager.CurrentPlayerSetScore", "GamePlayManager.CurrentAISetScore"));
         int coins = Coins(game, won, 150, 1, 0);
         Assert.Contains("Canvas/GameOverScreen/Coins: " + coins, screen);
         Assert.Contains("Canvas/GameOverScreen/Experience: " + (won ? (sets.TotalPlayerScores > sets.TotalAIScores + 15 ? 200 : 100) : 0), screen);
