@@ -35,10 +35,9 @@ public class BlobShadow : MonoBehaviour
         float xScale;
         float zScale;
 
-        // Shadow scale follows the ratio of height now to height at Start: at twice the starting
-        // height it is half size and half alpha. At height 0 the division gives infinity, and the
-        // shadow shrinks to zero.
-        float scaleFactor = Mathf.Abs(yTargetOriginalPos / yPos) * scalingFactor;
+        // Shadow scale and alpha divide by one plus the rise above the height at Start: one unit
+        // above it the shadow is half size and half alpha; at or below it, the original.
+        float scaleFactor = (yPos > yTargetOriginalPos ? 1 + yPos - yTargetOriginalPos : 1) * scalingFactor;
         xScale = xOriginalScale / scaleFactor;
         zScale = zOriginalScale / scaleFactor;
 

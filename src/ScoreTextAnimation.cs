@@ -59,10 +59,11 @@ public class ScoreTextAnimation : MonoBehaviour
 
 	public void StartAnimation(string message)
 	{
+		// A message started while the previous one still grows or fades resets it first, so
+		// restarting always begins from zero scale and full alpha.
+		ResetValues();
 		gameObject.SetActive (true);
 		_text.text = message;
-        // Restarting always begins from zero scale and the current alpha, which is 1 after a
-        // reset.
         _text.rectTransform.localScale = _vecScale;
         _text.color = new Color(_text.color.r, _text.color.g, _text.color.b, _fAlpha);
 		_bStartIncreasingScale = true;

@@ -80,9 +80,10 @@ public class ServiceSlider : MonoBehaviour
 	{
 		string serveTiming = string.Empty;
 
-		// Reads the quaternion z component, not degrees; the gauge turns between -0.6 and 0.6,
-		// split into five bands with "Good Timing" in the middle from -0.2 to 0.2.
-		serveTiming = (_rectTransform.rotation.z > -0.6 && _rectTransform.rotation.z <= -0.4) ? "Very Early" 
+		// Reads the quaternion z component, not degrees; the gauge turns between about -0.6 and 0.6
+		// (a frame's step can carry it past either), split into five bands with "Good Timing" in
+		// the middle from -0.2 to 0.2.
+		serveTiming = (_rectTransform.rotation.z <= -0.4) ? "Very Early" 
 			: (_rectTransform.rotation.z > -0.4 && _rectTransform.rotation.z <= -0.2) ? "Early" 
 				: (_rectTransform.rotation.z > -0.2 && _rectTransform.rotation.z <= 0.2) ? "Good Timing" 
 					: (_rectTransform.rotation.z > 0.2 && _rectTransform.rotation.z <= 0.4) ? "Late" : "Very Late";
