@@ -92,10 +92,10 @@ public class CameraFollower : MonoBehaviour
         // units.
         float xPos = Mathf.Clamp(ShuttlecockManager.objShuttlecockManager.transform.position.x,3, 5);
         followPosition = new Vector3(xPos, origPosition.y, origPosition.z);
-        // The rally follow block is an if, not part of the else chain below, so it can run in the
-        // same frame as a close-up; the close-up clears isFollowCamera so it stops on the next
-        // frame.
-        if (PlayerManager.objPlayerManager.isFollowCamera || AIManager.objAIManager.isFollowCamera)
+        // The rally follow block is an if, not part of the else chain below. It gives way to a
+        // requested close-up, which clears isFollowCamera.
+        if ((PlayerManager.objPlayerManager.isFollowCamera || AIManager.objAIManager.isFollowCamera)
+            && !GamePlayManager.objGamePlayManager.followPlayer && !GamePlayManager.objGamePlayManager.followAI)
         {
              // Pitch falls as the shuttle's z grows: z = 8 gives 18 degrees; the clamp keeps it
              // within 16..21.
@@ -173,10 +173,11 @@ public class CameraFollower : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, followPosition, resetCamSpeed * Time.deltaTime);
             if (Vector3.Distance(transform.position, followPosition) < 0.1f)
             {
-                // True unless both win flags are set, so this runs on every frame while the camera
-                // sits in place, and each frame queues another resetvar call one second later.
+                // True unless both win flags are set. The reset ends here, so resetvar is queued
+                // once, one second later.
                 if (!GamePlayManager.objGamePlayManager.isAIWin || !GamePlayManager.objGamePlayManager.isPlayerWin)
                 {
+                    resetCamera = false;
                     // Name-based Invoke; renaming resetvar silently breaks the reset.
                     Invoke("resetvar", 1f);
                 }
