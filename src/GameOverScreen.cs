@@ -163,7 +163,7 @@ public class GameOverScreen : MonoBehaviour
                 {
                     GameConfig.Instance.AdsChampionshipCounter += 1;
 
-                    if (GameConfig.Instance.CurrentTournamentID == 9 && GameConfig.Instance.ChampionshipMatchNumber == 2)
+                    if (GameConfig.Instance.CurrentTournamentID == 9 && GameConfig.Instance.ChampionshipMatchNumber == 2 && GamePlayManager.objGamePlayManager.isPlayerWin)
                     {// if user won finals
                         GameConfig.Instance.OnAdsChampionshipWon();
                     }

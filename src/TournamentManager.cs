@@ -133,9 +133,10 @@ public class TournamentManager : MonoBehaviour {
                 if (File.Exists(Application.persistentDataPath + "/savefile" + i + ".belmerex"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open);
-                    _isAnyTournamentActive = !((SaveFile)bf.Deserialize(file)).isCompleted;
-                    file.Close();
+                    using (FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open))
+                    {
+                        _isAnyTournamentActive = !((SaveFile)bf.Deserialize(file)).isCompleted;
+                    }
                     if (_isAnyTournamentActive)
                     {
                         break;
@@ -224,10 +225,11 @@ public class TournamentManager : MonoBehaviour {
             if (File.Exists(Application.persistentDataPath + "/savefile" + i + ".belmerex"))
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open);
-                myTournamentConfig[i].LocalCopyOfData = (SaveFile)bf.Deserialize(file);
+                using (FileStream file = File.Open(Application.persistentDataPath + "/savefile" + i + ".belmerex", FileMode.Open))
+                {
+                    myTournamentConfig[i].LocalCopyOfData = (SaveFile)bf.Deserialize(file);
+                }
                 myTournamentConfig[i].Dominated = myTournamentConfig[i].LocalCopyOfData.TournamentDominated;
-                file.Close();
             }
             else
             {
@@ -953,10 +955,11 @@ public class TournamentManager : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath +  "/savefile" + TournamentId + ".belmerex"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/savefile" + TournamentId + ".belmerex",FileMode.Open);
-			LocalCopyOfData = (SaveFile)bf.Deserialize(file);
+			using (FileStream file = File.Open(Application.persistentDataPath + "/savefile" + TournamentId + ".belmerex",FileMode.Open))
+			{
+				LocalCopyOfData = (SaveFile)bf.Deserialize(file);
+			}
 			myTournamentConfig[TournamentId].LocalCopyOfData = LocalCopyOfData;
-			file.Close();
 			LoadedTournamentId = LocalCopyOfData.TournamentID;
 			if(LoadedTournamentId == TournamentId)
 			{
@@ -1268,9 +1271,10 @@ public class TournamentManager : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath +  "/UnlockedTournament.belmerex"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/UnlockedTournament.belmerex",FileMode.Open);
-			totalUnlocked = (UnlockedTournaments)bf.Deserialize(file);
-			file.Close();
+			using (FileStream file = File.Open(Application.persistentDataPath + "/UnlockedTournament.belmerex",FileMode.Open))
+			{
+				totalUnlocked = (UnlockedTournaments)bf.Deserialize(file);
+			}
 			 maximumunlocked = totalUnlocked.maximumUnlocked;
 			Debug.Log("Loading Maximum unlocked : " + maximumunlocked);
 			UnlockTournament();
