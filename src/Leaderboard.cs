@@ -112,26 +112,25 @@ public class Leaderboard : MonoBehaviour {
 
             fiendInString = string.Format("\t {0}: {1}\n", LeaderboardList[i].DisplayName, LeaderboardList[i].Position + 1);
             Debug.Log("CheckIn Results:" + fiendInString);
-            GameObject oj;
+            GameObject item;
 			// Matched by PlayFab id, so another player with the local player's name does not get
 			// the local-user prefab.
 			if (m_strLocalUserPlayFabID != LeaderboardList[i].PlayFabId) {
-				oj =(GameObject) Instantiate (ItemPrefab);
+				item = Instantiate (ItemPrefab);
 			} else {
-				oj =(GameObject) Instantiate (LocalUserItemPrefab);
+				item = Instantiate (LocalUserItemPrefab);
 			}
 
 
 
             // worldPositionStays false keeps the prefab's local layout under Content.
-            oj.transform.SetParent(transform.Find("Scroll View/Viewport/Content"), false);
-            oj.name = gameObject.name + "item" + i;
+            item.transform.SetParent(transform.Find("Scroll View/Viewport/Content"), false);
+            item.name = gameObject.name + "item" + i;
 
             string pnlname;
-            pnlname = oj.name;
+            pnlname = item.name;
             // Rows are found by path, so the row name must be unique among Content's children.
             transform.Find("Scroll View/Viewport/Content/" + pnlname + "/Description").GetComponent<Text>().text = LeaderboardList[i].DisplayName;
-            string displayname = LeaderboardList[i].DisplayName;
             transform.Find("Scroll View/Viewport/Content/" + pnlname + "/Position").GetComponent<Text>().text = (LeaderboardList[i].Position + 1).ToString();
             transform.Find("Scroll View/Viewport/Content/" + pnlname + "/Score").GetComponent<Text>().text = LeaderboardList[i].StatValue.ToString();
 
