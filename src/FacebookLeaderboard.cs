@@ -241,7 +241,6 @@ public class FacebookLeaderboard : MonoBehaviour {
 
 	}
 	public void FriendLists(){
-		string fiendInString = string.Empty;
 		// Up to 100 results, so the player's own row is among them; GetFriends shows the first 30.
 		var request = new GetFriendLeaderboardRequest{StatisticName ="score", MaxResultsCount = 100, IncludeFacebookFriends =true};
 		PlayFabClientAPI.GetFriendLeaderboard (request, GetFriends, OnApiCallError);
@@ -277,7 +276,6 @@ public class FacebookLeaderboard : MonoBehaviour {
 			UserScoreObject.SetActive (false);
 			friendsList = result.Leaderboard;
 			Debug.Log ("Friends");
-			string fiendInString = string.Empty;
 			TotalIdRetrieved = friendsList.Count;
 			Debug.Log ("Total ID" + TotalIdRetrieved);
 			for (int i = 0; i < friendsList.Count && i < 30; i++) {
@@ -286,31 +284,30 @@ public class FacebookLeaderboard : MonoBehaviour {
 
 				PlayFabString = friendsList [i].PlayFabId;
 				PlayFabID.Add (PlayFabString);
-				GameObject oj;
+				GameObject item;
 				// Matched by PlayFab id, so another entry with the same display name is not taken
 				// for the local user.
 				if (MyPlayfabID != friendsList[i].PlayFabId) {
-					oj =(GameObject) Instantiate (ItemPrefab);
+					item = Instantiate (ItemPrefab);
 				} else {
-					oj =(GameObject) Instantiate (LocalUserItemPrefab);
+					item = Instantiate (LocalUserItemPrefab);
 				}
 
 
 
-				oj.transform.SetParent (Content);
+				item.transform.SetParent (Content);
 				// Rows are looked up by this name under Content, so it must be unique there; Find
 				// returns the first match.
-				oj.name = gameObject.name + "item" + i;
+				item.name = gameObject.name + "item" + i;
 					// SetParent keeps world scale, so the row scale is reset to 1 under the
 					// canvas.
-					oj.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+					item.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 
 				string pnlname;
-				pnlname = oj.name;
+				pnlname = item.name;
 
 				ItemName.Add (pnlname);
 				Content.transform.Find (pnlname + "/Description").GetComponent<Text> ().text = friendsList[i].DisplayName;
-				string displayname = friendsList [i].DisplayName;
 				// Position is zero-based: Position 0 shows as 1.
 				Content.transform.Find (pnlname + "/Position").GetComponent<Text> ().text = (friendsList [i].Position + 1).ToString ();
 				Content.transform.Find (pnlname + "/Score").GetComponent<Text> ().text = friendsList [i].StatValue.ToString ();
