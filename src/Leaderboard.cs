@@ -42,17 +42,17 @@ public class Leaderboard : MonoBehaviour {
     }
 
     void OnApiCallError(PlayFabError err){
-		string fieldError = string.Format("HTTP:{0}", err.HttpCode);
-		string fieldError2 = string.Format("ERROR:{0} -- {1}", err.Error, err.ErrorMessage);
-		string fieldError3 = string.Empty;
+		string httpCodeMsg = string.Format("HTTP:{0}", err.HttpCode);
+		string errMsg = string.Format("ERROR:{0} -- {1}", err.Error, err.ErrorMessage);
+		string errDetailMsg = string.Empty;
 		if( err.ErrorDetails != null)
 		{
-			foreach (var types in err.ErrorDetails)
+			foreach (var kvp in err.ErrorDetails)
 			{
-				fieldError3 +=string.Format("{0} \n", types.ToString());
+				errDetailMsg +=string.Format("{0} \n", kvp.ToString());
 			}
 		}
-		Debug.LogError(string.Format("{0}\n {1}\n {2}\n", fieldError, fieldError2, fieldError3));
+		Debug.LogError(string.Format("{0}\n {1}\n {2}\n", httpCodeMsg, errMsg, errDetailMsg));
 	}
 
     /// <summary>
