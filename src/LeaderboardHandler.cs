@@ -256,11 +256,11 @@ public class LeaderboardHandler : MonoBehaviour
 			// item prefab.
 			if(m_userLeaderboardEntry.PlayFabId != m_globalLeaderboardentries[i].PlayFabId)
 			{
-				leaderboardItem = Instantiate(m_leaderboardItemPrefab) as GameObject;
+				leaderboardItem = Instantiate(m_leaderboardItemPrefab);
 			}
 			else
 			{
-				leaderboardItem = Instantiate(m_localUserGlobalLeaderboardItemPrefab) as GameObject;
+				leaderboardItem = Instantiate(m_localUserGlobalLeaderboardItemPrefab);
 			}
 			
 			leaderboardItem.transform.SetParent(m_globalLeaderboardContent.transform, false);
@@ -314,11 +314,11 @@ public class LeaderboardHandler : MonoBehaviour
 			// friends entries.
 			if (m_userLeaderboardEntry.PlayFabId != m_fbLeaderboardEntries[i].PlayFabId)
 			{
-				leaderboardItem = Instantiate(m_leaderboardItemPrefab) as GameObject;
+				leaderboardItem = Instantiate(m_leaderboardItemPrefab);
 			}
 			else
 			{
-				leaderboardItem = Instantiate(m_localUserGlobalLeaderboardItemPrefab) as GameObject;
+				leaderboardItem = Instantiate(m_localUserGlobalLeaderboardItemPrefab);
 			}
 
 			leaderboardItem.transform.SetParent(m_fbLeaderboardContent.transform, false);
