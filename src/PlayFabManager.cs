@@ -72,7 +72,7 @@ public enum LeaderboardErrorCode
 
 public class PlayFabManager : MonoBehaviour {
 
-    public const string PlayFabId = "YOUR_PLAYFAB_TITLE_ID";
+    public const string TitleId = "YOUR_PLAYFAB_TITLE_ID";
 
     static PlayFabManager _instance = null;
     string m_strPlayFabID = null;
@@ -123,7 +123,7 @@ public class PlayFabManager : MonoBehaviour {
     public void Start()
     {
         // The title id comes from the constant, so the check below only catches an empty constant.
-        PlayFabSettings.TitleId = PlayFabId;
+        PlayFabSettings.TitleId = TitleId;
 
         if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
         {

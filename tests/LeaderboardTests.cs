@@ -126,6 +126,6 @@ public class LeaderboardTests
         Assert.Contains("Canvas/GlobalLeaderboard/Scroll View/Viewport/Content/GlobalLeaderboarditem29/Position: 30", shown);
         Assert.Contains("Canvas/GlobalLeaderboard/UserScore/Position: 37", shown);
         Assert.Contains("Canvas/GlobalLeaderboard/UserScore/Description: Dia Reyes", shown);
-        Assert.Equal(PlayFabManager.PlayFabId, PlayFabSettings.TitleId);
+        Assert.Equal(PlayFabManager.TitleId, PlayFabSettings.TitleId);
     }
 }

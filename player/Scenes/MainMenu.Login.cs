@@ -122,7 +122,7 @@ public static partial class Scenes
         top.ItemPrefab = legacyRow;
         top.LocalUserItemPrefab = legacyOwnRow;
         top.UserScoreObject = LegacyRow("UserScore", top.gameObject);
-        top.playFabTitleId = PlayFabManager.PlayFabId;
+        top.playFabTitleId = PlayFabManager.TitleId;
         Layout.Button("BackButton", top.gameObject, () => menu.LeaderboardOptions("Back"), "BACK");
         menu.GlobalLeaderboard = top;
 
