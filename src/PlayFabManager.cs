@@ -85,7 +85,7 @@ public class PlayFabManager : MonoBehaviour {
     private PlayerLeaderboardEntry m_userLeaderboardEntry;
     private List<PlayerLeaderboardEntry> m_globalLeaderboardEntries;
 
-    string m_strFBLoggedInUsername = null;
+    string m_strLoggedInUsername = null;
 
     /// <summary>
     /// Keeps one manager across scene loads. A later copy destroys its own object, but
@@ -164,11 +164,11 @@ public class PlayFabManager : MonoBehaviour {
                 // Facebook name is used, so the success callback always receives a name.
                 if (string.IsNullOrEmpty(result.InfoResultPayload.AccountInfo.Username) == false)
                 {
-                    m_strFBLoggedInUsername = result.InfoResultPayload.AccountInfo.Username;
+                    m_strLoggedInUsername = result.InfoResultPayload.AccountInfo.Username;
                 }
                 else
                 {
-                    m_strFBLoggedInUsername = FBManager.Instance.UserName;
+                    m_strLoggedInUsername = FBManager.Instance.UserName;
                 }
 
                 GetUsersLeaderboardEntryForLoggedInUser(LoginMethod.Facebook);
@@ -366,7 +366,7 @@ public class PlayFabManager : MonoBehaviour {
         PlayFabClientAPI.LoginWithEmailAddress(request, (LoginResult result) =>
         {
             m_strPlayFabID = result.PlayFabId;
-            m_strFBLoggedInUsername = result.InfoResultPayload.AccountInfo.Username;
+            m_strLoggedInUsername = result.InfoResultPayload.AccountInfo.Username;
             GetUsersLeaderboardEntryForLoggedInUser(LoginMethod.Email);
         }, (PlayFabError error) =>
         {
@@ -569,7 +569,7 @@ public class PlayFabManager : MonoBehaviour {
             // method.
             if(a_loginMethod == LoginMethod.Facebook)
             {
-                OnLoginWithFacebookSuccess(m_strFBLoggedInUsername);
+                OnLoginWithFacebookSuccess(m_strLoggedInUsername);
             }
             else if(a_loginMethod == LoginMethod.Email)
             {
@@ -578,11 +578,11 @@ public class PlayFabManager : MonoBehaviour {
                 // point.
                 if(m_loginSource == LoginSource.LoginHandler)
                 {
-                    LoginHandler.Instance.OnPlayFabLoginWithEmailSuccessful(m_strFBLoggedInUsername);
+                    LoginHandler.Instance.OnPlayFabLoginWithEmailSuccessful(m_strLoggedInUsername);
                 }
                 else if(m_loginSource == LoginSource.Silent)
                 {
-                    Mainmenu.Instance.OnPlayFabLoginWithEmailSilentlySuccessful(m_strFBLoggedInUsername);
+                    Mainmenu.Instance.OnPlayFabLoginWithEmailSilentlySuccessful(m_strLoggedInUsername);
                 }
             }
         }, (PlayFabError error) =>
