@@ -1931,7 +1931,7 @@ public class GameConfig : MonoBehaviour
 		/// <param name="pData">P data.</param>
 		IEnumerator PostProfileData(ProfileData pData)
 		{
-			string postScoreURL = "https://profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
+			string postProfileURL = "https://profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
 			
 			pData.profileData.Platform = "Android";
 			pData.profileData.Device = SystemInfo.deviceModel;
@@ -1944,7 +1944,7 @@ public class GameConfig : MonoBehaviour
 			Dictionary<string,string> postHeader = new Dictionary<string,string>();
 			postHeader.Add("Content-Type", "application/json");
 			// Post the URL to the site and create a download object to get the result.
-			WWW request = new WWW(postScoreURL, encoding.GetBytes(jsonString), postHeader);
+			WWW request = new WWW(postProfileURL, encoding.GetBytes(jsonString), postHeader);
 			
 			Debug.Log("GameConfig :: PostProfileData :: Sending data");
 			
@@ -2432,20 +2432,20 @@ public class GameConfig : MonoBehaviour
 
 		void OnApplicationPause()
 		{
-			Dictionary<string, object> deviceData = new Dictionary<string, object>();
-			deviceData.Add("Coins", "Coins_" + CurrentCoins.ToString());
-			deviceData.Add("Exp", "Exp_" + CurrentExperiencePoints.ToString());
+			Dictionary<string, object> progressData = new Dictionary<string, object>();
+			progressData.Add("Coins", "Coins_" + CurrentCoins.ToString());
+			progressData.Add("Exp", "Exp_" + CurrentExperiencePoints.ToString());
 
-			DFAnalyticsManager.CustomEvent("Event_GameMinimized", deviceData);
+			DFAnalyticsManager.CustomEvent("Event_GameMinimized", progressData);
 		}
 		
 		void OnApplicationQuit()
 		{
-			Dictionary<string, object> deviceData = new Dictionary<string, object>();
-			deviceData.Add("Coins", "Coins_" + CurrentCoins.ToString());
-			deviceData.Add("Exp", "Exp_" + CurrentExperiencePoints.ToString());
+			Dictionary<string, object> progressData = new Dictionary<string, object>();
+			progressData.Add("Coins", "Coins_" + CurrentCoins.ToString());
+			progressData.Add("Exp", "Exp_" + CurrentExperiencePoints.ToString());
 			
-			DFAnalyticsManager.CustomEvent("Event_GameQuit", deviceData);
+			DFAnalyticsManager.CustomEvent("Event_GameQuit", progressData);
 		}
 		
 		/// <summary>
