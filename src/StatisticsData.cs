@@ -61,8 +61,7 @@ public class StatisticsData
         {
             // Treats the counter as a flag: exactly 1 shows "Yes", and any other value, including
             // 2 or more, shows "No".
-            string ans = _counter == 1 ? "Yes" : "No";
-            _textField.text = ans;
+            _textField.text = _counter == 1 ? "Yes" : "No";
         }
         else
         {
