@@ -493,7 +493,7 @@ public class PlayerManager : MonoBehaviour
                 if (mSlider.value == 2)
                 {
                     splashAnimation();
-                    ((Component)mSlider.handleRect).gameObject.SetActive(true);
+                    mSlider.handleRect.gameObject.SetActive(true);
                     UIGameManager.objUIGameManager.m_winType  = UIGameManager.WinType.GoodShot;
                 }
                 else {
@@ -562,7 +562,7 @@ public class PlayerManager : MonoBehaviour
                     }
                     if (mSlider.value == 2)
                     {
-                        ((Component)mSlider.handleRect).gameObject.SetActive(true);
+                        mSlider.handleRect.gameObject.SetActive(true);
                         particleShotAtPlayerHand.Play();
                         particleShotAtPlayerHandOnInvestment.gameObject.SetActive(false);
                         particleShotAtPlayerHandOnInvestment.Stop();
@@ -630,7 +630,7 @@ public class PlayerManager : MonoBehaviour
         if(text != "MISSED"){
             m_TimingText.StartAnimation(text);
         }else{
-            ((Component)mSlider.handleRect).gameObject.SetActive(false);
+            mSlider.handleRect.gameObject.SetActive(false);
         }
     }
 
@@ -1104,31 +1104,31 @@ public class PlayerManager : MonoBehaviour
         {
             swipeText.text = "Very Early";
             mSlider.value = 0;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
         }
         else if (elapse_time >= flight_duration * 0.3f && elapse_time <= flight_duration * 0.6f)
         {
             swipeText.text = "Early";
             mSlider.value = 1;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
         }
         else if (elapse_time >= flight_duration * 0.6f && elapse_time <= flight_duration * 0.8f)
         {
             swipeText.text = "Good Timing";
             mSlider.value = 2;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
         }
         else if (elapse_time >= flight_duration * 0.8f && elapse_time <= flight_duration * 0.9f)
         {
             swipeText.text = "Late";
             mSlider.value = 3;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
         }
         else if (elapse_time >= flight_duration * 0.9f)
         {
             swipeText.text = "Very Late";
             mSlider.value = 4;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
         }
     }
 
@@ -1682,7 +1682,7 @@ public class PlayerManager : MonoBehaviour
             enableInvestmentButton(false);
             swipeText.text = "Good Timing";
             mSlider.value = 2;
-            ((Component)mSlider.handleRect).gameObject.SetActive(true);
+            mSlider.handleRect.gameObject.SetActive(true);
             if (isPlayerServing)
             {
                 playAutoService();
