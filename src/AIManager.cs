@@ -43,7 +43,7 @@ public class AIManager : MonoBehaviour
     private bool hasPlayerLofted = false;
     public bool isFollowCamera;
     public bool mAIHitFronOut;
-    public UnityEngine.Transform mNetTarget;
+    public Transform mNetTarget;
     public bool hitOnNet;
     public int countShotOnProtection;
     public ParticleSystem particleShotAtAIHand;
