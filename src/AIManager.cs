@@ -511,17 +511,17 @@ public class AIManager : MonoBehaviour
         mTargetCurrentPos = getTargetPosition();
         PlayerManager.objPlayerManager.isSwipe = true;
         PlayerManager.objPlayerManager.particleShotAtPlayerHand.Stop();
-        float newPow = 0f;
+        float firingAngle = 0f;
         float newSpeed = 0f;
         if (isAIServing)
         {
 
-            newPow = UnityEngine.Random.Range(45f, 55f);
+            firingAngle = UnityEngine.Random.Range(45f, 55f);
             newSpeed = getAIPower();
         }
         if (mAIHitLoft)
         {
-            newPow = UnityEngine.Random.Range(70f, 75f);
+            firingAngle = UnityEngine.Random.Range(70f, 75f);
             newSpeed = getAIPower();
             ShuttlecockManager.objShuttlecockManager.SetTrailRendererColor("White");
             ShuttlecockManager.objShuttlecockManager.enableTrailRenderer(true);
@@ -529,9 +529,9 @@ public class AIManager : MonoBehaviour
 
         if (hasSmashed)
         {
-            // A smash is flatter (power 25–35) and 20 faster than a normal shot. The flag is
+            // A smash is flatter (angle 25–35) and 20 faster than a normal shot. The flag is
             // cleared so only one shot uses it.
-            newPow = UnityEngine.Random.Range(25f, 35f);
+            firingAngle = UnityEngine.Random.Range(25f, 35f);
             newSpeed = getAIPower() + 20;
             ShuttlecockManager.objShuttlecockManager.enableTrailRenderer(false);
             particleShotAtAIHand.Play();
@@ -547,11 +547,11 @@ public class AIManager : MonoBehaviour
             {
                 if (mNet.transform.position.z - mTarget.transform.position.z < 6 || (this.transform.position.z - mNet.transform.position.z) < 6)
                 {
-                    newPow = UnityEngine.Random.Range(50f, 55f);
+                    firingAngle = UnityEngine.Random.Range(50f, 55f);
                 }
                 else
                 {
-                    newPow = UnityEngine.Random.Range(30f, 40f);
+                    firingAngle = UnityEngine.Random.Range(30f, 40f);
                 }
             }
             ShuttlecockManager.objShuttlecockManager.SetTrailRendererColor("White");
@@ -559,14 +559,14 @@ public class AIManager : MonoBehaviour
         }
         if (hitOnNet)
         {
-            // A net shot flies to mNetTarget with a fixed 20 power and 10 extra speed.
+            // A net shot flies to mNetTarget with a fixed 20 angle and 10 extra speed.
             ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(20f, mNetTarget, newSpeed + 10);
             SetAITargetVisibility(true);
             PlayerManager.objPlayerManager.SetPlayerTargetVisibility(false);
         }
         else
         {
-            ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(newPow, mTarget, newSpeed);
+            ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(firingAngle, mTarget, newSpeed);
             SetAITargetVisibility(true);
             PlayerManager.objPlayerManager.SetPlayerTargetVisibility(false);
         }

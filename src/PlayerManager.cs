@@ -445,7 +445,7 @@ public class PlayerManager : MonoBehaviour
                     {
                         playerAnimatorController.SetTrigger("canSmash");
                         UIGameManager.objUIGameManager.IncrementPlayerStats("smash");
-                        // Both branches send a fixed 55 depth at power 100, regardless of the
+                        // Both branches send a fixed 55 angle at power 100, regardless of the
                         // player's power stat.
                         ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(55, mTarget, 100f);
                     }
@@ -485,7 +485,7 @@ public class PlayerManager : MonoBehaviour
                 Vector3.Distance(this.transform.position, ShuttlecockManager.objShuttlecockManager.transform.position) < dis_BetweenPlayerAndBall)
             {
                 hasHit = false;
-                float dis_z = 55f;
+                float firingAngle = 55f;
                 float power = 0;
                 GamePlayManager.objGamePlayManager.m_lastShotPlayedBy = GamePlayManager.LastShotPlayed.Player;
                 ShowTimingTextAnim(swipeText.text);
@@ -502,16 +502,16 @@ public class PlayerManager : MonoBehaviour
 
                 if (mPlayerHitLoft)
                 {
-                    // Depth ranges: a loft goes 70-75, a smash 40-45, and a normal shot 45-60.
+                    // Angle ranges: a loft goes 70-75, a smash 40-45, and a normal shot 45-60.
                     // When the target or the player is within 6 of the net on z, the minimum rises
                     // to 50.
-                    dis_z = UnityEngine.Random.Range(70f, 75f);
+                    firingAngle = UnityEngine.Random.Range(70f, 75f);
                     power = getPlayerPower();
                     UIGameManager.objUIGameManager.IncrementPlayerStats("loftshots");
                 }
                 else if (canSmash)
                 {
-                    dis_z = UnityEngine.Random.Range(40f, 45f);
+                    firingAngle = UnityEngine.Random.Range(40f, 45f);
                     power = getPlayerPower() + 20f;
                     if (mSlider.value == 2)
                     {
@@ -523,14 +523,14 @@ public class PlayerManager : MonoBehaviour
                     power = getPlayerPower();
                     if ((mTarget.transform.position.z - AIManager.objAIManager.mNet.transform.position.z) < 6f || (AIManager.objAIManager.mNet.transform.position.z - this.transform.position.z) < 6f)
                     {
-                        dis_z = UnityEngine.Random.Range(50f, 60f);
+                        firingAngle = UnityEngine.Random.Range(50f, 60f);
                     }
                     else
                     {
-                        dis_z = UnityEngine.Random.Range(45f, 60f);
+                        firingAngle = UnityEngine.Random.Range(45f, 60f);
                     }
                 }
-                // A net shot is aimed at mNetTarget on the net plane with depth 20, so it stops at
+                // A net shot is aimed at mNetTarget on the net plane at angle 20, so it stops at
                 // the net instead of reaching mTarget.
                 if (hitOnNet)
                 {
@@ -545,7 +545,7 @@ public class PlayerManager : MonoBehaviour
                 }
                 else
                 {
-                    ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(dis_z, mTarget, power);
+                    ShuttlecockManager.objShuttlecockManager.SimulateShuttleCock(firingAngle, mTarget, power);
                     isSwipe = false;
                     SetPlayerTargetVisibility(true);
                     AIManager.objAIManager.SetAITargetVisibility(false);
