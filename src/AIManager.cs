@@ -596,10 +596,9 @@ public class AIManager : MonoBehaviour
 
     public Vector3 getTargetPosition()
     {
-        Vector3 newPos = new Vector3(PlayerManager.objPlayerManager.mTarget.transform.position.x,
-                                        PlayerManager.objPlayerManager.mTarget.transform.position.y,
-                                        PlayerManager.objPlayerManager.mTarget.transform.position.z);
-        return newPos;
+        return new Vector3(PlayerManager.objPlayerManager.mTarget.transform.position.x,
+                              PlayerManager.objPlayerManager.mTarget.transform.position.y,
+                              PlayerManager.objPlayerManager.mTarget.transform.position.z);
     }
 
     private void SetTargetOut()
@@ -744,8 +743,7 @@ public class AIManager : MonoBehaviour
     private float getAIAgilityValue()
     {
         // y = x/15/2+4.5
-        float newAgility = (AIAgility / 15f) / 2.0f + 4.5f;
-        return newAgility;
+        return (AIAgility / 15f) / 2.0f + 4.5f;
     }
     /// <summary>
     /// Converts power into the speed passed to SimulateShuttleCock. Power 60 gives 0.21*60 + 10 =
@@ -754,8 +752,7 @@ public class AIManager : MonoBehaviour
     private float getAIPower()
     {
         // y = 0.21x+10
-        float newPow = 0.21f * mAIPower + 10;
-        return newPow;
+        return 0.21f * mAIPower + 10;
     }
     public bool getHitOnNet()
     {

@@ -1805,16 +1805,14 @@ public class PlayerManager : MonoBehaviour
     {
         // Run speed in units per second for MoveTowards. Agility 60 gives 60/15 + 6.5 = 10.5, and
         // the protection value of 90 gives 12.5.
-        float value = (mPlayerAgility / 15f) + 6.5f;
-        return value;
+        return (mPlayerAgility / 15f) + 6.5f;
     }
 
     float getPlayerPower()
     {
         // Shot power passed to the shuttle simulation. Power 60 gives 0.21*60 + 8.5 = 21.1, and 90
         // gives 27.4. A smash adds 20 on top and a net shot adds 10.
-        float value = (0.21f * mPlayerPower) + 8.5f;
-        return value;
+        return (0.21f * mPlayerPower) + 8.5f;
     }
     public bool getHitOnNet()
     {
