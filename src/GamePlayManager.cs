@@ -569,12 +569,12 @@ public class GamePlayManager : MonoBehaviour {
          
          if (pointsGame == GameSetManager.PointGame.Eleven) {
             maxGameScore = 19;
-            setPoints = 11;
+            setPoints = Constants.POINT_GAME_11;
          }
 
          if (pointsGame == GameSetManager.PointGame.TwentyOne) {
             maxGameScore = 29;
-            setPoints = 21;
+            setPoints = Constants.POINT_GAME_21;
          }
       }
 
