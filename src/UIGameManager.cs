@@ -418,7 +418,7 @@ public class UIGameManager : MonoBehaviour {
 					// Tournament payouts scale 20% per tournament ID: ID 0 gives x1.0, ID 3 gives
 					// x1.6, ID 9 gives x2.8. A final (match number 2) in tournament 3 pays
 					// RoundToInt(200 * 1.6) = 320 plus RoundToInt(500 * 1.6) = 800.
-					float tournamentMultiplier = 1 + (float)GameConfig.Instance.CurrentTournamentID * (20f / 100f);
+					float tournamentMultiplier = 1 + GameConfig.Instance.CurrentTournamentID * (20f / 100f);
 
 					// Match number 0 and 1 are the early rounds. Any other number is treated as
 					// the final and also pays the tournament win bonus.
@@ -429,7 +429,7 @@ public class UIGameManager : MonoBehaviour {
 						m_iTournamentMatchNumberBonus = Mathf.RoundToInt (150f * tournamentMultiplier);
 						m_iTournamentWinBonus = 0;
 					} else {
-						m_iTournamentMatchNumberBonus = Mathf.RoundToInt (200f * (1 + ((float)GameConfig.Instance.CurrentTournamentID * (20f / 100f))));
+						m_iTournamentMatchNumberBonus = Mathf.RoundToInt (200f * (1 + (GameConfig.Instance.CurrentTournamentID * (20f / 100f))));
 						m_iTournamentWinBonus = Mathf.RoundToInt (500f * tournamentMultiplier);
 
 						//Special bonus if player won all tournaments
@@ -979,14 +979,14 @@ public class UIGameManager : MonoBehaviour {
 		{
 			int retVal = 0;
 
-			float tournamentMultiplier = 1 + (float)GameConfig.Instance.CurrentTournamentID * (20f / 100f);
+			float tournamentMultiplier = 1 + GameConfig.Instance.CurrentTournamentID * (20f / 100f);
 
 			if (GameConfig.Instance.ChampionshipMatchNumber == 0) {
 				retVal = Mathf.RoundToInt (100f * tournamentMultiplier);
 			} else if (GameConfig.Instance.ChampionshipMatchNumber == 1) {
 				retVal = Mathf.RoundToInt (150f * tournamentMultiplier);
 			} else {
-				retVal = Mathf.RoundToInt (200f * (1 + ((float)GameConfig.Instance.CurrentTournamentID * (20f / 100f))));
+				retVal = Mathf.RoundToInt (200f * (1 + (GameConfig.Instance.CurrentTournamentID * (20f / 100f))));
 			}
 
 			return retVal;
@@ -1037,7 +1037,7 @@ public class UIGameManager : MonoBehaviour {
 		{
 			int retVal = 0;
 
-			float tournamentMultiplier = 1 + (float)GameConfig.Instance.CurrentTournamentID * (20f / 100f);
+			float tournamentMultiplier = 1 + GameConfig.Instance.CurrentTournamentID * (20f / 100f);
 
 			retVal = Mathf.RoundToInt(500f * tournamentMultiplier );
 
