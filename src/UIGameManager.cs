@@ -430,7 +430,7 @@ public class UIGameManager : MonoBehaviour {
 						m_iTournamentWinBonus = 0;
 					} else {
 						m_iTournamentMatchNumberBonus = Mathf.RoundToInt (200f * (1 + (GameConfig.Instance.CurrentTournamentID * (20f / 100f))));
-						m_iTournamentWinBonus = Mathf.RoundToInt (500f * tournamentMultiplier);
+						m_iTournamentWinBonus = Mathf.RoundToInt (COINS_FOR_TOURNAMENT_WIN * tournamentMultiplier);
 
 						//Special bonus if player won all tournaments
 						if (GameConfig.Instance.CurrentTournamentID == 9)
@@ -1039,7 +1039,7 @@ public class UIGameManager : MonoBehaviour {
 
 			float tournamentMultiplier = 1 + GameConfig.Instance.CurrentTournamentID * (20f / 100f);
 
-			retVal = Mathf.RoundToInt(500f * tournamentMultiplier );
+			retVal = Mathf.RoundToInt(COINS_FOR_TOURNAMENT_WIN * tournamentMultiplier );
 
 			return retVal;
 		}
