@@ -105,29 +105,29 @@ public class CoinDetailsScreen : MonoBehaviour {
 				// The per-unit figures here are shown as text only; the totals come from
 				// UIGameManager and are not recomputed, so a change here does not change coins
 				// awarded.
-				m_iSmashCoinPerUnit = 5;
+				m_iSmashCoinPerUnit = UIGameManager.COINS_PER_GOOD_SMASH;
 				m_iSmashTotal = UIGameManager.objUIGameManager.GoodSmashCoins;
 
 				m_iGoodShotCount = UIGameManager.objUIGameManager.GoodShotCount;
-				m_iGoodShotCoinPerUnit = 1;
+				m_iGoodShotCoinPerUnit = UIGameManager.COINS_PER_GOOD_NORMAL;
 				// Good shots pay one coin each, so the total equals the count, e.g. 12 good shots
 				// gives 12 coins.
 				m_iGoodShotTotal = UIGameManager.objUIGameManager.GoodShotCount;
 
 				m_iPointsScoredCount = UIGameManager.objUIGameManager.PointsScoredCount;
-				m_iPointsScoredCoinPerUnit = 5;
+				m_iPointsScoredCoinPerUnit = UIGameManager.COINS_PER_POINT_SCORED;
 				m_iPointsScoredTotal = UIGameManager.objUIGameManager.PointsScoredCoins;
 
 				m_iGamesWonCount = UIGameManager.objUIGameManager.GamesWonCount;
-				m_iGamesWonCoinPerUnit = 20;
+				m_iGamesWonCoinPerUnit = UIGameManager.COINS_PER_GAME_WIN;
 				m_iGamesWonTotal = UIGameManager.objUIGameManager.GamesWonCoins;
 
 				m_strDomination = (UIGameManager.objUIGameManager.DidPlayerDominate ? "YES" : "NO");
-				m_iDominationCoinPerUnit = 50;
+				m_iDominationCoinPerUnit = UIGameManager.COINS_FOR_DOMINATION;
 				m_iDominationTotal = UIGameManager.objUIGameManager.DominationBonus;
 
 				m_strNoError = (UIGameManager.objUIGameManager.DidPlayerPlayWithNoError ? "YES" : "NO");
-				m_iNoErrorCoinPerUnit = 100;
+				m_iNoErrorCoinPerUnit = UIGameManager.COINS_FOR_NO_ERROR;
 				m_iNoErrorTotal = UIGameManager.objUIGameManager.NoErrorCoins;
 
 				m_strMatchWin = (UIGameManager.objUIGameManager.DidPlayerWin ? "YES" : "NO");
@@ -147,7 +147,7 @@ public class CoinDetailsScreen : MonoBehaviour {
 					m_iTournamentWinTotal = UIGameManager.objUIGameManager.TournamentWinBonus;
 
 					m_strAllTournamentsWin = (UIGameManager.objUIGameManager.DidPlayerWinAllTournaments ? "YES" : "NO");
-					m_iAllTournamentsWinCoinPerUnit = 5000;
+					m_iAllTournamentsWinCoinPerUnit = UIGameManager.ALL_TOURNAMENT_WON_BONUS;
 					m_iAllTournamentsWinTotal = UIGameManager.objUIGameManager.AllTournamentsWonBonus;
 				}else {
 					m_iMatchWinCoinPerUnit = UIGameManager.objUIGameManager.QuickMatchWinBonus;
@@ -192,7 +192,7 @@ public class CoinDetailsScreen : MonoBehaviour {
 				// Both challenge rows use the same YES/NO, so the difficulty row is tied to
 				// completing the challenge.
 				m_strChallengeWon = (MGUIManager.Instance.isPlayerWin ? "YES" : "NO");
-				m_iChallengeWonCoinPerUnit = 50;
+				m_iChallengeWonCoinPerUnit = MGUIManager.BASE_COINS_WIN_DEFAULT;
 				m_iChallengeWonTotal = MGUIManager.Instance.BaseCoins;
 
 				m_iChallengeDifficultyCoinPerUnit = MGUIManager.Instance.WinnableCoinsWonForDifficulty;
