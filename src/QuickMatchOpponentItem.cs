@@ -51,8 +51,7 @@ public class QuickMatchOpponentItem : MonoBehaviour {
     private float m_fBasePower;
 
     /// <summary>
-    /// Per-level step; OnDifficultyChanged uses a literal 20 instead of this constant, so change
-    /// both together.
+    /// Per-level step that OnDifficultyChanged adds to every stat.
     /// </summary>
     public const float ATTRIBUTE_INCREASE_FACTOR_PER_LEVEL = 20;
 
@@ -131,9 +130,9 @@ public class QuickMatchOpponentItem : MonoBehaviour {
 
         m_bIsChanged = true;
 
-        m_fTotalAccuracy = m_fBaseAccuracy + a_iDifficulty * 20;
-        m_fTotalAgility = m_fBaseAgility + a_iDifficulty * 20;
-        m_fTotalPower = m_fBasePower + a_iDifficulty * 20;
+        m_fTotalAccuracy = m_fBaseAccuracy + a_iDifficulty * ATTRIBUTE_INCREASE_FACTOR_PER_LEVEL;
+        m_fTotalAgility = m_fBaseAgility + a_iDifficulty * ATTRIBUTE_INCREASE_FACTOR_PER_LEVEL;
+        m_fTotalPower = m_fBasePower + a_iDifficulty * ATTRIBUTE_INCREASE_FACTOR_PER_LEVEL;
 
         m_attributes = new GameConfig.Attributes( m_fTotalAccuracy, m_fTotalAgility, m_fTotalPower );
 
