@@ -90,12 +90,12 @@ public class OpponentImagesHolder : MonoBehaviour
 
     #region GET_METHODS
     /// <summary>
-    /// Portrait shown on a quick match opponent card. Gender value 0 selects male; every other
+    /// Portrait shown on a quick match opponent card. AvatarGender.Male selects male; every other
     /// value selects female.
     /// </summary>
     public Sprite GetSpriteFromGenderOutfitSkinID(GameConfig.AvatarGender a_gender, GameConfig.OutfitTypes a_outfit, GameConfig.SkinColor a_skinColor)
     {
-        List<Sprite> _lstSprites = ((int)a_gender == 0 ? m_lstMalePortraitSprites : m_lstFemalePortraitSprites);
+        List<Sprite> _lstSprites = (a_gender == GameConfig.AvatarGender.Male ? m_lstMalePortraitSprites : m_lstFemalePortraitSprites);
         return GetSpriteFromList(_lstSprites, a_outfit, a_skinColor);
     }
     /// <summary>
@@ -104,7 +104,7 @@ public class OpponentImagesHolder : MonoBehaviour
     /// </summary>
     public Sprite GetCloseUpSpriteFromGenderOutfitSkinID(GameConfig.AvatarGender a_gender, GameConfig.OutfitTypes a_outfit, GameConfig.SkinColor a_skinColor)
     {
-        List<Sprite> _lstSprites = ((int)a_gender == 0 ? m_lstMaleCloseUpSprites : m_lstFemaleCloseUpSprites);
+        List<Sprite> _lstSprites = (a_gender == GameConfig.AvatarGender.Male ? m_lstMaleCloseUpSprites : m_lstFemaleCloseUpSprites);
         return GetSpriteFromList(_lstSprites, a_outfit, a_skinColor);
     }
     #endregion GET_METHODS
