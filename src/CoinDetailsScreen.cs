@@ -44,7 +44,7 @@ public class CoinDetailsScreen : MonoBehaviour {
 	[Header("Match Win")]
 	[SerializeField] CoinDetailsItem m_cdiMatchWin;
 	string m_strMatchWin;
-	string m_strMatchWin2;
+	string m_strMatchWonOrLost;
 	int m_iMatchWinCoinPerUnit;
 	int m_iMatchWinTotal;
 
@@ -133,7 +133,7 @@ public class CoinDetailsScreen : MonoBehaviour {
 				m_strMatchWin = (UIGameManager.objUIGameManager.DidPlayerWin ? "YES" : "NO");
 				// WON/LOST is the count column for both Quick Match bonus rows, so those rows read
 				// as conditional on winning.
-				m_strMatchWin2 = (UIGameManager.objUIGameManager.DidPlayerWin ? "WON" : "LOST");
+				m_strMatchWonOrLost = (UIGameManager.objUIGameManager.DidPlayerWin ? "WON" : "LOST");
 
 				// Championship pays a match bonus by match number plus tournament and
 				// all-tournaments bonuses; Quick Match pays a flat win bonus plus opponent and
@@ -174,8 +174,8 @@ public class CoinDetailsScreen : MonoBehaviour {
 				m_cdiNoError.UpdateItem("ZERO POINT SCORED BY OPPONENT", m_strNoError, m_iNoErrorCoinPerUnit.ToString(), m_iNoErrorTotal.ToString());
 				m_cdiMatchWin.UpdateItem("MATCH WIN", m_strMatchWin, m_iMatchWinCoinPerUnit.ToString(), m_iMatchWinTotal.ToString());
 
-				m_cdiQMOpponentBonus.UpdateItem("OPPONENT DIFFICULTY ( ON WINNING)", m_strMatchWin2, m_iQMOpponentBonusCoinPerUnit.ToString(), m_iQMOpponentBonusTotal.ToString());
-				m_cdiQMDifficultyBonus.UpdateItem("LEVEL DIFFICULTY ( ON WINNING)", m_strMatchWin2, m_iQMDifficultyBonusCoinPerUnit.ToString(), m_iQMDifficultyBonusTotal.ToString());
+				m_cdiQMOpponentBonus.UpdateItem("OPPONENT DIFFICULTY ( ON WINNING)", m_strMatchWonOrLost, m_iQMOpponentBonusCoinPerUnit.ToString(), m_iQMOpponentBonusTotal.ToString());
+				m_cdiQMDifficultyBonus.UpdateItem("LEVEL DIFFICULTY ( ON WINNING)", m_strMatchWonOrLost, m_iQMDifficultyBonusCoinPerUnit.ToString(), m_iQMDifficultyBonusTotal.ToString());
 
 				m_cdiTournamentWin.UpdateItem("TOURNAMENT WIN", m_strTournamentWin, m_iTournamentWinCoinPerUnit.ToString(), m_iTournamentWinTotal.ToString());
 				m_cdiAllTournamentsWin.UpdateItem("CHAMPIONSHIP WIN", m_strAllTournamentsWin, m_iAllTournamentsWinCoinPerUnit.ToString(), m_iAllTournamentsWinTotal.ToString());
