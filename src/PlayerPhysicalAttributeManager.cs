@@ -96,7 +96,7 @@ public class PlayerPhysicalAttributeManager : MonoBehaviour
     /// </summary>
     public Texture GetSkinTexturefromGender(GameConfig.AvatarGender a_gender)
     {
-        return ((int)a_gender == 0 ? m_maleSkinTexture : m_femaleSkinTexture);
+        return (a_gender == GameConfig.AvatarGender.Male ? m_maleSkinTexture : m_femaleSkinTexture);
     }
     /// <summary>
     /// Returns an equal-channel grey, e.g. Skin2 is 158/255 (about 0.62) and Skin3 114/255 (about
@@ -132,7 +132,7 @@ public class PlayerPhysicalAttributeManager : MonoBehaviour
     /// </summary>
     public Texture GetOutfitTextureFromGenderAndID(GameConfig.AvatarGender a_gender, GameConfig.OutfitTypes a_outfitType)
     {
-        List<Texture> _lstOutFitTextures = ((int)a_gender == 0 ? m_lstMaleOutfitTextures : m_lstFemaleOutfitTextures);
+        List<Texture> _lstOutFitTextures = (a_gender == GameConfig.AvatarGender.Male ? m_lstMaleOutfitTextures : m_lstFemaleOutfitTextures);
         Texture _texture = _lstOutFitTextures[(int)a_outfitType];
         if (_texture != null)
         {
@@ -148,7 +148,7 @@ public class PlayerPhysicalAttributeManager : MonoBehaviour
     /// </summary>
     public Texture GetShoesTextureFromGenderAndID(GameConfig.AvatarGender a_gender, GameConfig.ShoeTypes a_outfitType)
     {
-        List<Texture> _lstOutFitTextures = ((int)a_gender == 0 ? m_lstMaleShoesTextures : m_lstFemaleShoesTextures);
+        List<Texture> _lstOutFitTextures = (a_gender == GameConfig.AvatarGender.Male ? m_lstMaleShoesTextures : m_lstFemaleShoesTextures);
         Texture _texture = _lstOutFitTextures[(int)a_outfitType];
         if (_texture != null)
         {
