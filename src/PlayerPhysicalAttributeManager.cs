@@ -146,17 +146,17 @@ public class PlayerPhysicalAttributeManager : MonoBehaviour
     /// <summary>
     /// Same indexing and fallback as outfits, using the shoe lists.
     /// </summary>
-    public Texture GetShoesTextureFromGenderAndID(GameConfig.AvatarGender a_gender, GameConfig.ShoeTypes a_outfitType)
+    public Texture GetShoesTextureFromGenderAndID(GameConfig.AvatarGender a_gender, GameConfig.ShoeTypes a_shoeType)
     {
-        List<Texture> _lstOutFitTextures = (a_gender == GameConfig.AvatarGender.Male ? m_lstMaleShoesTextures : m_lstFemaleShoesTextures);
-        Texture _texture = _lstOutFitTextures[(int)a_outfitType];
+        List<Texture> _lstShoesTextures = (a_gender == GameConfig.AvatarGender.Male ? m_lstMaleShoesTextures : m_lstFemaleShoesTextures);
+        Texture _texture = _lstShoesTextures[(int)a_shoeType];
         if (_texture != null)
         {
             return _texture;
         }
         else
         {
-            return _lstOutFitTextures[0];
+            return _lstShoesTextures[0];
         }
     }
     /// <summary>
