@@ -114,13 +114,13 @@ public class PowerupsScreen : MonoBehaviour {
             HealthCounterText.text = GameConfig.Instance.CurrentHealthCounter.ToString();
             // These prices (health 250, investment 500, protection 350) are repeated in the
             // dimming, in OnBuyItemClicked and in the buy flow; change them together.
-            HealthCostText.text = ( 250 ).ToString();
+            HealthCostText.text = GameConfig.HealthCost.ToString();
 
             InvestmentCounterText.text = GameConfig.Instance.CurrentInvestmentCounter.ToString();
-            InvestmentCostText.text = ( 500 ).ToString();
+            InvestmentCostText.text = GameConfig.InvestmentCost.ToString();
 
             ProtectionCounterText.text = GameConfig.Instance.CurrentProtectionCounter.ToString();
-            ProtectionCostText.text = ( 350 ).ToString();
+            ProtectionCostText.text = GameConfig.ProtectionCost.ToString();
 
             // Alpha 0.35 dims an unaffordable item but keeps its RGB tint; with 300 coins
             // protection (350) and investment (500) are dimmed, health (250) is not.
