@@ -84,15 +84,15 @@ public class ShopManager : MonoBehaviour {
 
 			type = ItemContent [i].currentType.ToString ();
 
-			GameObject NewObj = (GameObject)Instantiate (ItemPrefab);
+			GameObject ItemObj = Instantiate (ItemPrefab);
 
 			//				setting parent according to the panel
-			NewObj.transform.SetParent (transform.Find ("BlackImage/" + type + "Panel/Viewport/Content"), false);
+			ItemObj.transform.SetParent (transform.Find ("BlackImage/" + type + "Panel/Viewport/Content"), false);
 			// The later lookups below find this object by its path, so the object's name has to be
 			// the item name. If two items share a name, the lookups return the first match.
-			NewObj.name = ItemContent [i].ItemName;
+			ItemObj.name = ItemContent [i].ItemName;
 
-			string ItemNameObj = NewObj.name;
+			string ItemNameObj = ItemObj.name;
 			string cost = string.Empty;
 
 			// Items of type Others take their displayed price from their name. All other items use
@@ -343,8 +343,7 @@ public class ShopManager : MonoBehaviour {
 			itemToggle.isOn = true;
 
 			//Finding the ItemContent attached with the current GameObject clicked
-			ShopItem ClickedItemContent = GetItemContentFromName (itemName);
-			_selectedItem = ClickedItemContent;
+			_selectedItem = GetItemContentFromName (itemName);
 
 			// Items of type Others are consumables. They have no preview and no stat change, and
 			// they can always be bought again.
