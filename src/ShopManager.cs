@@ -100,13 +100,13 @@ public class ShopManager : MonoBehaviour {
 			if (ItemContent [i].currentType == ShopItem.Type.Others) {
 				//				I know that hardcoding is a bad thing but at the time of need we don't have that much time to think of a productive solution
 				if (ItemContent [i].ItemName == "Health") {
-					cost = 250.ToString ();
+					cost = GameConfig.HealthCost.ToString ();
 				}
 				if (ItemContent [i].ItemName == "Investment") {
-					cost = 500.ToString ();
+					cost = GameConfig.InvestmentCost.ToString ();
 				}
 				if (ItemContent [i].ItemName == "Protection") {
-					cost = 350.ToString ();
+					cost = GameConfig.ProtectionCost.ToString ();
 				}
 			} else {
 				cost = ItemContent [i].ItemCost.ToString ();
