@@ -449,11 +449,9 @@ public class Mainmenu : MonoBehaviour
 
                 // The opponent's look comes from the image of the current tournament slot, so it
                 // stays the same for that slot every time.
-                GameConfig.PhysicalAttribute tempAI = GetAIPhysicalAttributesFromImageIDSameGender(TournamentManager.instance.GetImageIDFromCurrentHierarchy());
-                GameConfig.Instance.CurrentAIPhysicalAttribute = tempAI;
+                GameConfig.Instance.CurrentAIPhysicalAttribute = GetAIPhysicalAttributesFromImageIDSameGender(TournamentManager.instance.GetImageIDFromCurrentHierarchy());
 
-                GameConfig.Attributes attributes = GameConfig.Instance.GetAICareerAttributesForCurrentTournament();
-                GameConfig.Instance.CurrentAIAttributes = attributes;
+                GameConfig.Instance.CurrentAIAttributes = GameConfig.Instance.GetAICareerAttributesForCurrentTournament();
 
                 GameConfig.Instance.CurrentGameType = GameConfig.GameType.Championship;
                 // Career matches are always played to 21 points. Tournaments with ID below 5 use
@@ -486,8 +484,7 @@ public class Mainmenu : MonoBehaviour
                     AudioManager.Instance.StopAudio(GameSounds.BackgroundSound);
                 }
 
-                GameConfig.PhysicalAttribute tempAI = GetRandomAIPhysicalAttributesSameGender();
-                GameConfig.Instance.CurrentAIPhysicalAttribute = tempAI;
+                GameConfig.Instance.CurrentAIPhysicalAttribute = GetRandomAIPhysicalAttributesSameGender();
 
                 CurrentState = states.TrainingMode;
                 GameConfig.Instance.CurrentGameType = GameConfig.GameType.Training;
