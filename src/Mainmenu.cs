@@ -1322,8 +1322,6 @@ public class Mainmenu : MonoBehaviour
 
     public GameConfig.PhysicalAttribute GetAIPhysicalAttributesFromImageIDSameGender(int a_iImageID)
     {
-        GameConfig.PhysicalAttribute retPhysicalAttributes = null;
-
         GameConfig.AvatarGender genderType = GameConfig.Instance.CurrentPlayerPhysicalAttributes.CurrentGender;
         GameConfig.RaquetTypes raquetType = (GameConfig.RaquetTypes.Default);
         GameConfig.ShoeTypes shoeType = (GameConfig.ShoeTypes.Default);
@@ -1333,8 +1331,7 @@ public class Mainmenu : MonoBehaviour
         // Integer division picks the skin from the image ID in blocks of five: IDs 0-4 give skin
         // index 0, 5-9 give 1, 10-14 give 2. FloorToInt is a no-op here because a_iImageID / 5 is
         // already integer division.
-        int randomSkin = Mathf.FloorToInt(a_iImageID / 5);
-        skinType = (GameConfig.SkinColor)randomSkin;
+        skinType = (GameConfig.SkinColor)Mathf.FloorToInt(a_iImageID / 5);
 
         // The outfit, racquet and shoes follow the position within each block of five (ID mod 5),
         // so 0, 5 and 10 all get set 1 and 4, 9 and 14 get set 5. Any ID outside 0-14 keeps the
@@ -1371,9 +1368,7 @@ public class Mainmenu : MonoBehaviour
             outfitType = (GameConfig.OutfitTypes.Outfit5);
         }
 
-        retPhysicalAttributes = new GameConfig.PhysicalAttribute(genderType, outfitType, raquetType, shoeType, skinType);
-
-        return retPhysicalAttributes;
+        return new GameConfig.PhysicalAttribute(genderType, outfitType, raquetType, shoeType, skinType);
     }
     #endregion
 
