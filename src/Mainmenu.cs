@@ -712,9 +712,9 @@ public class Mainmenu : MonoBehaviour
     /// Hides the given panel, then runs the current state's screen setup again so the panels
     /// beneath it and the backgrounds are restored. Other states only have the panel hidden.
     /// </summary>
-    public void Close(GameObject a)
+    public void Close(GameObject panel)
     {
-        a.SetActive(false);
+        panel.SetActive(false);
         if(CurrentState == states.MainMenu)
         {
             SelectAction("MainMenu");
