@@ -107,10 +107,10 @@ public class AdvanceSlider : MonoBehaviour
         advanceSliderValue = advanceSliderValue + increaseBy;
         RectTransform originalImageRectTransform = OriginalImage.gameObject.GetComponent<RectTransform>();
         float originalImageWidth = originalImageRectTransform.rect.width;
-        Vector2 imageScroll = secondaryImageRectTransform.anchoredPosition;
+        Vector2 secondaryPos = secondaryImageRectTransform.anchoredPosition;
         // Starts the secondary bar 10 units inside the right end of the original image so the two
         // overlap.
-        secondaryImageRectTransform.anchoredPosition = new Vector2(originalImageWidth - 10, imageScroll.y);
+        secondaryImageRectTransform.anchoredPosition = new Vector2(originalImageWidth - 10, secondaryPos.y);
 
         // For example, increaseBy 2 at 16 per step gives 32 units of width. This is not checked
         // against the space left, so a negative increaseBy gives a negative target.
