@@ -31,7 +31,7 @@ public class MGSwipeHandleManager : MonoBehaviour
     void Start()
     {
 
-        touchDistance = new Vector2((float)5f, (float)5f);
+        touchDistance = new Vector2(5f, 5f);
 
     }
 
