@@ -1086,33 +1086,33 @@ public class MGGamePlayManagerTwo : MinigameManager
 		float _fFlightDuration = MGShuttlecockManager.Instance.GetFlightDuration();
 		float _fElapsedTime = MGShuttlecockManager.Instance.GetElapsedTime();
         // Preset so timingValue always holds a rating even before a branch assigns one.
-        timingValue = (int)global::ShotTimings.veryEarly;
+        timingValue = (int)ShotTimings.veryEarly;
 		// Boundaries are inclusive on both sides of each band, so a time exactly at a shared edge
 		// falls into the earlier band because it is tested first.
 		if (_fElapsedTime < (_fFlightDuration * 0.3f))
 		{
             p_TimingTString = "Very Early";
-            timingValue = (int)global::ShotTimings.veryEarly;
+            timingValue = (int)ShotTimings.veryEarly;
         }
 		else if(_fElapsedTime >= (_fFlightDuration * 0.3f) && _fElapsedTime <= (_fFlightDuration * 0.6f))
 		{
             p_TimingTString = "Early";
-            timingValue = (int)global::ShotTimings.early;
+            timingValue = (int)ShotTimings.early;
         }
 		else if(_fElapsedTime >= (_fFlightDuration * 0.6f) && _fElapsedTime <= (_fFlightDuration * 0.8f))
 		{
             p_TimingTString = "Good Timing";
-            timingValue = (int)global::ShotTimings.goodShot;
+            timingValue = (int)ShotTimings.goodShot;
 		}
 		else if(_fElapsedTime >= (_fFlightDuration * 0.8f) && _fElapsedTime <= (_fFlightDuration * 0.9f))
 		{
             p_TimingTString = "Late";
-            timingValue = (int)global::ShotTimings.late;
+            timingValue = (int)ShotTimings.late;
 		}
 		else
 		{
             p_TimingTString = "Very Late";
-            timingValue = (int)global::ShotTimings.veryLate;
+            timingValue = (int)ShotTimings.veryLate;
 		}
         // The stored timing also picks the trail colour when the shot is hit, so both must be
         // updated together here.
