@@ -342,9 +342,9 @@ public class MGGamePlayManagerTwo : MinigameManager
         {
             if (!_isHeartUsed)
             {
-                float temp = mPlayerAccuracy + 10f;
-                float temp2 = mPlayerAgility + 10f;
-                float temp3 = mPlayerPower + 10f;
+                float tempAccuracy = mPlayerAccuracy + 10f;
+                float tempAgility = mPlayerAgility + 10f;
+                float tempPower = mPlayerPower + 10f;
                 // If all three stats are already at the cap no heart is spent; the game pauses and
                 // a notice is shown.
                 if ((mPlayerAccuracy >= maxAttributesLimit) && (mPlayerAgility >= maxAttributesLimit) && (mPlayerPower >= maxAttributesLimit))
@@ -388,35 +388,35 @@ public class MGGamePlayManagerTwo : MinigameManager
                 // cap, e.g. 95 stays 95 while 85 becomes 90.
                 if (mPlayerAccuracy < 90)
                 {
-                    temp = temp > 90f ? 90f : temp;
+                    tempAccuracy = tempAccuracy > 90f ? 90f : tempAccuracy;
                 }
                 else
                 {
-                    temp = mPlayerAccuracy;
+                    tempAccuracy = mPlayerAccuracy;
                 }
 
                 if (mPlayerAgility < 90)
                 {
-                    temp2 = temp2 > 90 ? 90 : temp2;
+                    tempAgility = tempAgility > 90 ? 90 : tempAgility;
                 }
                 else
                 {
-                    temp2 = mPlayerAgility;
+                    tempAgility = mPlayerAgility;
                 }
                 if (mPlayerPower < 90)
                 {
-                    temp3 = temp3 > 90 ? 90 : temp3;
+                    tempPower = tempPower > 90 ? 90 : tempPower;
                 }
                 else
                 {
-                    temp3 = mPlayerPower;
+                    tempPower = mPlayerPower;
                 }
 
-                mPlayerAccuracy = temp;
+                mPlayerAccuracy = tempAccuracy;
                 accuracySlider.IncreaseSecondaryValueTo(mPlayerAccuracy, true, false, true);
-                mPlayerAgility = temp2;
+                mPlayerAgility = tempAgility;
                 agilitySlider.IncreaseSecondaryValueTo(mPlayerAgility, true, false, true);
-                mPlayerPower = temp3;
+                mPlayerPower = tempPower;
                 powerSlider.IncreaseSecondaryValueTo(mPlayerPower, true, false, true);
 
                 m_healthGlow.SetActive(true);
