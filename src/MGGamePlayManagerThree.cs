@@ -977,14 +977,14 @@ public class MGGamePlayManagerThree : MinigameManager
 		{
 			case "PlayerMissCollider":
                     Debug.Log("Round Finished");
-                    RoundFinished( 0 );
+                    RoundFinished( PLAYER_MISSED );
 				break;
 			case "PlayerToHitTarget":
                     Debug.Log("Round Finished");
-                    RoundFinished (1);
+                    RoundFinished (PLAYER_HIT_TARGET);
 				break;
 			case "OutCollider":
-				RoundFinished (2);
+				RoundFinished (PLAYER_MISS_TARGET);
 				break;
 		}
 	}
