@@ -131,7 +131,7 @@ public class MGGamePlayManagerThree : MinigameManager
 
     private int RandomTargetIndex;
 
-    private int getPlayerHitQuadIndex;
+    private int playerHitQuadIndex;
 
     private string timingTextOnProtectionInvestment;
 
@@ -792,7 +792,7 @@ public class MGGamePlayManagerThree : MinigameManager
         // The splash needs both the required timing and a swipe quadrant equal to the target
         // index. Quadrants 0 to 3 (LeftNear, RightFar, LeftFar, RightNear) line up with target
         // indices 0 to 3 (blue, red, green, yellow).
-        if (timingValue == requiredTiming && RandomTargetIndex == getPlayerHitQuadIndex)
+        if (timingValue == requiredTiming && RandomTargetIndex == playerHitQuadIndex)
         {
             splashAnimation();
         }
@@ -1204,7 +1204,7 @@ public class MGGamePlayManagerThree : MinigameManager
 
     private void SetPlayerHitQuad(int t_position)
     {
-        getPlayerHitQuadIndex = t_position;
+        playerHitQuadIndex = t_position;
     }
 
     private void OnGameOver()
