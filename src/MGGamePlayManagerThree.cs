@@ -918,7 +918,7 @@ public class MGGamePlayManagerThree : MinigameManager
 
     }
 
-    private void getChangeTimingForTarget()
+    private void changeTimingForTarget()
     {
         // The required timing is set to the Good band (2), which selects the labels below and the
         // text used for powered shots.
@@ -948,7 +948,7 @@ public class MGGamePlayManagerThree : MinigameManager
 	{
         // The required timing must be set before the shuttle launches, because swipes and powerups
         // read it.
-        getChangeTimingForTarget();
+        changeTimingForTarget();
 		if(AudioManager.Instance)
 		{
 			AudioManager.Instance.PlayAudio (GameSounds.MachineEject);
