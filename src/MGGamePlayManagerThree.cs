@@ -955,9 +955,9 @@ public class MGGamePlayManagerThree : MinigameManager
 		}
 		
 		//get random point arround the shuttlemachine
-		float Getx = UnityEngine.Random.Range(playerBoundary[0].transform.position.x, playerBoundary[1].transform.position.x);
-		float Getz = UnityEngine.Random.Range(playerBoundary[0].transform.position.z, playerBoundary[1].transform.position.z);
-		_referenceForPlayerToMove.position = new Vector3(Getx, _referenceForPlayerToMove.transform.position.y,Getz);
+		float x = UnityEngine.Random.Range(playerBoundary[0].transform.position.x, playerBoundary[1].transform.position.x);
+		float z = UnityEngine.Random.Range(playerBoundary[0].transform.position.z, playerBoundary[1].transform.position.z);
+		_referenceForPlayerToMove.position = new Vector3(x, _referenceForPlayerToMove.transform.position.y,z);
 
 		return _referenceForPlayerToMove;
     }
@@ -1166,7 +1166,7 @@ public class MGGamePlayManagerThree : MinigameManager
 
 	private void SetShuttlecockToGoToFromPlayer( string side )
 	{
-        float Getx, Getz;
+        float x, z;
 
         if (side == "RightFar")
         {
@@ -1174,32 +1174,32 @@ public class MGGamePlayManagerThree : MinigameManager
             // This needs at least seven entries in _gPlayerToHitToObjects. The 1-unit insets keep
             // the return point inside the marked area. If two markers are closer than 2 units, the
             // range bounds cross.
-            Getx = UnityEngine.Random.Range(_gPlayerToHitToObjects[1].transform.position.x + 1f, _gPlayerToHitToObjects[2].transform.position.x - 1f);
-            Getz = UnityEngine.Random.Range(_gPlayerToHitToObjects[6].transform.position.z - 1f, _gPlayerToHitToObjects[3].transform.position.z + 1f);
+            x = UnityEngine.Random.Range(_gPlayerToHitToObjects[1].transform.position.x + 1f, _gPlayerToHitToObjects[2].transform.position.x - 1f);
+            z = UnityEngine.Random.Range(_gPlayerToHitToObjects[6].transform.position.z - 1f, _gPlayerToHitToObjects[3].transform.position.z + 1f);
         }
         else if (side == "RightNear")
         {
             SetPlayerHitQuad(3);
-            Getx = UnityEngine.Random.Range(_gPlayerToHitToObjects[1].transform.position.x + 1f, _gPlayerToHitToObjects[2].transform.position.x - 1f);
-            Getz = UnityEngine.Random.Range(_gPlayerToHitToObjects[3].transform.position.z - 1f, _gPlayerToHitToObjects[2].transform.position.z + 1f);
+            x = UnityEngine.Random.Range(_gPlayerToHitToObjects[1].transform.position.x + 1f, _gPlayerToHitToObjects[2].transform.position.x - 1f);
+            z = UnityEngine.Random.Range(_gPlayerToHitToObjects[3].transform.position.z - 1f, _gPlayerToHitToObjects[2].transform.position.z + 1f);
         }
         else if (side == "LeftFar")
         {
             SetPlayerHitQuad(2);
-            Getx = UnityEngine.Random.Range(_gPlayerToHitToObjects[0].transform.position.x + 1f, _gPlayerToHitToObjects[1].transform.position.x - 1f);
-            Getz = UnityEngine.Random.Range(_gPlayerToHitToObjects[6].transform.position.z - 1f, _gPlayerToHitToObjects[3].transform.position.z + 1f);
+            x = UnityEngine.Random.Range(_gPlayerToHitToObjects[0].transform.position.x + 1f, _gPlayerToHitToObjects[1].transform.position.x - 1f);
+            z = UnityEngine.Random.Range(_gPlayerToHitToObjects[6].transform.position.z - 1f, _gPlayerToHitToObjects[3].transform.position.z + 1f);
         }
         else // LeftNear
         {
             // Quadrant numbers here must stay in step with the target indices used in
             // changeTargetAndRandomColor, or SetSplashAnimation will never match.
             SetPlayerHitQuad(0);
-            Getx = UnityEngine.Random.Range(_gPlayerToHitToObjects[0].transform.position.x + 1f, _gPlayerToHitToObjects[1].transform.position.x - 1f);
-            Getz = UnityEngine.Random.Range(_gPlayerToHitToObjects[3].transform.position.z - 1f, _gPlayerToHitToObjects[2].transform.position.z + 1f);
+            x = UnityEngine.Random.Range(_gPlayerToHitToObjects[0].transform.position.x + 1f, _gPlayerToHitToObjects[1].transform.position.x - 1f);
+            z = UnityEngine.Random.Range(_gPlayerToHitToObjects[3].transform.position.z - 1f, _gPlayerToHitToObjects[2].transform.position.z + 1f);
         }
 
         // Only x and z are randomised. The return point keeps its height.
-        _tPlayerToHitToObject.position = new Vector3(Getx, _tPlayerToHitToObject.position.y, Getz);
+        _tPlayerToHitToObject.position = new Vector3(x, _tPlayerToHitToObject.position.y, z);
     }
 
     private void SetPlayerHitQuad(int t_position)
