@@ -791,9 +791,9 @@ public class MGGameplayManager : MinigameManager
     {
         float angle = UnityEngine.Random.Range(35f, 55f);
         float shotPower = _fShuttlePower;
-        Transform shortestDistanceObj = SetShuttlecockToGoPositionFromMachine();
-        MGShuttlecockManager.Instance.StartShuttleSimuation(angle, shortestDistanceObj, shotPower);
-        MovePlayerToPosition(shortestDistanceObj);
+        Transform landingPoint = SetShuttlecockToGoPositionFromMachine();
+        MGShuttlecockManager.Instance.StartShuttleSimuation(angle, landingPoint, shotPower);
+        MovePlayerToPosition(landingPoint);
         MGShuttlecockManager.Instance.trailRendrerEnable(true);
     }
 
