@@ -843,9 +843,9 @@ public class MGGameplayManager : MinigameManager
         return _referenceForPlayerToMove;
     }
 
-    void MovePlayerToPosition(Transform _referenceForPlayerToMove)
+    void MovePlayerToPosition(Transform a_tReferenceForPlayerToMove)
     {
-        MGplayerManager.Instance.MovePlayerToPosition(_referenceForPlayerToMove);
+        MGplayerManager.Instance.MovePlayerToPosition(a_tReferenceForPlayerToMove);
     }
 
     public override void ShuttleTouchedGround(string objName)
