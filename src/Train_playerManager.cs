@@ -197,8 +197,7 @@ public class Train_playerManager : MonoBehaviour
 
 	void SetSkinTextureToPlayer(GameConfig.AvatarGender gender, GameConfig.SkinColor skinColor)
 	{
-		Texture tempTexture = PlayerPhysicalAttributeManager.Instance.GetSkinTexturefromGender(gender);
-		mPlayerSkinMaterial.mainTexture = tempTexture;
+		mPlayerSkinMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetSkinTexturefromGender(gender);
 
 		// The skin tone is applied after the gender texture, as a tint on the same material.
 		SetSkinToneToPlayer(skinColor);
@@ -206,26 +205,22 @@ public class Train_playerManager : MonoBehaviour
 
 	void SetSkinToneToPlayer(GameConfig.SkinColor skinColor)
 	{
-		Color skintone = PlayerPhysicalAttributeManager.Instance.GetSkinColorFromID(skinColor);
-		mPlayerSkinMaterial.color = skintone;
+		mPlayerSkinMaterial.color = PlayerPhysicalAttributeManager.Instance.GetSkinColorFromID(skinColor);
 	}
 
 	void SetOutfitToPlayer(GameConfig.AvatarGender gender, GameConfig.OutfitTypes outfit)
 	{
-		Texture tempTexture = PlayerPhysicalAttributeManager.Instance.GetOutfitTextureFromGenderAndID(gender, outfit);
-		mPlayerOutfitMaterial.mainTexture = tempTexture;
+		mPlayerOutfitMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetOutfitTextureFromGenderAndID(gender, outfit);
 	}
 
 	void SetShoesToPlayer(GameConfig.AvatarGender gender, GameConfig.ShoeTypes shoes)
 	{
-		Texture tempTexture = PlayerPhysicalAttributeManager.Instance.GetShoesTextureFromGenderAndID(gender, shoes);
-		mPlayerShoeMaterial.mainTexture = tempTexture;
+		mPlayerShoeMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetShoesTextureFromGenderAndID(gender, shoes);
 	}
 
 	void SetRacquetToPlayer(GameConfig.RaquetTypes racquet)
 	{
-		Texture tempTexture = PlayerPhysicalAttributeManager.Instance.GetRacquetTextureFromID(racquet);
-		mPlayerRaqueteMaterial.mainTexture = tempTexture;
+		mPlayerRaqueteMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetRacquetTextureFromID(racquet);
 	}
 
 	void Start()
@@ -1875,8 +1870,7 @@ public class Train_playerManager : MonoBehaviour
 			mServiceSlider.StopAndHideServiceSlider();
 			// The trail colour follows the serve slider's timing, read after the slider is stopped
 			// so the value is final.
-			string slideData = mServiceSlider.GetServeTiming();
-			Train_shuttleCockManager.objTrain_shuttleCockManager.SetTrailRendererColor(slideData);
+			Train_shuttleCockManager.objTrain_shuttleCockManager.SetTrailRendererColor(mServiceSlider.GetServeTiming());
 		}
 
 		// swipe train
@@ -3220,8 +3214,7 @@ public class Train_playerManager : MonoBehaviour
 
 		// Run speed in units per second scales with agility: 50 gives about 10.83, 60 gives 11.5,
 		// and the protection value of 90 gives 13.5.
-		float newAgility = mPlayerAgility / 15 + 7.5f;
-		return newAgility;
+		return mPlayerAgility / 15 + 7.5f;
 
 	}
 
@@ -3231,8 +3224,7 @@ public class Train_playerManager : MonoBehaviour
 
 		// Launch power passed to the shuttle: 50 gives 20.5, 60 gives 22.6, 90 gives 28.9. Smashes
 		// add 20, net shots add 10, and training power shots double it.
-		float speed = (0.21f * mPlayerPower + 10.0F);
-		return speed;
+		return 0.21f * mPlayerPower + 10.0F;
 
 	}
 
