@@ -1032,7 +1032,7 @@ public class Train_playerManager : MonoBehaviour
 				// hasHit is cleared first so the strike runs once per arrival. It is set again
 				// only when the player reaches the next target.
 				hasHit = false;
-				float speed = 0;
+				float angle = 0;
 				float power = 0;
 
 				// shot is on timely or not
@@ -1058,7 +1058,7 @@ public class Train_playerManager : MonoBehaviour
 					// Launch angle by stroke: loft 65–72, smash 25–30 with +20 power, and drives
 					// 40–45. When either the target or the player is within 6 units of the net in
 					// z, drives use 55–60.
-					speed = Random.Range(65.0f, 72.0f);
+					angle = Random.Range(65.0f, 72.0f);
 					power = getPlayerPower();
 					Train_UIGameManager.objTrain_UIGameManager.IncrementPlayerStats("loftshots");
 
@@ -1066,7 +1066,7 @@ public class Train_playerManager : MonoBehaviour
 				else if (canSmash)
 				{
 
-					speed = Random.Range(25.0f, 30.0f);
+					angle = Random.Range(25.0f, 30.0f);
 					power = getPlayerPower() + 20;
 					if (mSlider.value == 2)
 					{
@@ -1082,13 +1082,13 @@ public class Train_playerManager : MonoBehaviour
 					if ((mTarget.transform.position.z - Train_AiManager.objTrain_AiManager.mNet.transform.position.z) < 6.0f || (Train_AiManager.objTrain_AiManager.mNet.transform.position.z - transform.position.z) < 6.0f)
 					{
 
-						speed = Random.Range(55.0f, 60.0f);
+						angle = Random.Range(55.0f, 60.0f);
 
 					}
 					else
 					{
 
-						speed = Random.Range(40.0f, 45.0f);
+						angle = Random.Range(40.0f, 45.0f);
 
 					}
 
@@ -1115,7 +1115,7 @@ public class Train_playerManager : MonoBehaviour
 				{
 
 					// calling shuttleCock script
-					Train_shuttleCockManager.objTrain_shuttleCockManager.SimulateShuttleCock(speed, mTarget, power);
+					Train_shuttleCockManager.objTrain_shuttleCockManager.SimulateShuttleCock(angle, mTarget, power);
 					isSwipe = false;
 					Train_AiManager.objTrain_AiManager.SetAITargetVisibility(false);
 
@@ -3187,12 +3187,12 @@ public class Train_playerManager : MonoBehaviour
 
 		// Timing weight from the slider value: 0→2, 1→1.5, 2 (Good Timing)→1, 3→1.5, 4→2.
 		// Off-timing doubles the odds at the extremes.
-		float tempSliderValue = Mathf.Abs(mSlider.value / 2 - 1) + 1;
+		float timingWeight = Mathf.Abs(mSlider.value / 2 - 1) + 1;
 		// Returns true with probability (10 - 0.1 × accuracy) × weight percent. At accuracy 60
 		// with good timing that is 4%, and a very early swipe makes it 8%. At 90 it is 1%, and at
 		// 100 it is zero. In HandleSwipe a true on the first call sends the shot out or into the
 		// net.
-		if (Random.value * 100.0f <= (-0.1f * mPlayerAccuracy + 10) * tempSliderValue)
+		if (Random.value * 100.0f <= (-0.1f * mPlayerAccuracy + 10) * timingWeight)
 		{
 
 
