@@ -128,33 +128,28 @@ public class Train_AiManager : MonoBehaviour
 
     private void SetSkinTextureToPlayer(GameConfig.AvatarGender gender, GameConfig.SkinColor skinColor)
     {
-        Texture texture = PlayerPhysicalAttributeManager.Instance.GetSkinTexturefromGender(gender);
-        mAISkinMaterial.mainTexture = texture;
+        mAISkinMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetSkinTexturefromGender(gender);
         SetSkinToneToPlayer(skinColor);
     }
 
     private void SetSkinToneToPlayer(GameConfig.SkinColor skinColor)
     {
-        Color color = PlayerPhysicalAttributeManager.Instance.GetSkinColorFromID(skinColor);
-        mAISkinMaterial.color = color;
+        mAISkinMaterial.color = PlayerPhysicalAttributeManager.Instance.GetSkinColorFromID(skinColor);
     }
 
     private void SetOutfitToPlayer(GameConfig.AvatarGender gender, GameConfig.OutfitTypes outfit)
     {
-        Texture texture = PlayerPhysicalAttributeManager.Instance.GetOutfitTextureFromGenderAndID(gender, outfit);
-        mAIOutfitMaterial.mainTexture = texture;
+        mAIOutfitMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetOutfitTextureFromGenderAndID(gender, outfit);
     }
 
     private void SetShoesToPlayer(GameConfig.AvatarGender gender, GameConfig.ShoeTypes shoes)
     {
-        Texture texture = PlayerPhysicalAttributeManager.Instance.GetShoesTextureFromGenderAndID(gender, shoes);
-        mAIShoeMaterial.mainTexture = texture;
+        mAIShoeMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetShoesTextureFromGenderAndID(gender, shoes);
     }
 
     private void SetRacquetToPlayer(GameConfig.RaquetTypes racquet)
     {
-        Texture texture = PlayerPhysicalAttributeManager.Instance.GetRacquetTextureFromID(racquet);
-        mAIRaqueteMaterial.mainTexture = texture;
+        mAIRaqueteMaterial.mainTexture = PlayerPhysicalAttributeManager.Instance.GetRacquetTextureFromID(racquet);
     }
 
     // Update is called once per frame
@@ -773,8 +768,7 @@ public class Train_AiManager : MonoBehaviour
 
     public Vector3 getTargetPosition()
     {
-        Vector3 aiTargetPos = new Vector3(Train_playerManager.objTrain_playerManager.mTarget.transform.position.x, Train_playerManager.objTrain_playerManager.mTarget.transform.position.y, Train_playerManager.objTrain_playerManager.mTarget.transform.position.z);
-        return aiTargetPos;
+        return new Vector3(Train_playerManager.objTrain_playerManager.mTarget.transform.position.x, Train_playerManager.objTrain_playerManager.mTarget.transform.position.y, Train_playerManager.objTrain_playerManager.mTarget.transform.position.z);
     }
 
     void SetTargetOut()
@@ -909,16 +903,14 @@ public class Train_AiManager : MonoBehaviour
     {
         // Run speed in units per second: agility 60 gives 60/15/2 + 4.5 = 6.5, and the training
         // value of 500 gives about 21.17.
-        float value = AIAgility / 15f / 2f + 4.5f;
-        return value;
+        return AIAgility / 15f / 2f + 4.5f;
     }
 
     private float getAIPower()
     {
         // Shot force grows linearly with power: power 60 gives 22.6 and power 100 gives 31.
         // Smashes add a further 20 on top of this.
-        float value = 0.21f * mAIPower + 10;
-        return value;
+        return 0.21f * mAIPower + 10;
     }
 
     public bool getHitOnNet()
