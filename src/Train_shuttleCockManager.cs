@@ -747,10 +747,9 @@ public class Train_shuttleCockManager : MonoBehaviour
 						break;	
 				}
 
-				TrailRenderer tr = GetComponent<TrailRenderer> ();
 				// Sets "_TintColor", so it only has an effect with a shader that has that
 				// property. Reading .material gives this renderer its own material instance.
-				tr.material.SetColor ("_TintColor", trailColor);
+				GetComponent<TrailRenderer> ().material.SetColor ("_TintColor", trailColor);
 		}
 
 		public void StopFlyingShuttle()
