@@ -383,7 +383,7 @@ public class Train_GameManager : MonoBehaviour
 
     public void FailToSwipeInTrainingMode(string failPopUp)
     {
-        ToDo.text = failPopUp.ToString();
+        ToDo.text = failPopUp;
     }
 
     public void CorrectSwipeTraining()
