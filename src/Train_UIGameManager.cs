@@ -598,16 +598,16 @@ public class Train_UIGameManager : MonoBehaviour {
 				break;
 			
 			case WinType.Smash:
-				int random2 = UnityEngine.Random.Range(0,3);
-				if (random2 == 0)
+				int randomSmash = UnityEngine.Random.Range(0,3);
+				if (randomSmash == 0)
 				{
 					flashText = "SMOKING HOT!";
 				}
-				if (random2 == 1 )
+				if (randomSmash == 1 )
 				{
 					flashText = "THATS A RIPPER!";
 				}
-				if (random2 == 2 )
+				if (randomSmash == 2 )
 				{
 					flashText = "DECIMATED!";
 				}
