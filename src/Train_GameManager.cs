@@ -108,7 +108,7 @@ public class Train_GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Declared but not read by the shown code.
+    /// Declared but not read.
     /// </summary>
     float timeLeft=300;
 
@@ -227,7 +227,7 @@ public class Train_GameManager : MonoBehaviour
             case 2:
                     Debug.Log("Smash short started");
                 resetSwipe();
-                // Cleared at every step; it is not read by the shown code.
+                // Cleared at every step; it is not read.
                 hasEnteredInTimeZone=false;
                 
                             trainingSmash=true;
